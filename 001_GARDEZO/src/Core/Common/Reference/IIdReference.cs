@@ -1,0 +1,10 @@
+namespace GARDEZO.Core.Common.Reference
+{
+  public interface IIdReference
+  {
+    /// <summary>
+    /// Reference by numeric identifier.
+    /// </summary>
+    short Id { get; }
+  }
+}

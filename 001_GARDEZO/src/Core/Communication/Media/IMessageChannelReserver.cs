@@ -1,0 +1,10 @@
+namespace GARDEZO.Core.Communication.Media
+{
+    public interface IMessageChannelReserver
+    {
+      /// <summary>
+      /// Flag for marking the channel as taken.
+      /// </summary>
+      bool Reserved { get; set; }
+    }
+}

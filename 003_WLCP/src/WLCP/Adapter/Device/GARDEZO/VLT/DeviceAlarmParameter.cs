@@ -1,0 +1,18 @@
+using WLCP.Core.Device;
+
+namespace WLCP.Adapter.Device.GARDEZO.VLT
+{
+    /// <summary>
+    /// Plain data holder; only this assembly can set the values.
+    /// </summary>
+    public class DeviceAlarmParameter : IDeviceAlarmParameter
+    {
+        public string Identifier { get; internal set; }
+        public string Name { get; internal set; }
+        public string Value { get; internal set; }
+        public string Unit { get; internal set; }
+        public string HelpText { get; internal set; }
+        public bool IsString { get; internal set; }
+        public bool IsReadOnly { get; internal set; }
+    }
+}
