@@ -35,22 +35,22 @@ namespace GARDEZO.API
     /// <summary>
     /// Version 0 connector that wraps each core drive in a Device mapping object.
     /// </summary>
-    public class API0DeviceConnector : DeviceConnector<Device>
+    public class API0DeviceConnector : DeviceConnector<V0.Device>
     {
         internal API0DeviceConnector() : base()
         {
         }
 
-        protected override Device CreateDrive(IDrive original)
+        protected override V0.Device CreateDrive(IDrive original)
         {
-            return new Device(original);
+            return new V0.Device(original);
         }
 
         /// <summary>
         /// A null device is ignored; otherwise the wrapped core drive, not the wrapper, is handed
         /// to the factory.
         /// </summary>
-        protected override void DisposeDrive(IDeviceFactory factory, Device device)
+        protected override void DisposeDrive(IDeviceFactory factory, V0.Device device)
         {
             if (device != null)
             {

@@ -1,3 +1,4 @@
+using ITimer = GARDEZO.Core.Platform.Timers.ITimer;
 using GARDEZO.Common.Utils;
 using GARDEZO.Common.Utils.Conversion;
 using GARDEZO.Core.Common.Logger;
@@ -356,7 +357,7 @@ namespace GARDEZO.Safety
 
             while (containerBytes.Length > dataLeft)
             {
-                var dataToSend = BlockSize;
+                int dataToSend = BlockSize;
 
                 if (containerBytes.Length - dataLeft < dataToSend)
                 {
@@ -597,7 +598,7 @@ namespace GARDEZO.Safety
 
             while (containerBytes.Length > dataLeft)
             {
-                var dataToSend = BlockSize;
+                int dataToSend = BlockSize;
 
                 if (containerBytes.Length - dataLeft < dataToSend)
                 {

@@ -8,7 +8,6 @@ using GARDEZO.Communication.DDCP.Files;
 using GARDEZO.Communication.DDCP.Transport;
 using GARDEZO.Communication.DDCP.Wizard;
 using GARDEZO.Core.Common.Cache;
-using GARDEZO.Core.Common.DataSource;
 using GARDEZO.Core.Common.Reference;
 using GARDEZO.Core.Communication.Media;
 using GARDEZO.Core.Transport.DDCP;
@@ -52,7 +51,7 @@ namespace GARDEZO.Communication.DDCP
             var dataList = new List<IMenuElement>();
 
             var request = CreateTelegram(null, 0, 2);
-            request.MessageType = (byte)DDCPMessageTypes.GetMenuChildElements;
+            request.MessageType = (byte)DDCPMessageTypes.GetMenuChildren;
             request.MessageData = CustomBitConverter.GetBytes(id, _isLittleEndian);
  
             var response = _syncProtocol.SendAndReceive(request, 0);
@@ -220,7 +219,7 @@ namespace GARDEZO.Communication.DDCP
 
                 var request = CreateTelegram(null, 0, data.Length);
                 request.TypeHeader = (byte)chunk.Count;
-                request.MessageType = (byte)DDCPMessageTypes.GetParamChoices;
+                request.MessageType = (byte)DDCPMessageTypes.GetParamChoiceList;
                 request.MessageData = data;
 
                 var response = _syncProtocol.SendAndReceive(request, 0);
@@ -269,7 +268,7 @@ namespace GARDEZO.Communication.DDCP
 
             var request = CreateTelegram(null, 0, data.Length);
             request.TypeHeader = (byte)parameterNumbers.Count;
-            request.MessageType = (byte)DDCPMessageTypes.GetArrParamTextsIndex;
+            request.MessageType = (byte)DDCPMessageTypes.GetParamIndexFunction;
             request.MessageData = data;
 
             var response = _syncProtocol.SendAndReceive(request, 0);
@@ -297,7 +296,7 @@ namespace GARDEZO.Communication.DDCP
 
             var request = CreateTelegram(null, 0, data.Length);
             request.TypeHeader = (byte)parameterNumbers.Count;
-            request.MessageType = (byte)DDCPMessageTypes.GetParamIndexes;
+            request.MessageType = (byte)DDCPMessageTypes.GetParamIndices;
             request.MessageData = data;
 
             var response = _syncProtocol.SendAndReceive(request, 0);
@@ -322,7 +321,7 @@ namespace GARDEZO.Communication.DDCP
         {
             var request = CreateTelegram();
             request.TypeHeader = (byte)(start ? 1 : 0);
-            request.MessageType = (byte)DDCPMessageTypes.GetLCPStartStopCopy;
+            request.MessageType = (byte)DDCPMessageTypes.StartStopLcpCopy;
 
             var response = _syncProtocol.SendAndReceive(request, 0);
             return response.TypeHeader == 1;
@@ -362,7 +361,7 @@ namespace GARDEZO.Communication.DDCP
         {
             var request = CreateTelegram();
             request.TypeHeader = typeHeader;
-            request.MessageType = (byte)DDCPMessageTypes.GetLCPRestoreList;
+            request.MessageType = (byte)DDCPMessageTypes.GetLcpRestoreList;
 
             var response = _syncProtocol.SendAndReceive(request, 0);
             return new LcpRestoreList(response.MessageData, 0, _isLittleEndian);
@@ -372,7 +371,7 @@ namespace GARDEZO.Communication.DDCP
         {
             var request = CreateTelegram(null, 0, 2);
             request.TypeHeader = typeHeader;
-            request.MessageType = (byte)DDCPMessageTypes.GetLCPRestoreList;
+            request.MessageType = (byte)DDCPMessageTypes.GetLcpRestoreList;
             request.MessageData = typeData;
 
             var response = _syncProtocol.SendAndReceive(request, 0);
@@ -382,7 +381,7 @@ namespace GARDEZO.Communication.DDCP
         public IList<ushort> GetLast10Changes(byte setup = 0)
         {
             var request = CreateTelegram(null, 0, 1);
-            request.MessageType = (byte)DDCPMessageTypes.GetParamChangesHistory;
+            request.MessageType = (byte)DDCPMessageTypes.GetLast10Changes;
             request.MessageData = new byte[] { setup };
 
             var response = _syncProtocol.SendAndReceive(request, 0);
@@ -476,7 +475,7 @@ namespace GARDEZO.Communication.DDCP
 
                 var request = CreateTelegram(null, 0, data.Length);
                 request.TypeHeader = (byte)packetCount;
-                request.MessageType = (byte)DDCPMessageTypes.GetParamTextsIds;
+                request.MessageType = (byte)DDCPMessageTypes.GetParamTextIds;
                 request.MessageData = data;
 
                 var response = _syncProtocol.SendAndReceive(request, 0);
@@ -540,7 +539,7 @@ namespace GARDEZO.Communication.DDCP
             }
 
             var request = CreateTelegram(null, 0, data.Length);
-            request.MessageType = (byte) DDCPMessageTypes.Keyboard;
+            request.MessageType = (byte) DDCPMessageTypes.CommandParamRequest;
             request.MessageData = data;
 
             var response = _syncProtocol.SendAndReceive(request, 0);
@@ -676,7 +675,7 @@ namespace GARDEZO.Communication.DDCP
             var fileDescriptions = new List<IFileDescription>();
 
             var request = CreateTelegram();
-            request.MessageType = (byte) DDCPMessageTypes.FileDescriptions;
+            request.MessageType = (byte) DDCPMessageTypes.GetFileData;
 
             var response = _syncProtocol.SendAndReceive(request, 0);
 
@@ -694,7 +693,7 @@ namespace GARDEZO.Communication.DDCP
         public IFileTransferData PollFileTransfer(Acknowledge acknowledge)
         {
             var request = CreateTelegram();
-            request.MessageType = (byte) DDCPMessageTypes.FileTransfer;
+            request.MessageType = (byte) DDCPMessageTypes.PollFileTransfer;
             request.TypeHeader = (byte) acknowledge;
 
             var response = _syncProtocol.SendAndReceive(request, 0);
@@ -705,7 +704,7 @@ namespace GARDEZO.Communication.DDCP
         public IFileTransferData InitiateFileTransferFromDrive2(FileType fileType)
         {
             var request = CreateTelegram(null, 0, 1);
-            request.MessageType = (byte) DDCPMessageTypes.FdTransferReq;
+            request.MessageType = (byte) DDCPMessageTypes.InitiateFileTransfer2;
             request.MessageData = new[] {(byte) fileType};
 
             var response = _syncProtocol.SendAndReceive(request, 0);
@@ -760,7 +759,7 @@ namespace GARDEZO.Communication.DDCP
             var languageSelectionFiles = new List<ILanguageSelectionDescription>();
 
             var request = CreateTelegram();
-            request.MessageType = (byte) DDCPMessageTypes.GetLanguageSelectionTexts;
+            request.MessageType = (byte) DDCPMessageTypes.GetLanguageSelection;
 
             var response = _syncProtocol.SendAndReceive(request, 0);
 
@@ -778,7 +777,7 @@ namespace GARDEZO.Communication.DDCP
         public KeyPressStatus SendKeyboadPress(Keys keysPressed)
         {
             var request = CreateTelegram(null, 0, 2);
-            request.MessageType = (byte)DDCPMessageTypes.KeyboardSingleOrLongPress;
+            request.MessageType = (byte)DDCPMessageTypes.KeyboardStatus;
             request.MessageData = CustomBitConverter.GetBytes((ushort) keysPressed, _isLittleEndian);
 
             var response = _syncProtocol.SendAndReceive(request, 0);
@@ -789,7 +788,7 @@ namespace GARDEZO.Communication.DDCP
         public bool SetSpeedReference(int localReference)
         {
             var request = CreateTelegram(null, 0, 4);
-            request.MessageType = (byte) DDCPMessageTypes.SetRemoteSpeedReference;
+            request.MessageType = (byte) DDCPMessageTypes.SetHandOnReference;
             request.MessageData = CustomBitConverter.GetBytes(localReference, _isLittleEndian);
 
             var response = _syncProtocol.SendAndReceive(request, 0);
@@ -800,7 +799,7 @@ namespace GARDEZO.Communication.DDCP
         public void GetSpeedReference(out int localReference, out int actualSpeedInReferenceUnits)
         {
             var request = CreateTelegram();
-            request.MessageType = (byte)DDCPMessageTypes.GetRemoteSpeedReference;
+            request.MessageType = (byte)DDCPMessageTypes.GetLocalSetpointAndActualSpeedReference;
 
             var response = _syncProtocol.SendAndReceive(request, 0);
 
@@ -866,7 +865,7 @@ namespace GARDEZO.Communication.DDCP
             AssertProtocolVersion(WizardSupportedVersion);
 
             var request = CreateTelegram(null, 0, 1);
-            request.MessageType = (byte)DDCPMessageTypes.StartWizardCommand;
+            request.MessageType = (byte)DDCPMessageTypes.StartWizard;
             request.MessageData = new[] { (byte)reply };
 
             var response = _syncProtocol.SendAndReceive(request, 0);
@@ -913,7 +912,7 @@ namespace GARDEZO.Communication.DDCP
             }
 
             var request = CreateTelegram(null, 0, length);
-            request.MessageType = (byte)DDCPMessageTypes.ChangeWizardParameterValue;
+            request.MessageType = (byte)DDCPMessageTypes.ChangeWizardParamValue;
             request.TypeHeader = wizardParameterNumber;
             request.MessageData = data;
 
@@ -929,7 +928,7 @@ namespace GARDEZO.Communication.DDCP
             var length = parameterIndex.HasValue ? 2 : 0;
 
             var request = CreateTelegram(null, 0, length);
-            request.MessageType = (byte)DDCPMessageTypes.ChangeWizardParameterValue;
+            request.MessageType = (byte)DDCPMessageTypes.ChangeWizardParamValue;
             request.TypeHeader = wizardParameterNumber;
 
             if (parameterIndex.HasValue)

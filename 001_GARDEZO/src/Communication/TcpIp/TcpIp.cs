@@ -58,7 +58,7 @@ namespace GARDEZO.Communication.TcpIp
                 var reply = _ping.Send(_settings.HostName, _settings.OpenConnectionTimeout);
                 // A null reply is treated the same as a failed status, so Connect throws rather
                 // than going on to open the socket.
-                if ((reply == null) || (reply.Status != IPStatus.Success))
+                if ((reply == null) || (reply.Status != PingStatus.Success))
                 {
                     throw new Exception($"Failed ping target {Name}");
                 }

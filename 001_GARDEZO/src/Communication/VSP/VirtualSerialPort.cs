@@ -3,7 +3,6 @@ using System.IO;
 using System.Threading;
 using GARDEZO.Common.Utils.Conversion;
 using GARDEZO.Core.Communication.Media;
-using GARDEZO.Core.Configure;
 using GARDEZO.Core.Platform.NetworkInformation;
 using GARDEZO.Core.Platform.Sockets;
 using GARDEZO.Core.Platform.Threading.Tasks;
@@ -117,7 +116,7 @@ namespace GARDEZO.Communication.VSP
             if (_ping != null)
             {
                 var reply = _ping.Send(_settings.HostName, _settings.OpenConnectionTimeout);
-                if (reply == null || reply.Status != IPStatus.Success)
+                if (reply == null || reply.Status != PingStatus.Success)
                     throw new Exception($"Failed ping target {Name}");
             }
 

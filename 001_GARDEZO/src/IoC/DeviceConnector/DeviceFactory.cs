@@ -671,8 +671,7 @@ namespace GARDEZO.IoC.DeviceConnector
                         connection.SyncDeviceProtocol,
                         referenceFactory,
                         driveLogger,
-                        defaultMaxBlockSize: 0,
-                        defaultMaxMessageSize: 512);
+                        maxReplySize: 512);
 
                     var v100Device = new V100PowerUnitObject(
                         connection.SyncDeviceProtocol,
@@ -708,8 +707,7 @@ namespace GARDEZO.IoC.DeviceConnector
                     //  IGeminiDataTableService, IGeminiDictionary.
                     var geminiDataTableBaseService = new V100DataTableObject(connection.SyncDeviceProtocol,
                         driveLogger,
-                        defaultMaxBlockSize: 0,
-                        defaultMaxMessageSize: 512);
+                        maxReplySize: 512);
 
                     var geminiDataTableService = new V100DataTableService(
                         _cacheFactory,
@@ -775,14 +773,12 @@ namespace GARDEZO.IoC.DeviceConnector
                     // IGeminiDataloggerObject.
                     var geminiDataloggerObject = new V100DataloggerObject(connection.SyncDeviceProtocol,
                         driveLogger,
-                        defaultMaxBlockSize: 0,
-                        defaultMaxMessageSize: 512);
+                        maxReplySize: 512);
 
                     // IV100FileSystemObject.
                     var geminiFileSystemObject = new V100FileSystemObject(connection.SyncDeviceProtocol,
                         driveLogger,
-                        defaultMaxBlockSize: 0,
-                        defaultMaxMessageSize: 512);
+                        maxReplySize: 512);
 
                     // Create the v100FileSystemService.
                     var geminiFileSystemService = new V100FileSystemService(geminiFileSystemObject, driveLogger);
@@ -838,7 +834,7 @@ namespace GARDEZO.IoC.DeviceConnector
 
                     // Face variable.
                     var v20variableValueService = new NXVariableValueService(v20VariableObject, v20VariableDefinitionObject, variableValueFormatter, _cacheFactory,
-                        driveLogger: driveLogger);
+                        new NXSystemParameterObject(connection.SyncDeviceProtocol, driveLogger), driveLogger);
 
                     // ISlowCacheVariableValueService.
                     var v20CachedVariableValueService = new CachedVariableValueService(_cacheFactory, v20variableValueService, driveLogger);

@@ -1,3 +1,4 @@
+using ReferenceEqualityComparer = GARDEZO.Platform.dotNet.Cache.ReferenceEqualityComparer;
 using GARDEZO.Core.Common.Cache;
 using GARDEZO.Core.Common.Logger;
 using GARDEZO.Core.Common.Reference;

@@ -1,4 +1,3 @@
-using GARDEZO.NXP.Object.Base;
 using GARDEZO.Safety;
 using System;
 

@@ -128,7 +128,7 @@ namespace GARDEZO.Common.Utils.Conversion
             return (sbyte) array[startIndex];
         }
 
-        public static void SetBytes(byte[] array, int startIndex, sbyte value, bool isLittleEndian)
+        public static void SetBytes(this byte[] array, int startIndex, sbyte value, bool isLittleEndian)
         {
             array[startIndex] = (byte) value;
         }
@@ -146,12 +146,12 @@ namespace GARDEZO.Common.Utils.Conversion
         /// The starting position within @value. </param>
         /// <param name="isLittleEndian">
         /// The is little endian. </param>
-        public static byte ToByte(byte[] array, int startIndex, bool isLittleEndian)
+        public static byte ToByte(this byte[] array, int startIndex, bool isLittleEndian)
         {
             return array[startIndex];
         }
 
-        public static void SetBytes(byte[] array, int startIndex, byte value, bool isLittleEndian)
+        public static void SetBytes(this byte[] array, int startIndex, byte value, bool isLittleEndian)
         {
             array[startIndex] = value;
         }
@@ -217,7 +217,7 @@ namespace GARDEZO.Common.Utils.Conversion
         /// The inverse of ToInt16(byte[]). The low byte of value goes first when the argument
         /// matches the reference order.
         /// </summary>
-        public static void SetBytes(byte[] array, int startIndex, short value, bool isLittleEndian)
+        public static void SetBytes(this byte[] array, int startIndex, short value, bool isLittleEndian)
         {
             if (isLittleEndian == IsLittleEndian)
             {
@@ -242,7 +242,7 @@ namespace GARDEZO.Common.Utils.Conversion
         /// Unsigned twin of ToInt16. It reads the same two bytes, but the result stays within 0 to
         /// 65535.
         /// </summary>
-        public static ushort ToUInt16(byte[] array, int startIndex, bool isLittleEndian)
+        public static ushort ToUInt16(this byte[] array, int startIndex, bool isLittleEndian)
         {
             ushort result;
             if (isLittleEndian == IsLittleEndian)
@@ -259,7 +259,7 @@ namespace GARDEZO.Common.Utils.Conversion
             return result;
         }
 
-        public static void SetBytes(byte[] array, int startIndex, ushort value, bool isLittleEndian)
+        public static void SetBytes(this byte[] array, int startIndex, ushort value, bool isLittleEndian)
         {
             if (isLittleEndian == IsLittleEndian)
             {
@@ -317,7 +317,7 @@ namespace GARDEZO.Common.Utils.Conversion
         /// Needs four bytes from startIndex. Byte sums are added into an int, so a top byte of 0x80
         /// or more produces a negative value.
         /// </summary>
-        public static int ToInt32(byte[] array, int startIndex, bool isLittleEndian)
+        public static int ToInt32(this byte[] array, int startIndex, bool isLittleEndian)
         {
             int result;
             if (isLittleEndian == IsLittleEndian)
@@ -338,7 +338,7 @@ namespace GARDEZO.Common.Utils.Conversion
             return result;
         }
 
-        public static void SetBytes(byte[] array, int startIndex, int value, bool isLittleEndian)
+        public static void SetBytes(this byte[] array, int startIndex, int value, bool isLittleEndian)
         {
             if (isLittleEndian == IsLittleEndian)
             {
@@ -388,7 +388,7 @@ namespace GARDEZO.Common.Utils.Conversion
             return result;
         }
 
-        public static void SetBytes(byte[] array, int startIndex, uint value, bool isLittleEndian)
+        public static void SetBytes(this byte[] array, int startIndex, uint value, bool isLittleEndian)
         {
             if (isLittleEndian == IsLittleEndian)
             {
@@ -474,7 +474,7 @@ namespace GARDEZO.Common.Utils.Conversion
             return result;
         }
 
-        public static void SetBytes(byte[] array, int startIndex, long value, bool isLittleEndian)
+        public static void SetBytes(this byte[] array, int startIndex, long value, bool isLittleEndian)
         {
             if (isLittleEndian == IsLittleEndian)
             {
@@ -540,7 +540,7 @@ namespace GARDEZO.Common.Utils.Conversion
             return result;
         }
 
-        public static void SetBytes(byte[] array, int startIndex, ulong value, bool isLittleEndian)
+        public static void SetBytes(this byte[] array, int startIndex, ulong value, bool isLittleEndian)
         {
             if (isLittleEndian == IsLittleEndian)
             {
@@ -606,7 +606,7 @@ namespace GARDEZO.Common.Utils.Conversion
         /// decimal cast throws for NaN and infinity, and Convert.ToInt32 throws once the magnitude
         /// exceeds about 214748.3647. Extra digits are rounded with halves going to even.
         /// </summary>
-        public static void SetBytes(byte[] array, int startIndex, double value, bool isLittleEndian, bool isReal4)
+        public static void SetBytes(this byte[] array, int startIndex, double value, bool isLittleEndian, bool isReal4)
         {
             var result = Convert.ToInt32(decimal.Multiply((decimal)value, 10000), CultureInfo.InvariantCulture);
 
@@ -671,7 +671,7 @@ namespace GARDEZO.Common.Utils.Conversion
         /// which may split a multibyte character. A shorter text is zero-padded up to size. With
         /// size 0, exactly the encoded length is written and nothing is padded.
         /// </summary>
-        public static void SetBytes(byte[] array, int startIndex, string value, int size = 0, bool addNullTermination = false)
+        public static void SetBytes(this byte[] array, int startIndex, string value, int size = 0, bool addNullTermination = false)
         {
             var valueBytes = GetBytes(value);
             var byteLength = valueBytes.Length;
@@ -742,7 +742,7 @@ namespace GARDEZO.Common.Utils.Conversion
         /// The hex value. </param>
         /// <param name="isLittleEndian">
         /// The is little endian. </param>
-        public static void SetBytes(byte[] array, int startIndex, string hexValue, bool isLittleEndian)
+        public static void SetBytes(this byte[] array, int startIndex, string hexValue, bool isLittleEndian)
         {
             // Each pair of hex digits becomes one byte in text order, so the input must have an
             // even length. An odd length makes the last Substring call throw.
@@ -795,7 +795,7 @@ namespace GARDEZO.Common.Utils.Conversion
         /// Note the overload split: this method stores a raw 8-byte IEEE double, while the overload
         /// with isReal4 stores 4-byte fixed point.
         /// </summary>
-        public static void SetBytes(byte[] array, int startIndex, double value, bool isLittleEndian)
+        public static void SetBytes(this byte[] array, int startIndex, double value, bool isLittleEndian)
         {
             var bytes = BitConverter.GetBytes(value);
             if (isLittleEndian != IsLittleEndian)
@@ -830,7 +830,7 @@ namespace GARDEZO.Common.Utils.Conversion
             return BitConverter.ToSingle(bytesInput, 0);
         }
 
-        public static void SetBytes(byte[] array, int startIndex, float value, bool isLittleEndian)
+        public static void SetBytes(this byte[] array, int startIndex, float value, bool isLittleEndian)
         {
             var bytes = BitConverter.GetBytes(value);
             if (isLittleEndian != IsLittleEndian)
@@ -861,7 +861,7 @@ namespace GARDEZO.Common.Utils.Conversion
         /// The start Index within the value Array. </param>
         /// <param name="size">
         /// The num of bytes(may also null terminated) </param>
-        public static void SetBytes(byte[] array, int startIndex, byte[] value, int valueOffset = 0, int size = 0)
+        public static void SetBytes(this byte[] array, int startIndex, byte[] value, int valueOffset = 0, int size = 0)
         {
             int valueByteLength = value.Length;
 
@@ -894,7 +894,7 @@ namespace GARDEZO.Common.Utils.Conversion
         /// Returns a copy of size bytes. BlockCopy throws if the range runs past the end of the
         /// source array.
         /// </summary>
-        public static byte[] ToByteArray(byte[] array, int startIndex, int size)
+        public static byte[] ToByteArray(this byte[] array, int startIndex, int size)
         {
             var result = new byte[size];
             Buffer.BlockCopy(array, startIndex, result, 0, size);

@@ -259,7 +259,7 @@ namespace GARDEZO.Common.Utils.Conversion
 					// encoded bytes are copied and the rest of newArray stays zero.
 					if (data.Length < size)
 						size = data.Length;
-					Buffer.BlockCopy(data, 0, newArray, 0, size);
+					System.Buffer.BlockCopy(data, 0, newArray, 0, size);
 					data = newArray;
 				}
 			}
@@ -279,9 +279,9 @@ namespace GARDEZO.Common.Utils.Conversion
 					{
 						Byte[] newArray = new Byte[size];
 						if (data.Length > size)
-							Buffer.BlockCopy(data, 0, newArray, 0, size);
+							System.Buffer.BlockCopy(data, 0, newArray, 0, size);
 						else if (data.Length < size)
-							Buffer.BlockCopy(data, 0, newArray, 0, data.Length);
+							System.Buffer.BlockCopy(data, 0, newArray, 0, data.Length);
 						data = newArray;
 					}
 					// The terminator overwrites the final byte even when the text already fills
@@ -292,7 +292,7 @@ namespace GARDEZO.Common.Utils.Conversion
 			}
 
 			// Writes to destination without bounds checks; offset plus size must fit in the array.
-			Buffer.BlockCopy(data, 0, destination, offset, data.Length);
+			System.Buffer.BlockCopy(data, 0, destination, offset, data.Length);
 			if (size > data.Length)
 			{
 				// Pads with zeros when an explicit size is larger than the encoded data.
@@ -374,10 +374,10 @@ namespace GARDEZO.Common.Utils.Conversion
 				case (ushort)IecDataType.Byte8: return CustomBitConverter.GetBytes(Convert.ToByte(value, System.Globalization.CultureInfo.InvariantCulture), isLittleEndian);
 				case (ushort)IecDataType.DateAndTime: return CustomBitConverter.GetBytes(Convert.ToUInt64(value, System.Globalization.CultureInfo.InvariantCulture), isLittleEndian);
 				case (ushort)IecDataType.Date: return CustomBitConverter.GetBytes(Convert.ToUInt64(value, System.Globalization.CultureInfo.InvariantCulture), isLittleEndian);
-				case (ushort)IecDataType.DInt32: return CustomBitConverter.GetBytes(CustomBitConverter.ToType<int>(value), isLittleEndian);
+				case (ushort)IecDataType.DInt32: return CustomBitConverter.GetBytes((int)CustomBitConverter.ToType<int>(value), isLittleEndian);
 				case (ushort)IecDataType.DWord32: return CustomBitConverter.GetBytes(Convert.ToUInt32(value, System.Globalization.CultureInfo.InvariantCulture), isLittleEndian);
-				case (ushort)IecDataType.Int16: return CustomBitConverter.GetBytes(CustomBitConverter.ToType<Int16>(value), isLittleEndian);
-				case (ushort)IecDataType.LInt64: return CustomBitConverter.GetBytes(CustomBitConverter.ToType<Int64>(value), isLittleEndian);
+				case (ushort)IecDataType.Int16: return CustomBitConverter.GetBytes((Int16)CustomBitConverter.ToType<Int16>(value), isLittleEndian);
+				case (ushort)IecDataType.LInt64: return CustomBitConverter.GetBytes((Int64)CustomBitConverter.ToType<Int64>(value), isLittleEndian);
 				case (ushort)IecDataType.LReal4: return CustomBitConverter.GetBytes(Convert.ToDouble(value, System.Globalization.CultureInfo.InvariantCulture), isLittleEndian);
 				case (ushort)IecDataType.LWord64: return CustomBitConverter.GetBytes(Convert.ToUInt64(value, System.Globalization.CultureInfo.InvariantCulture), isLittleEndian);
 				case (ushort)IecDataType.Real4: return CustomBitConverter.GetBytes(Convert.ToDouble(value, System.Globalization.CultureInfo.InvariantCulture), isLittleEndian, true);

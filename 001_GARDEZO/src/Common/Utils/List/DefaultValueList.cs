@@ -6,13 +6,6 @@ namespace GARDEZO.Common.Utils.List
 {
 	using Enumerable = System.Linq.Enumerable;
 
-	public enum DefaultValueOperation
-	{
-		Add,
-		Replace,
-		Remove
-	}
-
 	/// <summary>
 	/// A read-only view built once in the constructor. Later changes to the original list are not
 	/// reflected, and every mutator throws InvalidOperationException.

@@ -86,7 +86,7 @@ namespace GARDEZO.Communication.DDCP.DataModel
         /// Any new menu entry type must be added here as well, or its Size and Id offset will be
         /// two bytes short.
         /// </summary>
-        public bool IsMenuType => Type == EntryType.Menu
+        public bool IsMenuType => Type == EntryType.MenuContainingMenus
                                   || Type == EntryType.MenuMyPersonalMenu
                                   || Type == EntryType.MenuContainingParameters
                                   || Type == EntryType.MenuContainsComputedParameters

@@ -147,7 +147,7 @@ public class WlcpDictionary {
     }
 
     internal WlcpDictionary(char[] name, int size, byte[] texts, int[] mapping, byte[] offsets, byte offsetSize, 
-        ushort[] huffmanTree, ushort huffmanLeaves,DictionaryGroup dictGroup, char[] mTexts, uint[] mOffsets) {
+        ushort[] huffmanTree, ushort huffmanLeaves,DictionaryGroup dictGroup = DictionaryGroup.DictionarygroupStandard, char[] mTexts = null, uint[] mOffsets = null) {
         _napping = mapping;
         _huffmanTree = huffmanTree;
         _compressedOffsets = offsets;

@@ -91,7 +91,7 @@ namespace GARDEZO.Communication.FC.Parameter
             }
             else
             {
-                if (response.FaultReport != FaultReport.NoFailure)
+                if (response.FaultReport != ErrorCode.NoError)
                 {
                     _logger.Error($"Error reading parameter {id}.");
                 }

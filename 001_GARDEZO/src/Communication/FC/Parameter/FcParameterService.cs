@@ -235,7 +235,7 @@ namespace GARDEZO.Communication.FC.Parameter
                 case FcDataType.NormValueN2:
                 case FcDataType.NormValueN4:
                 case FcDataType.BitSequence:
-                case FcDataType.TimeOfDayWithoutDateIndication:
+                case FcDataType.TimeofdayWithoutDate:
                 case FcDataType.TimeDifferenceWithDateIndication:
                 case FcDataType.TimeDifferenceWithoutDateIndication:
                     return true;
@@ -371,7 +371,7 @@ namespace GARDEZO.Communication.FC.Parameter
                     }
 
                 case FcDataType.Timeofday:
-                case FcDataType.TimeOfDayWithoutDateIndication:
+                case FcDataType.TimeofdayWithoutDate:
                 case FcDataType.TimeDifferenceWithDateIndication:
                 case FcDataType.TimeDifferenceWithoutDateIndication:
                     {

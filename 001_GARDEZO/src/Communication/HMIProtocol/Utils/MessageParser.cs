@@ -98,10 +98,10 @@ namespace GARDEZO.Communication.HMIProtocol.Utils
                     // at the end. The checksum byte itself is not stuffed.
                     byte[] frame = new byte[payload.Length + 5];
                     Array.Copy(payload, 0, frame, 2, payload.Length);
-                    frame[0] = (byte) DataLinkEscapeCodes.DLE;
-                    frame[1] = (byte) ControlCodes.STX;
-                    frame[frame.Length - 3] = (byte)DataLinkEscapeCodes.DLE;
-                    frame[frame.Length - 2] = (byte) ControlCodes.ETB;
+                    frame[0] = (byte) SpecificCharacter.DLE;
+                    frame[1] = (byte) SpecificCharacter.STX;
+                    frame[frame.Length - 3] = (byte)SpecificCharacter.DLE;
+                    frame[frame.Length - 2] = (byte) SpecificCharacter.ETB;
                     frame[frame.Length - 1] = checksum;
                     list.Add(frame);
                 }
@@ -131,10 +131,10 @@ namespace GARDEZO.Communication.HMIProtocol.Utils
 
                     byte[] frame = new byte[payload.Length + 5];
                     Array.Copy(payload, 0, frame, 2, payload.Length);
-                    frame[0] = (byte)DataLinkEscapeCodes.DLE;
-                    frame[1] = (byte)ControlCodes.STX;
-                    frame[frame.Length - 3] = (byte)DataLinkEscapeCodes.DLE;
-                    frame[frame.Length - 2] = (byte)ControlCodes.ETX;
+                    frame[0] = (byte)SpecificCharacter.DLE;
+                    frame[1] = (byte)SpecificCharacter.STX;
+                    frame[frame.Length - 3] = (byte)SpecificCharacter.DLE;
+                    frame[frame.Length - 2] = (byte)SpecificCharacter.ETX;
                     frame[frame.Length - 1] = checksum;
                     list.Add(frame);
                 }
@@ -150,7 +150,7 @@ namespace GARDEZO.Communication.HMIProtocol.Utils
         /// </summary>
         public static FrameType GetHmiFrameType(byte[] block)
         {
-            if (block[0] != (byte) DataLinkEscapeCodes.DLE)
+            if (block[0] != (byte) SpecificCharacter.DLE)
             {
                 return FrameType.UNKNOWN;
             }
@@ -159,7 +159,7 @@ namespace GARDEZO.Communication.HMIProtocol.Utils
 
             switch (typeByte)
             {
-                case (byte) ControlCodes.STX:
+                case (byte) SpecificCharacter.STX:
                     if ((block[2] & 0xF0) == 0x80 && block[3] == 0x00)
                     {
                         switch (block.Length)
@@ -177,16 +177,16 @@ namespace GARDEZO.Communication.HMIProtocol.Utils
 
                     switch (typeByte)
                     {
-                        case (byte) ControlCodes.ETX:
+                        case (byte) SpecificCharacter.ETX:
                             return FrameType.LAST_BLOCK;
-                        case (byte) ControlCodes.ETB:
+                        case (byte) SpecificCharacter.ETB:
                             return FrameType.BLOCK;
                         default:
                             return FrameType.UNKNOWN;
                     }
-                case (byte) ControlCodes.ACK:
+                case (byte) SpecificCharacter.ACK:
                     return FrameType.ACK;
-                case (byte) ControlCodes.NAK:
+                case (byte) SpecificCharacter.NAK:
                     return FrameType.NAK;
                 default:
                     return FrameType.UNKNOWN;
@@ -214,7 +214,7 @@ namespace GARDEZO.Communication.HMIProtocol.Utils
                     return FrameParserCode.FrameError;
                 }
 
-                if (messageBuffer[0] == (byte) DataLinkEscapeCodes.DLE)
+                if (messageBuffer[0] == (byte) SpecificCharacter.DLE)
                 {
                     break;
                 }
@@ -230,7 +230,7 @@ namespace GARDEZO.Communication.HMIProtocol.Utils
             }
 
             // An ACK or NAK is just the two bytes DLE plus the code, with no payload or checksum.
-            if (messageBuffer[1] == (byte)ControlCodes.ACK || messageBuffer[1] == (byte)ControlCodes.NAK)
+            if (messageBuffer[1] == (byte)SpecificCharacter.ACK || messageBuffer[1] == (byte)SpecificCharacter.NAK)
             {
                 hmiFrame = new byte[2];
 
@@ -257,19 +257,19 @@ namespace GARDEZO.Communication.HMIProtocol.Utils
 
             bool dlEescaped = false;
 
-            if (messageBuffer[1] == (byte) ControlCodes.STX)
+            if (messageBuffer[1] == (byte) SpecificCharacter.STX)
             {
                 // The scan starts after the two header payload bytes. Each DLE flips the escape
                 // state, so a stuffed DLE DLE cancels out and only an odd DLE in front of ETB or
                 // ETX ends the frame.
                 for (int i = 4; i < messageBuffer.Count; i++)
                 {
-                    if (messageBuffer[i] == (byte) DataLinkEscapeCodes.DLE)
+                    if (messageBuffer[i] == (byte) SpecificCharacter.DLE)
                     {
                         dlEescaped = !dlEescaped;
                     }
 
-                    if ((messageBuffer[i] == (byte) ControlCodes.ETB || messageBuffer[i] == (byte)ControlCodes.ETX) && dlEescaped)
+                    if ((messageBuffer[i] == (byte) SpecificCharacter.ETB || messageBuffer[i] == (byte)SpecificCharacter.ETX) && dlEescaped)
                     {
                         // Waits until the checksum byte after the terminator has arrived.
                         if (messageBuffer.Count >= i + 2)
@@ -337,16 +337,16 @@ namespace GARDEZO.Communication.HMIProtocol.Utils
                     // the message family.
                     switch ((byte) (block[2] & 0xF0))
                     {
-                        case (byte) MessageByte1.WRITE_FAMILY:
+                        case (byte) MessageOperator.HMI_OPER_WRITE:
                             hmiMessage.Type = MessageType.WRITE;
                             break;
-                        case (byte) MessageByte1.RESPONSE_FAMILY:
+                        case (byte) MessageOperator.HMI_OPER_WRITE_WITH_RESPONSE:
                             hmiMessage.Type = MessageType.WRITE_WITH_ANSWER;
                             break;
-                        case (byte) MessageByte1.READ_FAMILY:
+                        case (byte) MessageOperator.HMI_OPER_READ:
                             hmiMessage.Type = MessageType.READ;
                             break;
-                        case (byte) MessageByte1.ANSWER_FAMILY:
+                        case (byte) MessageOperator.HMI_OPER_ANSWER:
                             hmiMessage.Type = MessageType.ANSWER;
                             break;
                     }
@@ -389,7 +389,7 @@ namespace GARDEZO.Communication.HMIProtocol.Utils
 
             for (int i = 2; i < inArray.Length; i++)
             {
-                if (inArray[i] == (byte) DataLinkEscapeCodes.DLE)
+                if (inArray[i] == (byte) SpecificCharacter.DLE)
                 {
                     newLenght++;
                 }
@@ -406,7 +406,7 @@ namespace GARDEZO.Communication.HMIProtocol.Utils
             for (int i = 0; i < inArray.Length; i++)
             {
                 outArray[j++] = inArray[i];
-                if (inArray[i] == (byte) DataLinkEscapeCodes.DLE && i > 1)
+                if (inArray[i] == (byte) SpecificCharacter.DLE && i > 1)
                 {
                     outArray[j++] = inArray[i];
                 }
@@ -425,7 +425,7 @@ namespace GARDEZO.Communication.HMIProtocol.Utils
 
             for (int i = 4; i < inArray.Length - 3; i++)
             {
-                if (inArray[i] == (byte) DataLinkEscapeCodes.DLE)
+                if (inArray[i] == (byte) SpecificCharacter.DLE)
                 {
                     newLenght++;
                 }
@@ -455,7 +455,7 @@ namespace GARDEZO.Communication.HMIProtocol.Utils
                     }
 
 
-                    if (inArray[i] == (byte) DataLinkEscapeCodes.DLE && prevByte == (byte) DataLinkEscapeCodes.DLE)
+                    if (inArray[i] == (byte) SpecificCharacter.DLE && prevByte == (byte) SpecificCharacter.DLE)
                     {
                         j--;
                         prevByte = 0;
@@ -477,8 +477,8 @@ namespace GARDEZO.Communication.HMIProtocol.Utils
         public static byte[] GenerateAckMessage()
         {
             byte[] message = new byte[2];
-            message[0] = (byte) DataLinkEscapeCodes.DLE;
-            message[1] = (byte) ControlCodes.ACK;
+            message[0] = (byte) SpecificCharacter.DLE;
+            message[1] = (byte) SpecificCharacter.ACK;
 
             return message;
         }
@@ -486,8 +486,8 @@ namespace GARDEZO.Communication.HMIProtocol.Utils
         public static byte[] GenerateNakMessage()
         {
             byte[] message = new byte[2];
-            message[0] = (byte)DataLinkEscapeCodes.DLE;
-            message[1] = (byte)ControlCodes.NAK;
+            message[0] = (byte)SpecificCharacter.DLE;
+            message[1] = (byte)SpecificCharacter.NAK;
 
             return message;
         }
@@ -506,13 +506,13 @@ namespace GARDEZO.Communication.HMIProtocol.Utils
 
             Add2bitCounter(ref tmpContent);
 
-            message[0] = (byte)DataLinkEscapeCodes.DLE;
-            message[1] = (byte)ControlCodes.STX;
+            message[0] = (byte)SpecificCharacter.DLE;
+            message[1] = (byte)SpecificCharacter.STX;
             message[2] = tmpContent[0];
             message[3] = tmpContent[1];
             message[4] = tmpContent[2];
-            message[5] = (byte)DataLinkEscapeCodes.DLE;
-            message[6] = (byte)ControlCodes.ETX;
+            message[5] = (byte)SpecificCharacter.DLE;
+            message[6] = (byte)SpecificCharacter.ETX;
             message[7] = ChecksumGenerator.CalculateChecksum(tmpContent);
 
             return message;
@@ -529,12 +529,12 @@ namespace GARDEZO.Communication.HMIProtocol.Utils
             tmpContent[0] = 0x80;
             tmpContent[1] = 0x00;
 
-            message[0] = (byte)DataLinkEscapeCodes.DLE;
-            message[1] = (byte)ControlCodes.STX;
+            message[0] = (byte)SpecificCharacter.DLE;
+            message[1] = (byte)SpecificCharacter.STX;
             message[2] = 0x80;
             message[3] = 0x00;
-            message[4] = (byte)DataLinkEscapeCodes.DLE;
-            message[5] = (byte)ControlCodes.ETX;
+            message[4] = (byte)SpecificCharacter.DLE;
+            message[5] = (byte)SpecificCharacter.ETX;
             message[6] = ChecksumGenerator.CalculateChecksum(tmpContent);
 
             return message;

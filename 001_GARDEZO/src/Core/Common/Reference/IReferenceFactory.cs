@@ -21,7 +21,7 @@ namespace GARDEZO.Core.Common.Reference
         /// <summary>
         /// slot defaults to 0.
         /// </summary>
-        IReference CreateHmiIndexReference(short index, bool isSystemIndex, byte slot = 0);
+        IReference CreateHmiIndexReference(short index, bool isSystemIndex = false, byte slot = 0);
 
         IReference CreateHmiIdentifierReference(short identifier);
 

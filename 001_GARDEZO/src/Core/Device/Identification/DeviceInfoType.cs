@@ -336,6 +336,13 @@ namespace GARDEZO.Core.Device.Identification
     /// <since>1.5.0.0</since>
     VLT_StatusLine3,
     /// <since>1.5.0.0</since>
-    VLT_AlarmLine
+    VLT_AlarmLine,
+
+    NX_OptionG61,
+    NX_OptionCA7,
+    NX_OptionFD5,
+    NX_OptionFD6,
+    NX_OptionG64,
+    NX_OptionG65
   }
 }

@@ -1,6 +1,5 @@
 using GARDEZO.Core.Common.Identification;
 using GARDEZO.Core.Common.Return;
-using GARDEZO.Core.Conversion;
 using GARDEZO.Core.Platform.IO.Compression;
 using System.Collections.Generic;
 namespace GARDEZO.Core.Drive.Application

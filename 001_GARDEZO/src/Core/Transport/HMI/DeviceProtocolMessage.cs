@@ -6,7 +6,7 @@ namespace GARDEZO.Core.Transport.HMI
     /// </summary>
     public class DeviceProtocolMessage : IDeviceProtocolMessage
     {
-        public DeviceProtocolMessage(byte messageObject, byte[] data)
+        public DeviceProtocolMessage(byte messageObject, params byte[] data)
         {
             Object = messageObject;
             Data = data;

@@ -1,4 +1,3 @@
-using GARDEZO.Common.Utils.Extensions;
 using GARDEZO.Core.Datalogger;
 using GARDEZO.Core.Common.Logger;
 using GARDEZO.Core.Datalogger.Metadata;
@@ -9,7 +8,6 @@ using GARDEZO.DataTable.Vdb;
 using System;
 using System.Collections.Generic;
 using System.IO;
-using GARDEZO.Core.Common.Session;
 using GARDEZO.Core.Common.Reference;
 
 namespace GARDEZO.Device.Base.Datalogger

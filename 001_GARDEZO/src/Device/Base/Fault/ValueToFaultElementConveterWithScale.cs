@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 
 using GARDEZO.Core.Common.Fault;
-using GARDEZO.Core.Common.Device;
 
 namespace GARDEZO.Device.Base.Fault
 {

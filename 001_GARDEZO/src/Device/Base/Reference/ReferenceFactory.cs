@@ -45,7 +45,7 @@ namespace GARDEZO.Device.Base.Reference
             return new DeviceReference(powerUnit, module, variable);
         }
 
-        public IReference CreateHmiIndexReference(short index, bool isSystemIndex, byte slot = 0)
+        public IReference CreateHmiIndexReference(short index, bool isSystemIndex = false, byte slot = 0)
         {
             if (_protocol != Protocol.HMI)
                 throw new System.NotSupportedException("CreateHmiIndexReference factory method can be used only when using HMI protocol.");

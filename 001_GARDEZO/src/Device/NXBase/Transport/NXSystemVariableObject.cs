@@ -73,12 +73,9 @@ namespace GARDEZO.Device.NXBase.Transport
                 // Indices 51 and 54 carry a 16-bit value at byte 2 and a unit byte at byte 4.
                 case 51:
                 case 54:
-                    ushort ushortValue =CustomBitConverter.ToUInt16(outMessage.Data, 2, IsLittleEndian);
-                    string sValue = ushortValue.ToString();
-
                     unit = (EnergyCounterUnit)outMessage.Data[4];
 
-                    value = new NXVariableValue(IecTypes.Unsigned, IsLittleEndian, outMessage.Data, 0, sValue);
+                    value = new NXVariableValue(IecTypes.Unsigned, IsLittleEndian, outMessage.Data, 2);
                     break;
                 // Indices 24 and 56 are time counters parsed from byte 0; value stays null for
                 // them.

@@ -1,13 +1,10 @@
 using GARDEZO.Common.Utils;
 using GARDEZO.Core.Variable;
-using GARDEZO.Common.Logger;
 using GARDEZO.Core.Transport.HMI.Object;
 using GARDEZO.Core.Transport.HMI;
-using GARDEZO.Core.Common.TypeConverter.Variable;
 using System.Xml.Serialization;
 using GARDEZO.Core.Common.Monitoring;
 using GARDEZO.Core.Device;
-using GARDEZO.Common.Utils.Device;
 using GARDEZO.Core.Common.Cache;
 using GARDEZO.Core.Common.Variable;
 using GARDEZO.Core.Variable.Formatting;

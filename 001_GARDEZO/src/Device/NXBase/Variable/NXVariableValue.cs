@@ -33,7 +33,7 @@ namespace GARDEZO.Device.NXBase.Variable
         {
             // The raw value is an I/O slot number that is turned into a name such as board letter
             // plus a 1-based slot position.
-            int tmp = Convert.ToInt32(GetValueAsDouble(literal: true));
+            int tmp = Convert.ToInt32(GetValueAsDouble());
             string value = null;
             switch (number)
             {

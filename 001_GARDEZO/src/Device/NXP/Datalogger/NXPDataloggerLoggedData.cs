@@ -1,8 +1,6 @@
 using GARDEZO.Core.Datalogger;
 using GARDEZO.Core.Datalogger.Metadata;
-using GARDEZO.Core.Datalogger.SignalDatalog;
 using GARDEZO.Device.Base.Datalogger.LoggedData;
-using GARDEZO.Device.NXP.Datalogger.NCDrive;
 using GARDEZO.Device.NXP.Datalogger.Transport;
 
 namespace GARDEZO.Device.NXP.Datalogger

@@ -121,7 +121,7 @@ namespace GARDEZO.Device.NXP.Datalogger
         public override bool StopDatalogger()
         {
             byte retVal;
-            return _dataLogger.CloseConnection(out retVal) && (retVal == 0);
+            return _dataLogger.CloseConnection(out retVal, _handle) && (retVal == 0);
         }
 
         public override bool ForceTrig()
@@ -202,12 +202,12 @@ namespace GARDEZO.Device.NXP.Datalogger
         {
             var drverror = false;
             var dataloggerStatus = GetStatus();
-            if (dataloggerStatus == DataloggerStatus.MemoryError)
+            if (dataloggerStatus == Core.Datalogger.DataloggerStatus.MemoryError)
             {
                 drverror = true;
             }
             // Only WaitingTrig counts as recording; PostTrig and every other status map to Idle.
-            var mainState = dataloggerStatus == DataloggerStatus.WaitingTrig ? MainState.RecordBuffer : MainState.Idle;
+            var mainState = dataloggerStatus == Core.Datalogger.DataloggerStatus.WaitingTrig ? MainState.Running : MainState.Idle;
 
             var trigState = DataloggerStatusToTriggerState(dataloggerStatus);
 
@@ -220,21 +220,21 @@ namespace GARDEZO.Device.NXP.Datalogger
         {
             switch (dataloggerStatus)
             {
-                case DataloggerStatus.PostTrig:
+                case Core.Datalogger.DataloggerStatus.PostTrig:
                     return TriggerState.PostTrigging;
-                case DataloggerStatus.Trigged:
-                case DataloggerStatus.TriggedIncomplete:
+                case Core.Datalogger.DataloggerStatus.Trigged:
+                case Core.Datalogger.DataloggerStatus.TriggedIncomplete:
                     return TriggerState.Trigged;
-                case DataloggerStatus.WaitingTrig:
+                case Core.Datalogger.DataloggerStatus.WaitingTrig:
                     return TriggerState.Running;
-                case DataloggerStatus.Idle:
+                case Core.Datalogger.DataloggerStatus.Idle:
                     return TriggerState.Idle;
-                case DataloggerStatus.Erasing:
+                case Core.Datalogger.DataloggerStatus.Erasing:
                     return TriggerState.Erasing;
-                case DataloggerStatus.MemoryError:
-                case DataloggerStatus.FlashError:
-                case DataloggerStatus.SignalError:
-                case DataloggerStatus.SettingError:
+                case Core.Datalogger.DataloggerStatus.MemoryError:
+                case Core.Datalogger.DataloggerStatus.FlashError:
+                case Core.Datalogger.DataloggerStatus.SignalError:
+                case Core.Datalogger.DataloggerStatus.SettingError:
                     return TriggerState.Error;
                 default:
                     // no mapping to other enumeration
@@ -325,7 +325,7 @@ namespace GARDEZO.Device.NXP.Datalogger
             // queried.
             if (_dataloggerType == DataloggerType.NXLong && !_dataLogger.IsLongDataloggerSupported)
             {
-                 return DataloggerStatus.NotAvailable;
+                 return Core.Datalogger.DataloggerStatus.NotAvailable;
             }
 
             var statusWord = _dataloggerType == DataloggerType.NXDefault ? DL_StatusWordIndex : LDL_StatusWordIndex;

@@ -9,9 +9,7 @@ using GARDEZO.Device.NXP.Datalogger.Transport;
 using GARDEZO.Core.Platform.Timers;
 using GARDEZO.Core.Platform.Threading.Tasks;
 using GARDEZO.Core.Common.Logger;
-using GARDEZO.Device.NXP.Datalogger.Factory;
 using System;
-using GARDEZO.Core.Enums;
 using System.Collections.Generic;
 
 namespace GARDEZO.Device.NXP.Datalogger

@@ -1,3 +1,4 @@
+using DataloggerStatus = GARDEZO.Device.Base.Datalogger.Status.DataloggerStatus;
 using System;
 using System.IO;
 using GARDEZO.Common.Utils.Conversion;

@@ -180,8 +180,8 @@ namespace GARDEZO.Device.V100.Transport
                     Logger.ErrorWithFormat("V100TransportService ReadColumn answer data length invalid at offset {0}.", offset);
                     return false;
                 }
-                var count = CustomBitConverter.ToInt16(answer.Data, offset);
-                var byteSize = CustomBitConverter.ToInt16(answer.Data, offset + 2);
+                var count = CustomBitConverter.ToInt16(answer.Data, offset, IsLittleEndian);
+                var byteSize = CustomBitConverter.ToInt16(answer.Data, offset + 2, IsLittleEndian);
                 
                 // The block length includes its 4-byte header, so anything below 4 is malformed.
                 if (count < 4 || byteSize < 0 || answer.Data.Length < offset + count)

@@ -217,6 +217,23 @@ namespace GARDEZO.Device.V100.Transport
             return SendFileObjectMessage("Rmdir", null, (byte)FileObjectCommand.Rmdir, out status, arguments);
         }
 
+        public bool SetFileAttributes(ushort attributes, string name, out byte status)
+        {
+            var arguments = CustomBitConverter.Combine(new[]
+            {
+                CustomBitConverter.GetBytes(attributes, IsLittleEndian),
+                CustomBitConverter.GetBytes(name, true)
+            });
+            return SendFileObjectMessage("SetFileAttributes", null, (byte)FileObjectCommand.SetAttrib, out status, arguments);
+        }
+
+        public bool GetFileAttributes(string name, out byte[] attributes, out byte status)
+        {
+            var arguments = CustomBitConverter.GetBytes(name, true);
+            return SendFileObjectMessage("GetFileAttributes", null, (byte)FileObjectCommand.GetAttrib, out status,
+                out attributes, arguments, MessageType.Read);
+        }
+
         private bool SendFileObjectMessage(string name, 
                                            byte? fileHandle, 
                                            byte command, 

@@ -14,10 +14,7 @@ using GARDEZO.IoC.DeviceConnector.Core;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using GARDEZO.Core.Common.Shared;
-using GARDEZO.Core.Communication.Media.EthernetIp;
 using GARDEZO.Core.Device.Control;
-using GARDEZO.Core.Device.Diagnostics;
 using GARDEZO.Core.Variable;
 
 namespace GARDEZO.IoC.DeviceConnector.Identification

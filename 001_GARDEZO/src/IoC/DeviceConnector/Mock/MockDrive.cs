@@ -1,5 +1,4 @@
 using GARDEZO.Core.Communication.Media;
-using GARDEZO.Core.Common.CRC;
 using GARDEZO.Core.Common.Logger;
 using GARDEZO.Core.Device.Control;
 using GARDEZO.Core.Device.Identification;
@@ -9,16 +8,9 @@ using GARDEZO.Core.Platform;
 using GARDEZO.Core.Drive.Fault;
 using GARDEZO.Core.Common.Variable;
 using GARDEZO.Core.Drive;
-using GARDEZO.Device.Base.Drive.Variable;
-using GARDEZO.Communication.Transport;
-using GARDEZO.Core.Device.Event;
-using GARDEZO.Device.Base.Drive.DeviceControl;
 using GARDEZO.Device.Base.Drive;
-using GARDEZO.Device.Base.Drive.Identification;
 using GARDEZO.Core.Device;
 using GARDEZO.Core.Common.Reference;
-using GARDEZO.Device.Base.Drive.Fault;
-using GARDEZO.Device.Base.Drive.Event;
 
 namespace GARDEZO.IoC.DeviceConnector.Mock
 {

@@ -107,7 +107,7 @@ namespace GARDEZO.Platform.dotNet.Cache
             {
                 foreach (TKey key in _valuesDictionary.Keys)
                 {
-                    keyValues.Add(new GARDEZO.Core.Common.Cache.KeyValuePair<TKey, TValue>(key, _valuesDictionary[key]));
+                    keyValues.Add(new GARDEZO.Platform.dotNet.Cache.KeyValuePair<TKey, TValue>(key, _valuesDictionary[key]));
                 }
             }
 

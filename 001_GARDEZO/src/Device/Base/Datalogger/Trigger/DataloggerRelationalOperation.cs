@@ -22,7 +22,7 @@ namespace GARDEZO.Device.Base.Datalogger.Trigger
         private readonly bool _isLitteEndian;
 
         public DataloggerRelationalOperation(
-            string constant, bool constantInVisualFormat, uint datatype, OperatorType relationOperation, bool bitmaskOperation, bool onFaultOperation)
+            string constant, bool constantInVisualFormat, uint datatype, OperatorType relationOperation, bool bitmaskOperation, bool onFaultOperation = false)
         {
             _constantValue = constant;
             _constantInVisualFormat = constantInVisualFormat;

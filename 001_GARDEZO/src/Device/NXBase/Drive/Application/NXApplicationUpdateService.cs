@@ -4,8 +4,6 @@ namespace GARDEZO.Device.NXBase.Drive.Application
     using System.Collections.Generic;
     using System.Globalization;
     using System.IO;
-    using Common.Logger;
-    using Common.Return;
     using Common.Utils;
     using Core.Common.Identification;
     using Core.Common.Logger;

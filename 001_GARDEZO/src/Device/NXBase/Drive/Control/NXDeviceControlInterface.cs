@@ -1,12 +1,12 @@
 namespace GARDEZO.Device.NXBase.Drive.Control
 {
+    using FaultState = GARDEZO.Core.Device.Control.FaultState;
     using Common.Utils.Conversion;
     using Core.Common.Logger;
     using Core.Device.Control;
     using Core.Platform.Timers;
     using System;
     using Common;
-    using Core.Common.Platform.Data.Collection;
     using Core.Platform.Threading.Tasks;
     using Core.Transport.HMI;
     using Core.Transport.HMI.Object;
@@ -242,9 +242,9 @@ namespace GARDEZO.Device.NXBase.Drive.Control
                 var statusWord = Convert.ToUInt16(result[0].UnformattedValue);
                 ProcessData.StatusWord = statusWord;
 
-                ProcessData.DeviceState = (statusWord & 0x1) != 0 ? DeviceState.DcCharged : DeviceState.NotReady;
+                ProcessData.DeviceState = (statusWord & 0x1) != 0 ? DeviceState.Ready : DeviceState.NotReady;
                 ProcessData.MotorState = (statusWord & 0x2) != 0 ? MotorState.Running : MotorState.NotRunning;
-                ProcessData.MotorDirection = (statusWord & 0x4) != 0 ? MotorDirection.Left : MotorDirection.Right;
+                ProcessData.MotorDirection = (statusWord & 0x4) != 0 ? MotorDirection.CounterClockwise : MotorDirection.Clockwise;
                 ProcessData.FaultState = (statusWord & 0x8) != 0 ? FaultState.Fault : FaultState.NoFault;
                 ProcessData.AlarmState = (statusWord & 0x10) != 0 ? AlarmState.Alarm : AlarmState.NoAlarm;
             }

@@ -661,5 +661,20 @@ namespace GARDEZO.Device.NXBase.Drive.Data
             return appVars;
         }
         #endregion
+
+        public IList<IRestoreReference> GetParameterRestoreList()
+        {
+            throw new NotImplementedException();
+        }
+
+        public void StartStopParameterRestore(bool start)
+        {
+            throw new NotImplementedException();
+        }
+
+        public bool SetPassword(string password)
+        {
+            throw new NotImplementedException();
+        }
     }
 }

@@ -38,7 +38,7 @@ namespace GARDEZO.Device.NXBase.Drive.Data
         private BasicTable _languagesTable;
         private readonly bool _isLittleEndian;
 
-        private static readonly System.Text.Encoding Win1252Encoder = System.Text.CodePagesEncodingProvider.Instance.GetEncoding("windows-1252");
+        private static readonly global::System.Text.Encoding Win1252Encoder = global::System.Text.CodePagesEncodingProvider.Instance.GetEncoding("windows-1252");
 
         private string RootNode = "Root";
         private string LanguagesNode = "Languages";

@@ -7,7 +7,6 @@ using GARDEZO.Core.Common.Return;
 using GARDEZO.Core.Drive.Data;
 using GARDEZO.Core.Drive.Fault;
 using GARDEZO.Core.Transport.HMI.Object;
-using GARDEZO.Device.Base.Drive.Fault;
 using GARDEZO.Device.Base.Fault.Struct;
 
 namespace GARDEZO.Device.NXBase.Drive.Fault

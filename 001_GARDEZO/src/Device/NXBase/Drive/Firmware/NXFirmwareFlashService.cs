@@ -44,7 +44,7 @@ namespace GARDEZO.Device.NXBase.Drive.Firmware
             _hmiConnection = hmiConnection;
             // A drive that is not online at construction skips the identification and motor checks
             // and the initial reset later on.
-            if (_hmiConnection.ProtocolState != ProtocolState.Online)
+            if (_hmiConnection.ProtocolState != ProtocolState.Connected)
             {
                 _driveState = DriveState.NoInitialHMIConnection;
             }

@@ -7,7 +7,6 @@ using GARDEZO.Core.Common.Identification;
 using GARDEZO.Core.Common.Logger;
 using GARDEZO.Core.Common.Reference;
 using GARDEZO.Core.Device.Identification;
-using GARDEZO.Core.General;
 using GARDEZO.Core.Transport.HMI.Object;
 using GARDEZO.Core.Variable;
 using GARDEZO.Device.Base.Identification;
@@ -326,7 +325,7 @@ namespace GARDEZO.Device.NXBase.Drive.Identification
 
                 if (pUnit != null)
                 {
-                    data.Add(new DriveInfo(DeviceInfoType.NX_PowerUnitExtraDataRevision, pUnit.ExtraDataRev.ToString()));
+                    data.Add(new DriveInfo(DeviceInfoType.NX_PowerUnitExtraDataRev, pUnit.ExtraDataRev.ToString()));
                     // FI STAR card may contain drive serial number in its ExtraData
                     if (pUnit.ExtraDataRev >= 7)
                     {
@@ -552,70 +551,70 @@ namespace GARDEZO.Device.NXBase.Drive.Identification
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application1_ParameterRevision, app.Parameter_Revision.ToString()));
                         // Firmware revision is zero-padded to two digits, e.g. version 3 revision
                         // 7 gives "3.07".
-                        data.Add(new DriveInfo(DeviceInfoType.NX_Application1_FirmwareRevision, $"{app.FwVars_Version}.{app.FwVars_Revision.ToString("00")}"));
+                        data.Add(new DriveInfo(DeviceInfoType.NX_Application1_FwVarsVersion, $"{app.FwVars_Version}.{app.FwVars_Revision.ToString("00")}"));
                         break;
                     case 2:
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application2_Application_Name, app.Name));
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application2_Id, app.Id));
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application2_ApplicationRevision, app.Application_Revision.ToString("D2")));
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application2_ParameterRevision, app.Parameter_Revision.ToString()));
-                        data.Add(new DriveInfo(DeviceInfoType.NX_Application2_FirmwareRevision, $"{app.FwVars_Version}.{app.FwVars_Revision.ToString("00")}"));
+                        data.Add(new DriveInfo(DeviceInfoType.NX_Application2_FwVarsVersion, $"{app.FwVars_Version}.{app.FwVars_Revision.ToString("00")}"));
                         break;
                     case 3:
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application3_Application_Name, app.Name));
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application3_Id, app.Id));
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application3_ApplicationRevision, app.Application_Revision.ToString("D2")));
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application3_ParameterRevision, app.Parameter_Revision.ToString()));
-                        data.Add(new DriveInfo(DeviceInfoType.NX_Application3_FirmwareRevision, $"{app.FwVars_Version}.{app.FwVars_Revision.ToString("00")}"));
+                        data.Add(new DriveInfo(DeviceInfoType.NX_Application3_FwVarsVersion, $"{app.FwVars_Version}.{app.FwVars_Revision.ToString("00")}"));
                         break;
                     case 4:
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application4_Application_Name, app.Name));
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application4_Id, app.Id));
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application4_ApplicationRevision, app.Application_Revision.ToString("D2")));
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application4_ParameterRevision, app.Parameter_Revision.ToString()));
-                        data.Add(new DriveInfo(DeviceInfoType.NX_Application4_FirmwareRevision, $"{app.FwVars_Version}.{app.FwVars_Revision.ToString("00")}"));
+                        data.Add(new DriveInfo(DeviceInfoType.NX_Application4_FwVarsVersion, $"{app.FwVars_Version}.{app.FwVars_Revision.ToString("00")}"));
                         break;
                     case 5:
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application5_Application_Name, app.Name));
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application5_Id, app.Id));
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application5_ApplicationRevision, app.Application_Revision.ToString("D2")));
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application5_ParameterRevision, app.Parameter_Revision.ToString()));
-                        data.Add(new DriveInfo(DeviceInfoType.NX_Application5_FirmwareRevision, $"{app.FwVars_Version}.{app.FwVars_Revision.ToString("00")}"));
+                        data.Add(new DriveInfo(DeviceInfoType.NX_Application5_FwVarsVersion, $"{app.FwVars_Version}.{app.FwVars_Revision.ToString("00")}"));
                         break;
                     case 6:
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application6_Application_Name, app.Name));
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application6_Id, app.Id));
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application6_ApplicationRevision, app.Application_Revision.ToString("D2")));
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application6_ParameterRevision, app.Parameter_Revision.ToString()));
-                        data.Add(new DriveInfo(DeviceInfoType.NX_Application6_FirmwareRevision, $"{app.FwVars_Version}.{app.FwVars_Revision.ToString("00")}"));
+                        data.Add(new DriveInfo(DeviceInfoType.NX_Application6_FwVarsVersion, $"{app.FwVars_Version}.{app.FwVars_Revision.ToString("00")}"));
                         break;
                     case 7:
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application7_Application_Name, app.Name));
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application7_Id, app.Id));
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application7_ApplicationRevision, app.Application_Revision.ToString("D2")));
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application7_ParameterRevision, app.Parameter_Revision.ToString()));
-                        data.Add(new DriveInfo(DeviceInfoType.NX_Application7_FirmwareRevision, $"{app.FwVars_Version}.{app.FwVars_Revision.ToString("00")}"));
+                        data.Add(new DriveInfo(DeviceInfoType.NX_Application7_FwVarsVersion, $"{app.FwVars_Version}.{app.FwVars_Revision.ToString("00")}"));
                         break;
                     case 8:
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application8_Application_Name, app.Name));
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application8_Id, app.Id));
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application8_ApplicationRevision, app.Application_Revision.ToString("D2")));
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application8_ParameterRevision, app.Parameter_Revision.ToString()));
-                        data.Add(new DriveInfo(DeviceInfoType.NX_Application8_FirmwareRevision, $"{app.FwVars_Version}.{app.FwVars_Revision.ToString("00")}"));
+                        data.Add(new DriveInfo(DeviceInfoType.NX_Application8_FwVarsVersion, $"{app.FwVars_Version}.{app.FwVars_Revision.ToString("00")}"));
                         break;
                     case 9:
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application9_Application_Name, app.Name));
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application9_Id, app.Id));
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application9_ApplicationRevision, app.Application_Revision.ToString("D2")));
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application9_ParameterRevision, app.Parameter_Revision.ToString()));
-                        data.Add(new DriveInfo(DeviceInfoType.NX_Application9_FirmwareRevision, $"{app.FwVars_Version}.{app.FwVars_Revision.ToString("00")}"));
+                        data.Add(new DriveInfo(DeviceInfoType.NX_Application9_FwVarsVersion, $"{app.FwVars_Version}.{app.FwVars_Revision.ToString("00")}"));
                         break;
                     case 10:
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application10_Application_Name, app.Name));
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application10_Id, app.Id));
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application10_ApplicationRevision, app.Application_Revision.ToString("D2")));
                         data.Add(new DriveInfo(DeviceInfoType.NX_Application10_ParameterRevision, app.Parameter_Revision.ToString()));
-                        data.Add(new DriveInfo(DeviceInfoType.NX_Application10_FirmwareRevision, $"{app.FwVars_Version}.{app.FwVars_Revision.ToString("00")}"));
+                        data.Add(new DriveInfo(DeviceInfoType.NX_Application10_FwVarsVersion, $"{app.FwVars_Version}.{app.FwVars_Revision.ToString("00")}"));
                         break;
 
                 }
@@ -644,7 +643,7 @@ namespace GARDEZO.Device.NXBase.Drive.Identification
                 {
                     data.Add(new DriveInfo(DeviceInfoType.NX_OPDayCounter, $"{counter.Days} d"));
                 }
-                data.Add(new DriveInfo(DeviceInfoType.NX_OPTimeCounter, $"{counter.Hours.ToString("00")}:{counter.Minutes.ToString("00")}:{counter.Seconds.ToString("00")}"));
+                data.Add(new DriveInfo(DeviceInfoType.NX_OPHourCounter, $"{counter.Hours.ToString("00")}:{counter.Minutes.ToString("00")}:{counter.Seconds.ToString("00")}"));
             }
         }
 

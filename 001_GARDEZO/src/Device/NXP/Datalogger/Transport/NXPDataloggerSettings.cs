@@ -48,7 +48,7 @@ namespace GARDEZO.Device.NXP.Datalogger.Transport
 
                 var reference = _referenceFactory.CreateHmiIndexReference(NXReferenceConverter.ConvertReference(refIndex));
                 var type = CustomBitConverter.ToByte(ar, Offset + 0x24 + i, IsLittleEndian);
-                result.Add(new NXPDataLoggerSignal(type, reference, (attributes >> (i + 0x08) & 0x01) == 1, (attributes >> i & 0x01) == 0x01 ? SignalCategoryType.FilteredSignalIndex : SignalCategoryType.FilteredSignalParameterId));
+                result.Add(new NXPDataLoggerSignal(type, reference, (attributes >> (i + 0x08) & 0x01) == 1, (attributes >> i & 0x01) == 0x01 ? SignalCategoryType.Index : SignalCategoryType.ID));
             }
 
             if (Version <= 0x40 || Type == DataloggerType.NXLong)
@@ -67,7 +67,7 @@ namespace GARDEZO.Device.NXP.Datalogger.Transport
                     
                     var reference = _referenceFactory.CreateHmiIndexReference(NXReferenceConverter.ConvertReference(refIndex));
                     var type = CustomBitConverter.ToByte(ar, Offset + offset + j, IsLittleEndian);
-                    result.Add(new NXPDataLoggerSignal(type, reference, (attributes >> (j + 0x08) & 0x01) == 1, (attributes >> j & 0x01) == 0x01 ? SignalCategoryType.FilteredSignalIndex : SignalCategoryType.FilteredSignalParameterId));
+                    result.Add(new NXPDataLoggerSignal(type, reference, (attributes >> (j + 0x08) & 0x01) == 1, (attributes >> j & 0x01) == 0x01 ? SignalCategoryType.Index : SignalCategoryType.ID));
                 }
             }
 

@@ -1,3 +1,4 @@
+using FaultState = GARDEZO.Core.Device.Control.FaultState;
 #region
 
 using System;
@@ -287,8 +288,8 @@ namespace GARDEZO.Device.V100.Drive.Control
                 _processData.StatusWord = statusWord;
                 _processData.ActualSpeedInReferenceUnits = CustomBitConverter.ToReal4(data, 4, false);
                 _processData.DeviceState = ((statusWord & 0x0001) != 0) ? DeviceState.Ready : DeviceState.NotReady;
-                _processData.MotorState = ((statusWord & 0x0002) != 0) ? MotorState.Running : MotorState.Stopped;
-                _processData.MotorDirection = ((statusWord & 0x0004) != 0) ? MotorDirection.Reverse : MotorDirection.Forward;
+                _processData.MotorState = ((statusWord & 0x0002) != 0) ? MotorState.Running : MotorState.NotRunning;
+                _processData.MotorDirection = ((statusWord & 0x0004) != 0) ? MotorDirection.CounterClockwise : MotorDirection.Clockwise;
                 _processData.FaultState = ((statusWord & 0x0008) != 0) ? FaultState.Fault : FaultState.NoFault;
                 _processData.AlarmState = ((statusWord & 0x0010) != 0) ? AlarmState.Alarm : AlarmState.NoAlarm;
                 var fieldBusPcControl = false;

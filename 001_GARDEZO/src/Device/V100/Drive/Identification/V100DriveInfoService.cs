@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using GARDEZO.Core.Common.Identification;
-using GARDEZO.Core.Common.Language;
 using GARDEZO.Core.Common.Logger;
 using GARDEZO.Core.Common.Reference;
 using GARDEZO.Core.Common.Return;
 using GARDEZO.Core.Common.Variable;
 using GARDEZO.Core.DataTable;
-using GARDEZO.Core.Data.Language;
 using GARDEZO.Core.Device.Identification;
 using GARDEZO.Core.Platform.Data.DataTable;
 using GARDEZO.Core.Transport.HMI.Object;

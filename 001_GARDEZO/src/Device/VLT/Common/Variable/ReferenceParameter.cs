@@ -1,7 +1,6 @@
 using GARDEZO.Core.Common.Reference;
 using GARDEZO.Core.Common.Return;
 using GARDEZO.Core.Common.Variable;
-using GARDEZO.Core.Transport.DDCP.Constants;
 using GARDEZO.Core.Variable;
 
 namespace GARDEZO.Device.VLT.Common.Variable

@@ -211,7 +211,7 @@ namespace GARDEZO.Device.VLT.DDCP.Variable
                 _isLittleEndian,
                 parameterReadResponse.MessageData,
                 size: size,
-                memValue: memValue
+                name: memValue
                 );
         }
 

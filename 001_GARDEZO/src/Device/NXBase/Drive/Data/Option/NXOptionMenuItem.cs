@@ -1,7 +1,5 @@
 namespace GARDEZO.Device.NXBase.Drive.Data.Option
 {
-    using Common.Reference;
-    using Common.Variable;
     using Core.Common.Reference;
     using Core.Common.Variable;
     using Core.Drive.Data;

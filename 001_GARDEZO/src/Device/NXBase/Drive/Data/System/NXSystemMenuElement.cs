@@ -1,6 +1,5 @@
 using GARDEZO.Core.Common.Reference;
 using GARDEZO.Core.Drive.Data;
-using GARDEZO.Core.Platform.Core.Template;
 using GARDEZO.Core.Platform.Data.DataTable;
 using GARDEZO.Core.Variable;
 using GARDEZO.Device.NXBase.Drive.Data.Base;

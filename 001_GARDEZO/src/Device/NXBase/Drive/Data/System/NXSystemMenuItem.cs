@@ -1,8 +1,6 @@
 namespace GARDEZO.Device.NXBase.Drive.Data.System
 {
-    using Common.Reference;
     using Common.Utils.Conversion;
-    using Common.Variable;
     using Core.Common.Reference;
     using Core.Common.Variable;
     using Core.Device.Identification;

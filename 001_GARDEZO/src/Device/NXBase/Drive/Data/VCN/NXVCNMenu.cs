@@ -4,14 +4,12 @@ using GARDEZO.Core.Common.Reference;
 using GARDEZO.Core.Common.Return;
 using GARDEZO.Core.Common.Variable;
 using GARDEZO.Core.Drive.Data;
-using GARDEZO.Core.Platform.Core.Template;
 using GARDEZO.Core.Platform.Data.DataTable;
 using GARDEZO.Core.Variable;
 using GARDEZO.Core.Variable.Formatting;
 
 using GARDEZO.Common.Utils.Conversion;
 using GARDEZO.Device.NXBase.Drive.Data.Base;
-using GARDEZO.Device.NXBase.Reference;
 using GARDEZO.Device.NXBase.Variable;
 
 namespace GARDEZO.Device.NXBase.Drive.Data.VCN

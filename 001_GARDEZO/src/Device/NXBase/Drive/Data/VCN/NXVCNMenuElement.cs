@@ -3,13 +3,11 @@ using System.Linq;
 using GARDEZO.Core.Common.Reference;
 using GARDEZO.Core.Common.Variable;
 using GARDEZO.Core.Drive.Data;
-using GARDEZO.Core.Platform.Core.Template;
 using GARDEZO.Core.Platform.Data.DataTable;
 using GARDEZO.Core.Variable;
 using GARDEZO.Core.Variable.Formatting;
 using GARDEZO.Device.NXBase.Drive.Data.Base;
 using GARDEZO.Device.NXBase.Variable;
-using GARDEZO.Device.NXBase.Reference;
 using GARDEZO.Core.Common.Return;
 using GARDEZO.Common.Utils.Conversion;
 

@@ -2,7 +2,6 @@ using System;
 using GARDEZO.Core.Common.Reference;
 using GARDEZO.Core.Common.Variable;
 using GARDEZO.Core.Drive.Data;
-using GARDEZO.Core.Platform.Core.Template;
 using GARDEZO.Core.Platform.Data.DataTable;
 using GARDEZO.Core.Variable;
 using GARDEZO.Device.NXBase.Drive.Data.Base;

@@ -295,7 +295,7 @@ namespace GARDEZO.Device.VLT.DDCP.Drive.Control
             }
 
             // Start is done by pressing a keypad key: Hand for local start, Auto for remote.
-            _ddcpDriveControlService.SendKeyboadPress(handsOn ? Keys.HandKey : Keys.AutoKey);
+            _ddcpDriveControlService.SendKeyboadPress(handsOn ? Keys.HandOnKeyboardBit : Keys.AutoOnKeyboardBit);
         }
 
         /// <summary>
@@ -379,7 +379,7 @@ namespace GARDEZO.Device.VLT.DDCP.Drive.Control
             {
                 ActualSpeedInReferenceUnits = actualSpeed / (double)SpeedReferenceFactor,
                 MotorDirection = clockwise ? MotorDirection.Clockwise : MotorDirection.CounterClockwise,
-                MotorState = controlState != ControlState.Off ? MotorState.Running : MotorState.Off,
+                MotorState = controlState != ControlState.Off ? MotorState.Running : MotorState.NotRunning,
                 ControlState = controlState,
                 ControlPlace = controlPlace
             };

@@ -4,15 +4,12 @@ using GARDEZO.Common.Utils.Conversion;
 using GARDEZO.Core.Common.Reference;
 using GARDEZO.Core.Common.Variable;
 using GARDEZO.Core.Device.Control;
-using GARDEZO.Core.Device.Data;
 using GARDEZO.Core.Drive.Data;
-using GARDEZO.Core.Export.Sections.TextFields;
 using GARDEZO.Core.Common.Logger;
 using GARDEZO.Core.Platform.Threading.Tasks;
 using GARDEZO.Core.Transport.DDCP;
 using GARDEZO.Core.Transport.DDCP.DataModel;
 using GARDEZO.Core.Transport.DDCP.Language;
-using GARDEZO.Core.Transport.DDCP.Parameter;
 using GARDEZO.Core.Variable;
 using GARDEZO.Core.Variable.Formatting;
 using MenuItemType = GARDEZO.Core.Drive.Data.MenuItemType;
@@ -330,7 +327,7 @@ namespace GARDEZO.Device.VLT.DDCP.Drive.Data
                 {
                     return _staticParameterAttributes.OctetSeparator;
                 }
-                else if (_staticParameterAttributes.DisplayFormat != DisplayFormat.NoFormat)
+                else if (_staticParameterAttributes.DisplayFormat != DisplayFormat.Decimal)
                 {
                     return ConvertDisplayFormat(_staticParameterAttributes.DisplayFormat);
                 }

@@ -1,4 +1,4 @@
-using GARDEZO.Core.Device.Data;
+using IMenuElement = GARDEZO.Core.Drive.Data.IMenuElement;
 using GARDEZO.Core.Drive.Data;
 using GARDEZO.Core.Transport.DDCP.DataModel;
 using GARDEZO.Core.Transport.DDCP.Language;

@@ -167,7 +167,7 @@ namespace GARDEZO.Device.VLT.FC.Drive.Control
 				processData.ActualSpeedInReferenceUnits = speedPercent;
 
 				// Zero speed counts as forward.
-				processData.MotorDirection = _speedRPM >= 0 ? MotorDirection.Forward : MotorDirection.Reverse;
+				processData.MotorDirection = _speedRPM >= 0 ? MotorDirection.Clockwise : MotorDirection.CounterClockwise;
 				processData.MotorState = Math.Abs(_speedRPM) != 0 ? MotorState.Running : MotorState.NotRunning;
 			}
 

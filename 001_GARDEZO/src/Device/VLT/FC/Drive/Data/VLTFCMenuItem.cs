@@ -77,8 +77,8 @@ namespace GARDEZO.Device.VLT.FC.Drive.Data
 			Text = menuItem.Text;
 			HelpText = menuItem.HelpText;
 			Attributes = Attributes.None;
-			Type = menuItem.IsReadOnly ? MenuItemType.ReadOnly : MenuItemType.Read;
-			ValueType = FcTypeConverter.IsStringType((ushort)menuItem.DataType) ? MenuItemValueType.String : MenuItemValueType.Values;
+			Type = menuItem.IsReadOnly ? MenuItemType.ReadOnlyParameter : MenuItemType.Parameter;
+			ValueType = FcTypeConverter.IsStringType((ushort)menuItem.DataType) ? MenuItemValueType.String : MenuItemValueType.Numeric;
 			Min = new VLTFCVariableValue { ValueAsString = menuItem.LowerLimit };
 			Max = new VLTFCVariableValue { ValueAsString = menuItem.UpperLimit };
 			Default = new VLTFCVariableValue { ValueAsString = menuItem.Default };

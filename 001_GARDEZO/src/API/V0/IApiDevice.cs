@@ -1,0 +1,9 @@
+namespace GARDEZO.API.V0
+{
+    /// <summary>
+    ///     Marks the drive agnostic device of the API.
+    /// </summary>
+    public interface IApiDevice
+    {
+    }
+}

@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using GARDEZO.API.Common;
+using GARDEZO.Communication.DDCP.Transport;
+using GARDEZO.Core.Communication.Media;
+using GARDEZO.Core.Transport.DDCP;
+using Xunit;
+
+namespace GARDEZO.Tests.Communication
+{
+    /// <summary>
+    /// The DDCP transport checks the CRC byte of every telegram it receives.
+    /// </summary>
+    public class DdcpTelegramTests
+    {
+        private sealed class LoopChannel : IMessageChannel
+        {
+            public readonly List<byte[]> Sent = new List<byte[]>();
+            public void Transmit(byte[] message) => Sent.Add(message);
+            public void Receive(byte[] message) => DataReceived?.Invoke(this, message);
+            public string Name => "loop";
+            public string ShortName => "loop";
+            public event DataReceived DataReceived;
+        }
+
+        [Fact]
+        public void TelegramWithCorruptedCrcIsRejectedAndTheRequestResent()
+        {
+            var channel = new LoopChannel();
+            var protocol = new DDCPAsyncProtocol(channel, new LoggerMock());
+            var received = new List<IDDCPTelegram>();
+            protocol.TelegramReceived += (sender, telegram) => received.Add(telegram);
+
+            var request = new DDCPTelegram(null, 0, 2) { MessageType = (byte)DDCPMessageTypes.ReadParamValue, MessageData = new byte[] { 0x01, 0x02 } };
+            protocol.Transmit(request);
+            var reply = (byte[])channel.Sent[0].Clone();
+
+            reply[reply.Length - 1] ^= 0xFF;
+            channel.Receive(reply);
+            Assert.Empty(received);
+            Assert.Equal(2, channel.Sent.Count);
+
+            reply[reply.Length - 1] ^= 0xFF;
+            channel.Receive(reply);
+            Assert.Single(received);
+            Assert.Equal(new byte[] { 0x01, 0x02 }, received[0].MessageData);
+        }
+    }
+}
