@@ -53,7 +53,7 @@ namespace WLCP.Adapter.Device.GARDEZO
             // LongRunning keeps the blocking connect off the shared thread pool.
             return await Task.Factory.StartNew<IDevice>(() =>
             {
-                return new VLT.Device(API1.DeviceConnector.ConnectToDevice(address, TransportLayer.SerialRS232, 0, 0, 0, false,
+                return new VLT.Device(API1.DeviceConnector.ConnectToDevice(address, TransportLayer.DdcpOverTcp, 0, 0, 0, false,
                     new ProtocolSettings(30000u, 10000u, 200u, 5, 1u, 10u, 512u, 512u, 32u)),
                     _loggerFactory.Create($"FC302({address})", _debugLoggingEnabled), _xmlParser, _container);
             }, TaskCreationOptions.LongRunning);

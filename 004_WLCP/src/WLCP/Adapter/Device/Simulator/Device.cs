@@ -551,22 +551,22 @@ namespace WLCP.Adapter.Device.Simulator
                 new MetaData()
                 {
                     Value = "some time",
-                    Type = MetaDataType.Time
+                    Type = MetaDataType.timestamp
                 },
                 new MetaData()
                 {
                     Value = "DEMO",
-                    Type = MetaDataType.Model
+                    Type = MetaDataType.device_type
                 },
                  new MetaData()
                 {
                     Value = name,
-                    Type = MetaDataType.Name
+                    Type = MetaDataType.name
                 },
                  new MetaData()
                 {
                     Value = "DEMO",
-                    Type = MetaDataType.DeviceSerialNumber
+                    Type = MetaDataType.product_serial_number
                 }
             };
         }
@@ -884,9 +884,85 @@ namespace WLCP.Adapter.Device.Simulator
             return Task.FromResult(this.Mode);
         }
 
+        public Task<IWizardStartStopResult> StartWizardAsync(CancellationToken token)
+        {
+            return Task.FromResult(new MockWizardStartStopResult() as IWizardStartStopResult);
+        }
+
         public Task<IWizardStartStopResult> StopWizardAsync(CancellationToken token)
         {
             return Task.FromResult(new MockWizardStartStopResult() as IWizardStartStopResult);
+        }
+
+        /// <summary>
+        /// The simulated drive has no wizard pages, so there is no page to describe or move between.
+        /// </summary>
+        public Task<IWizardPageDescription> GetWizardPageDescriptionAsync(CancellationToken token)
+        {
+            return Task.FromResult<IWizardPageDescription>(null);
+        }
+
+        public Task<bool> ChangeWizardScreenAsync(IWizardPageDescription pageDescription, CancellationToken token, int sleep = 0)
+        {
+            return Task.FromResult(false);
+        }
+
+        public Task<bool> ChangeWizardToPreviousScreenAsync(CancellationToken token)
+        {
+            return Task.FromResult(false);
+        }
+
+        public Task<bool> ChangeWizardParameterValueAsync(int value, CancellationToken token, byte parameterIndex = 1, ushort? arrayIndex = 0, bool isArrayParameter = false)
+        {
+            return Task.FromResult(false);
+        }
+
+        /// <summary>
+        /// The simulated menus have no password, so any password opens them.
+        /// </summary>
+        public Task<bool> SetMenuPasswordAsync(string password)
+        {
+            return Task.FromResult(true);
+        }
+
+        /// <summary>
+        /// The simulated drive holds no connection, so there is nothing to release.
+        /// </summary>
+        public Task DisposeDevice(IDevice device)
+        {
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// The simulated drive is an FC302 (Fc302Mock).
+        /// </summary>
+        public Task<string> GetDeviceFCType(CancellationToken token)
+        {
+            return Task.FromResult("FC302");
+        }
+
+        /// <summary>
+        /// The simulated drive and LCP report no firmware version, so they are never out of date,
+        /// and no newer version is known for them.
+        /// </summary>
+        public Task<bool> IsDriveVersionIncompatible(CancellationToken token)
+        {
+            return Task.FromResult(false);
+        }
+
+        public Task<bool> IsLCPVersionIncompatibleAsync(CancellationToken token)
+        {
+            return Task.FromResult(false);
+        }
+
+        public Task<Version> GetLatestDriveVersionAsync(CancellationToken token)
+        {
+            return Task.FromResult<Version>(null);
+        }
+
+        public Version GetLatestLCPVersion()
+        {
+            return null;
         }
 
         public async Task<string> GetDriveFirmwareVersionAsync(CancellationToken token)

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using GARDEZO.Core.Common.Fault;
 using GARDEZO.Core.Platform.Data.Collection;
-using VALBETO.Core.Device;
+using WLCP.Core.Device;
 
-namespace VALBETO.Adapter.Device.GARDEZO.Welvovia
+namespace WLCP.Adapter.Device.GARDEZO.Welvovia
 {
     /// <summary>
     /// Wraps one fault record from the drive library and reads every field from it on each access,

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Globalization;
 using GARDEZO.Core.Common.Fault;
 using GARDEZO.Core.Platform.Data.Collection;
-using VALBETO.Core.Device;
+using WLCP.Core.Device;
 
-namespace VALBETO.Adapter.Device.GARDEZO.Welvovia
+namespace WLCP.Adapter.Device.GARDEZO.Welvovia
 {
     /// <summary>
     /// Wraps one detail entry of a fault record and reads its fields on demand.

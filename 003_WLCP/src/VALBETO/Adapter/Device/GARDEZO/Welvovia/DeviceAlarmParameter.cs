@@ -1,6 +1,6 @@
-using VALBETO.Core.Device;
+using WLCP.Core.Device;
 
-namespace VALBETO.Adapter.Device.GARDEZO.Welvovia
+namespace WLCP.Adapter.Device.GARDEZO.Welvovia
 {
     /// <summary>
     /// Plain holder whose values are set only from inside this assembly; it does no conversion or

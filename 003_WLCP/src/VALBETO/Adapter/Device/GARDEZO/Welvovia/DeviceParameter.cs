@@ -1,12 +1,12 @@
 using System.Collections.Generic;
-using VALBETO.Core.Device;
-using VALBETO.Adapter.Device.GARDEZO.Base;
-using VALBETO.Adapter.Device.Simulator;
-using VALBETO.Core.XmlParser;
+using WLCP.Core.Device;
+using WLCP.Adapter.Device.GARDEZO.Base;
+using WLCP.Adapter.Device.Simulator;
+using WLCP.Core.XmlParser;
 using GARDEZO.Core.Drive.Data;
 using GARDEZO.Core.Platform.Data.Collection;
 
-namespace VALBETO.Adapter.Device.GARDEZO.Welvovia
+namespace WLCP.Adapter.Device.GARDEZO.Welvovia
 {
     /// <summary>
     /// Copies a menu item's descriptive fields into the generic parameter model once, at
@@ -31,18 +31,18 @@ namespace VALBETO.Adapter.Device.GARDEZO.Welvovia
             
             switch (Item.ValueType)
             {
-                case MenuItemValueType.Discrete:
+                case MenuItemValueType.ChoiceList:
                     Type = ParameterType.Discrete;
                     break;
-                case MenuItemValueType.Continuous:
+                case MenuItemValueType.Numeric:
                     Type = ParameterType.Continuous;
                     break;
-                case MenuItemValueType.IdMap:
-                    // An IdMap item maps to Id only when its data type is 10; any other data type
+                case MenuItemValueType.String:
+                    // A string item maps to Id only when its data type is 10; any other data type
                     // gives None.
                     Type = Item.DataType == 10 ? ParameterType.Id : ParameterType.None;
                     break;
-                case MenuItemValueType.Reference:
+                case MenuItemValueType.Custom:
                     switch (Item.DataType)
                     {
                         case 50:
@@ -68,8 +68,8 @@ namespace VALBETO.Adapter.Device.GARDEZO.Welvovia
 
             IsArray = Item.Value.Count>0;
 
-            // Any item whose type is not IO is read-only, whatever its value type is.
-            if (Item.Type != MenuItemType.IO)
+            // Any item whose type is not a writable parameter is read-only, whatever its value type is.
+            if (Item.Type != MenuItemType.Parameter)
             {
                 IsReadOnly = true;
             }
@@ -78,7 +78,7 @@ namespace VALBETO.Adapter.Device.GARDEZO.Welvovia
             Min = Item.GetFormattedValue(MenuItemProperty.Min);
             Max = Item.GetFormattedValue(MenuItemProperty.Max);
 
-            Value = new DeviceParameterValue(Item, Item.Value, Type, Item.Text, _parser);
+            Value = new Base.DeviceParameterValue(Item, Item.Value, Type, Item.Text, _parser);
 
             // Items without a choice list return here, so ValueOptions stays null rather than
             // empty.

@@ -18,6 +18,7 @@ using WLCP.Core.Device.Backup;
 using WLCP.Core.Helpers;
 using WLCP.Core.Logger;
 using WLCP.Core.XmlParser;
+using MenuType = WLCP.Core.Device.MenuType;
 
 namespace WLCP.Adapter.Device.GARDEZO.Base
 {
@@ -284,11 +285,11 @@ namespace WLCP.Adapter.Device.GARDEZO.Base
       {
         result++;
       }
-      else if (Connection.Connection.DataLinkState == DataLinkState.NoLink)
+      else if (Connection.Connection.DataLinkState == DataLinkState.Disconnected)
       {
         result++;
       }
-      else if (Connection.Connection.ProtocolState == ProtocolState.Offline)
+      else if (Connection.Connection.ProtocolState == ProtocolState.Disconnected)
       {
         result++;
       }
@@ -348,9 +349,9 @@ namespace WLCP.Adapter.Device.GARDEZO.Base
 
       try
       {
-        // A drive that reports no alarm-log support is treated as having no alarms. AlarmState is
+        // A drive that reports an empty alarm line is treated as having no alarms. AlarmState is
         // raised on every such check.
-        if (string.IsNullOrEmpty(Connection.DeviceInfo.GetAllInfos().FirstOrDefault(info => info.Type == DeviceInfoIndexType.WorksWithAlarmLog)?.Value))
+        if (string.IsNullOrEmpty(Connection.DeviceInfo.GetAllInfos().FirstOrDefault(info => info.Type == DeviceInfoType.VLT_AlarmLine)?.Value))
         {
           HasActiveAlarm = false;
           HasActiveWarning = false;
@@ -426,7 +427,7 @@ namespace WLCP.Adapter.Device.GARDEZO.Base
 
           try
           {
-            var drive = Connection.VariableService.GetVariableValue(new DeviceReference(0xC12));
+            var drive = Connection.VariableService.GetVariableValue(new DeviceReference((ushort)0xC12));
 
             if (drive.Ok)
             {
@@ -671,17 +672,9 @@ namespace WLCP.Adapter.Device.GARDEZO.Base
 
           motorSpeedSettings.ActualSpeed = data.ActualSpeedInReferenceUnits;
           motorSpeedSettings.SpeedReference = Connection.DeviceControl.SpeedReference;
-          switch (data.ControlState)
+          switch (data.MotorState)
           {
-            case global::GARDEZO.Core.Device.Control.ControlState.Stopping:
-              motorSpeedSettings.ControlState = WLCP.Core.Device.ControlState.Stopping;
-              break;
-
-            case global::GARDEZO.Core.Device.Control.ControlState.Starting:
-              motorSpeedSettings.ControlState = WLCP.Core.Device.ControlState.Starting;
-              break;
-
-            case global::GARDEZO.Core.Device.Control.ControlState.Running:
+            case global::GARDEZO.Core.Device.Control.MotorState.Running:
               motorSpeedSettings.ControlState = WLCP.Core.Device.ControlState.Running;
               break;
 
@@ -721,9 +714,9 @@ namespace WLCP.Adapter.Device.GARDEZO.Base
       {
         switch (data.MotorDirection)
         {
-          case global::GARDEZO.Core.Device.Control.MotorDirection.Forward:
+          case global::GARDEZO.Core.Device.Control.MotorDirection.Clockwise:
             return MotorDirection.Forward;
-          case global::GARDEZO.Core.Device.Control.MotorDirection.Reverse:
+          case global::GARDEZO.Core.Device.Control.MotorDirection.CounterClockwise:
             return MotorDirection.Reverse;
           default:
             return MotorDirection.None;
@@ -774,7 +767,7 @@ namespace WLCP.Adapter.Device.GARDEZO.Base
           var data = new byte[] { 1 };
           var value = Connection.VariableService.CreateVariableValue(68, null, 0, data.Length);
           value.ValueAsBinary = data;
-          var status = Connection.VariableService.SetVariableValue(new DeviceReference(50), value);
+          var status = Connection.VariableService.SetVariableValue(new DeviceReference((ushort)50), value);
           // Error code 0x11 from this write is taken to mean the motor is spinning. If the write
           // throws, the answer is also spinning.
           return status.ErrorCode == 0x11;
@@ -818,7 +811,7 @@ namespace WLCP.Adapter.Device.GARDEZO.Base
     {
       try
       {
-        var activeSetup = Connection.VariableService.GetVariableValue(new DeviceReference(0xF));
+        var activeSetup = Connection.VariableService.GetVariableValue(new DeviceReference((ushort)0xF));
         return activeSetup.Value.ValueAsString;
       }
       catch (Exception ex)
@@ -832,7 +825,7 @@ namespace WLCP.Adapter.Device.GARDEZO.Base
     {
       try
       {
-        var localModeUnit = Connection.VariableService.GetVariableValue(new DeviceReference(0x5));
+        var localModeUnit = Connection.VariableService.GetVariableValue(new DeviceReference((ushort)0x5));
         return localModeUnit.Value.ValueAsString;
       }
       catch (Exception ex)
@@ -846,7 +839,7 @@ namespace WLCP.Adapter.Device.GARDEZO.Base
     {
       try
       {
-        var referenceSite = Connection.VariableService.GetVariableValue(new DeviceReference(0x139));
+        var referenceSite = Connection.VariableService.GetVariableValue(new DeviceReference((ushort)0x139));
         return referenceSite.Value.ValueAsString;
       }
       catch (Exception ex)
@@ -860,7 +853,7 @@ namespace WLCP.Adapter.Device.GARDEZO.Base
     {
       try
       {
-        var parameterValue = Connection.VariableService.GetVariableValue(new DeviceReference(0xE)).Value.ValueAsString;
+        var parameterValue = Connection.VariableService.GetVariableValue(new DeviceReference((ushort)0xE)).Value.ValueAsString;
 
         // Rewrites the decimal text as binary and then as hex, so the last hex digit carries the
         // low four bits. For example "10" gives "1010", then "A", and "3" gives "11", then "3". A

@@ -136,7 +136,7 @@ namespace WLCP.Adapter.Device.GARDEZO.Base
             get
             {
                 var value = VariableValue[index];
-                return value != null &&!value.Attributes.HasFlag(VariableAttributes.Hide) 
+                return value != null &&!value.Attributes.HasFlag(VariableAttributes.IsHidden) 
                     ? new DeviceParameterValue(MenuItem, value, Type, value.Name, _parser, index) 
                     : null;
             }

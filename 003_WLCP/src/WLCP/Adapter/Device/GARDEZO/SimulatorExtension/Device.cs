@@ -18,7 +18,7 @@ namespace WLCP.Adapter.Device.GARDEZO.SimulatorExtension
     /// Simulated drive: parameter groups, status and alarms come from the mock model, while
     /// Dorrevia parameters are read and written on the real drive through Connection.
     /// </summary>
-    public class Device : IDeviceWithConnection
+    public class Device : IDevice, IDeviceWithConnection
     {
         private readonly IMockDevice _mockDataModel;
         private readonly ILogger _logger;
@@ -294,10 +294,10 @@ namespace WLCP.Adapter.Device.GARDEZO.SimulatorExtension
             int length = 0;
             global::GARDEZO.Core.Common.Reference.IReference reference = null;
 
-            // DeviceMini drives address parameters by a combined "group-index" identifier, while
+            // VLT drives address parameters by a combined "group-index" identifier, while
             // other drive types take the identifier as a plain 16-bit number. A non-numeric
             // identifier on those other types makes Convert.ToInt16 throw.
-            reference = Connection.Connection.DeviceType == global::GARDEZO.Core.Common.Identification.DeviceType.DeviceMini ? new global::GARDEZO.API.Common.DeviceReference(SplitFcIndex(identifier)) : new global::GARDEZO.API.Common.DeviceReference(Convert.ToInt16(identifier));
+            reference = Connection.Connection.DeviceType == global::GARDEZO.Core.Common.Identification.DeviceType.VLT ? new global::GARDEZO.API.Common.DeviceReference(SplitFcIndex(identifier)) : new global::GARDEZO.API.Common.DeviceReference(Convert.ToInt16(identifier));
 
             // Only text parameters pass their character count as the variable length. Every other
             // type leaves the length at zero.
@@ -308,7 +308,7 @@ namespace WLCP.Adapter.Device.GARDEZO.SimulatorExtension
 
             // The data type and formatter come from the parameter's own metadata, so the drive
             // converts the string value with the same rules it uses for reading.
-            var parameter = Connection.VariableService.CreateVariableValue(dataType, length: length, formatter: formatter);
+            var parameter = Connection.VariableService.CreateVariableValue(dataType, size: length, formatter: formatter);
 
             parameter.ValueAsString = value;
 
@@ -333,7 +333,7 @@ namespace WLCP.Adapter.Device.GARDEZO.SimulatorExtension
         {
             // Uses the same addressing rule as WriteParameter, so a parameter reads and writes
             // through the same reference for a given drive type.
-            global::GARDEZO.Core.Common.Reference.IReference reference = Connection.Connection.DeviceType == global::GARDEZO.Core.Common.Identification.DeviceType.DeviceMini ? new global::GARDEZO.API.Common.DeviceReference(SplitFcIndex(identifier)) : reference = new global::GARDEZO.API.Common.DeviceReference(Convert.ToInt16(identifier));
+            global::GARDEZO.Core.Common.Reference.IReference reference = Connection.Connection.DeviceType == global::GARDEZO.Core.Common.Identification.DeviceType.VLT ? new global::GARDEZO.API.Common.DeviceReference(SplitFcIndex(identifier)) : reference = new global::GARDEZO.API.Common.DeviceReference(Convert.ToInt16(identifier));
 
             var paramState = Connection.VariableService.GetVariableValue(reference, dataType, formatter);
 

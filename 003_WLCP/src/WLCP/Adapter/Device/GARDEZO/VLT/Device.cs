@@ -23,6 +23,8 @@ using WLCP.Core.Logger;
 using WLCP.Core.XmlParser;
 using DeviceMode = WLCP.Core.Device.DeviceMode;
 using MenuType = WLCP.Core.Device.MenuType;
+using ControlState = GARDEZO.Core.Device.Control.ControlState;
+using IWizardStartStopResult = WLCP.Core.Device.IWizardStartStopResult;
 
 // ReSharper disable once CheckNamespace
 namespace WLCP.Adapter.Device.GARDEZO.VLT
@@ -99,11 +101,11 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
                         return deviceMode;
                     }
                     // Without a remembered mode the mode comes from the control state, refined by
-                    // the reference site; RemoteControl maps to LocalHandOn unless the site is
+                    // the reference site; HandOn maps to LocalHandOn unless the site is
                     // "2".
                     switch (Connection.DeviceControl.GetStatus().ControlState)
                     {
-                        case ControlState.LocalControl:
+                        case ControlState.Off:
                             if (referenceSite.Equals("1"))
                             {
                                 deviceMode = DeviceMode.LocalHandOn;
@@ -114,7 +116,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
                             }
                             break;
 
-                        case ControlState.RemoteControl:
+                        case ControlState.HandOn:
                             if (referenceSite.Equals("2"))
                             {
                                 deviceMode = DeviceMode.Local;
@@ -125,7 +127,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
                             }
                             break;
 
-                        case ControlState.AutoControl:
+                        case ControlState.AutoOn:
                             deviceMode = DeviceMode.Remote;
                             break;
 
@@ -144,7 +146,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
         }
 
         /// <summary>
-        /// The label mapping ignores the reference site, so RemoteControl always gives LocalHandOn
+        /// The label mapping ignores the reference site, so HandOn always gives LocalHandOn
         /// here.
         /// </summary>
         public override async Task<DeviceMode> GetDeviceModeLabelAsync(CancellationToken token)
@@ -159,11 +161,11 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
                     }
                     switch (Connection.DeviceControl.GetStatus().ControlState)
                     {
-                        case ControlState.LocalControl:
+                        case ControlState.Off:
                             return DeviceMode.Local;
-                        case ControlState.RemoteControl:
+                        case ControlState.HandOn:
                             return DeviceMode.LocalHandOn;
-                        case ControlState.AutoControl:
+                        case ControlState.AutoOn:
                             return DeviceMode.Remote;
                         default:
                             return DeviceMode.Undefined;
@@ -232,11 +234,11 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
                 switch (menuType)
                 {
                     case MenuType.Normal:
-                        elements = Connection.DataModel.GetRootMenu(global::GARDEZO.Core.Drive.Data.MenuType.Normal);
+                        elements = Connection.DataModel.GetRootMenu(global::GARDEZO.Core.Drive.Data.MenuType.Quick);
                         break;
 
                     case MenuType.Extended:
-                        elements = Connection.DataModel.GetRootMenu(global::GARDEZO.Core.Drive.Data.MenuType.Extended);
+                        elements = Connection.DataModel.GetRootMenu(global::GARDEZO.Core.Drive.Data.MenuType.Main);
                         break;
 
                     default:
@@ -514,7 +516,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
                 {
                     // Compares the stored value with the default password to tell whether it was
                     // never changed.
-                    return Connection.VariableService.GetVariableValue(new DeviceReference(3092), 0, null).Value.ValueAsString == DefaultPassword;
+                    return Connection.VariableService.GetVariableValue(new DeviceReference((ushort)3092), 0, null).Value.ValueAsString == DefaultPassword;
                 }
                 catch (Exception)
                 {
@@ -535,7 +537,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
                     byte[] array_for_text = Encoding.UTF8.GetBytes(newPassword);
                     IVariableValue value = Connection.VariableService.CreateVariableValue(dataType, null, 0, array_for_text.Length, null, null);
                     value.ValueAsBinary = array_for_text;
-                    return Connection.VariableService.SetVariableValue(new DeviceReference(3092), value).Ok;
+                    return Connection.VariableService.SetVariableValue(new DeviceReference((ushort)3092), value).Ok;
                 }
                 catch (Exception)
                 {
@@ -556,11 +558,11 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
             {
                 IList<IVariableValue> iVariableValues = Connection.VariableService.GetVariableValues(new List<global::GARDEZO.Core.Common.Reference.IReference>
                 {
-                    new DeviceReference(20),
-                    new DeviceReference(21),
-                    new DeviceReference(22),
-                    new DeviceReference(23),
-                    new DeviceReference(24)
+                    new DeviceReference((ushort)20),
+                    new DeviceReference((ushort)21),
+                    new DeviceReference((ushort)22),
+                    new DeviceReference((ushort)23),
+                    new DeviceReference((ushort)24)
                 }).Value;
 
                 // Parameters 20 to 24 each hold a parameter number to show; those numbers are then
@@ -687,10 +689,10 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
         {
             return await Task<IList<MetaData>>.Factory.StartNew(()=>
                 {
-                    var productCode = Connection.VariableService.GetVariableValue(new DeviceReference(1541), 0, null);
-                    var productSerialNumber = Connection.VariableService.GetVariableValue(new DeviceReference(1542), 0, null);
-                    var powerCard = Connection.VariableService.GetVariableValue(new DeviceReference(1543), 0, null);
-                    var application = Connection.VariableService.GetVariableValue(new DeviceReference(1540), 0, null);
+                    var productCode = Connection.VariableService.GetVariableValue(new DeviceReference((ushort)1541), 0, null);
+                    var productSerialNumber = Connection.VariableService.GetVariableValue(new DeviceReference((ushort)1542), 0, null);
+                    var powerCard = Connection.VariableService.GetVariableValue(new DeviceReference((ushort)1543), 0, null);
+                    var application = Connection.VariableService.GetVariableValue(new DeviceReference((ushort)1540), 0, null);
 
                     var softwareId = "";
                     // Four software-id cells are joined with ";"; cells 0 and 1 lose the character
@@ -698,7 +700,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
                     // than that throws.
                     for (byte i = 0; i < 4; i++)
                     {
-                        var variableValue = Connection.VariableService.GetVariableValue(new DeviceReference(1560, i), 0, null);
+                        var variableValue = Connection.VariableService.GetVariableValue(new DeviceReference((ushort)1560, i), 0, null);
                         if (softwareId.Length == 0)
                         {
                             // A null read yields "" for that part, keeping the separator count
@@ -842,7 +844,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
 
                     // Parameter 13 for this setup is stored first and is later used to restore
                     // links between setups.
-                    global::GARDEZO.Core.Common.Return.IServiceReturn<IVariableValue> editSetup = Connection.VariableService.GetVariableValue(new DeviceReference(13, 0, number, 0, true), 0, null);
+                    global::GARDEZO.Core.Common.Return.IServiceReturn<IVariableValue> editSetup = Connection.VariableService.GetVariableValue(new DeviceReference((ushort)13, 0, number, 0, true), 0, null);
 
                     if (token.IsCancellationRequested) return null;
 
@@ -986,7 +988,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
                 // the next-screen call.
                 if (pageDescription.ScreenType == ScreenType.ConfirmationTry)
                 {
-                    keyPressStatus = Connection.WizardService.ChangeWizardScreen(Keys.Right);
+                    keyPressStatus = Connection.WizardService.ChangeWizardScreen(Keys.RightKeyboardBit);
                 }
                 else
                 {
@@ -995,7 +997,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
 
                 _logger.InfoWithFormat("ChangeWizardScreen result: {0}", keyPressStatus.ToString());
 
-                if (!keyPressStatus.Equals(KeyPressStatus.KeyOk))
+                if (!keyPressStatus.HasFlag(KeyPressStatus.KeyPressHandled))
                 {
                     return false;
                 }
@@ -1011,7 +1013,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
 
                 _logger.InfoWithFormat("ChangeWizardToPreviousScreen result: {0}", keyPressStatus.ToString());
 
-                if (!keyPressStatus.Equals(KeyPressStatus.KeyOk))
+                if (!keyPressStatus.HasFlag(KeyPressStatus.KeyPressHandled))
                 {
                     return false;
                 }
@@ -1365,9 +1367,9 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
             var result = new List<IRestoreReference>();
             foreach (IRestoreReference reference in references)
             {
-                // A reference is kept only when it has neither the ReadAll nor the Common flag.
-                if (!reference.Options.HasFlag(RestoreParameterFlag.ReadAll) &&
-                    !reference.Options.HasFlag(RestoreParameterFlag.Common))
+                // A reference is kept only when it has neither of the two common-to-all-setups flags.
+                if (!reference.Options.HasFlag(RestoreParameterFlag.CommonToAllSetups) &&
+                    !reference.Options.HasFlag(RestoreParameterFlag.CommonToAllSetupsExceptFactory))
                 {
                     result.Add(reference);
                 }
@@ -1481,7 +1483,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
                 IList<IDeviceAlarm> alarms = new List<IDeviceAlarm>();
 
                 global::GARDEZO.Core.Common.Return.IServiceReturn<IList<IFaultElement>> faultLogs = Connection.FaultDiagnostics
-                    .GetFaults(Faults.AlarmLog);
+                    .GetFaults(Faults.Active);
 
                 if (faultLogs.Ok)
                 {
@@ -1500,10 +1502,10 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
                 try
                 {
                     global::GARDEZO.Core.Common.Return.IServiceReturn<IList<IFaultElement>> activeAlarms = Connection.FaultDiagnostics
-                        .GetFaults(Faults.AlarmLog);
+                        .GetFaults(Faults.Active);
 
                     global::GARDEZO.Core.Common.Return.IServiceReturn<IList<IFaultElement>> clearedAlarms = Connection.FaultDiagnostics
-                        .GetFaults(Faults.ClearedAlarmLog);
+                        .GetFaults(Faults.History);
 
                     if (activeAlarms.Ok)
                     {
@@ -1652,16 +1654,16 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
                         // The first entries use the trailing-flag reference form at index 0, while
                         // GetExtendedFaultlogDataByAlarmIndexAsync reads the same parameters at an
                         // alarm index.
-                        new DeviceReference(4045, 0, 0, 0, true),
-                        new DeviceReference(4046, 0, 0, 0, true),
-                        new DeviceReference(1500),
-                        new DeviceReference(1533, 0, 0, 0, true),
-                        new DeviceReference(1540),
-                        new DeviceReference(1541),
-                        new DeviceReference(1542),
-                        new DeviceReference(1543),
-                        new DeviceReference(1548),
-                        new DeviceReference(1551)
+                        new DeviceReference((ushort)4045, 0, 0, 0, true),
+                        new DeviceReference((ushort)4046, 0, 0, 0, true),
+                        new DeviceReference((ushort)1500),
+                        new DeviceReference((ushort)1533, 0, 0, 0, true),
+                        new DeviceReference((ushort)1540),
+                        new DeviceReference((ushort)1541),
+                        new DeviceReference((ushort)1542),
+                        new DeviceReference((ushort)1543),
+                        new DeviceReference((ushort)1548),
+                        new DeviceReference((ushort)1551)
                     };
 
                     return Connection.DataModel.GetMenuItems(references).Where(param => param is not null)
@@ -1686,16 +1688,16 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
 
                     references = new List<global::GARDEZO.Core.Common.Reference.IReference>
                     {
-                        new DeviceReference(4045, index_),
-                        new DeviceReference(4046, index_),
-                        new DeviceReference(1500),
-                        new DeviceReference(1533, index_),
-                        new DeviceReference(1540),
-                        new DeviceReference(1541),
-                        new DeviceReference(1542),
-                        new DeviceReference(1543),
-                        new DeviceReference(1548),
-                        new DeviceReference(1551)
+                        new DeviceReference((ushort)4045, index_),
+                        new DeviceReference((ushort)4046, index_),
+                        new DeviceReference((ushort)1500),
+                        new DeviceReference((ushort)1533, index_),
+                        new DeviceReference((ushort)1540),
+                        new DeviceReference((ushort)1541),
+                        new DeviceReference((ushort)1542),
+                        new DeviceReference((ushort)1543),
+                        new DeviceReference((ushort)1548),
+                        new DeviceReference((ushort)1551)
                     };
 
                     return Connection.VariableService.GetVariableValues(references).Value;
@@ -1714,15 +1716,15 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
             {
                 List<global::GARDEZO.Core.Common.Reference.IReference> references = new List<global::GARDEZO.Core.Common.Reference.IReference>
                 {
-                    new DeviceReference(1540),
-                    new DeviceReference(1541),
-                    new DeviceReference(1542),
-                    new DeviceReference(1543),
-                    new DeviceReference(1544),
-                    new DeviceReference(1560, 0),
-                    new DeviceReference(1560, 1),
-                    new DeviceReference(1560, 2),
-                    new DeviceReference(1560, 3)
+                    new DeviceReference((ushort)1540),
+                    new DeviceReference((ushort)1541),
+                    new DeviceReference((ushort)1542),
+                    new DeviceReference((ushort)1543),
+                    new DeviceReference((ushort)1544),
+                    new DeviceReference((ushort)1560, 0),
+                    new DeviceReference((ushort)1560, 1),
+                    new DeviceReference((ushort)1560, 2),
+                    new DeviceReference((ushort)1560, 3)
                 };
 
                 return Connection.DataModel.GetMenuItems(references).Where(menuItem => menuItem is not null)
@@ -1787,7 +1789,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
         {
             return await Task.Factory.StartNew(() =>
             {
-                return Connection.VariableService.GetVariableValue(new DeviceReference(1543), 0, null).Value
+                return Connection.VariableService.GetVariableValue(new DeviceReference((ushort)1543), 0, null).Value
                     .ValueAsString;
             }, token, TaskCreationOptions.LongRunning, TaskScheduler.Default);
         }
@@ -1796,7 +1798,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
         {
             return await Task.Factory.StartNew(() =>
             {
-                return Connection.VariableService.GetVariableValue(new DeviceReference(1548), 0, null).Value.ValueAsString;
+                return Connection.VariableService.GetVariableValue(new DeviceReference((ushort)1548), 0, null).Value.ValueAsString;
             }, token, TaskCreationOptions.LongRunning, TaskScheduler.Default);
         }
 
@@ -1804,7 +1806,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
         {
             return await Task.Factory.StartNew(() =>
             {
-                global::GARDEZO.Core.Common.Return.IServiceReturn<IVariableValue> productCode = Connection.VariableService.GetVariableValue(new DeviceReference(1540), 0, null);
+                global::GARDEZO.Core.Common.Return.IServiceReturn<IVariableValue> productCode = Connection.VariableService.GetVariableValue(new DeviceReference((ushort)1540), 0, null);
                 // Product codes starting with "LD-30" are all reported as FC302; other codes lose
                 // their hyphens, for example "FC-102" becomes "FC102".
                 if (productCode.Value.ValueAsString.StartsWith("LD-30", StringComparison.Ordinal))

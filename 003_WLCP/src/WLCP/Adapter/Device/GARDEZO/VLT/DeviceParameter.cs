@@ -31,21 +31,22 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
             {
                 switch (Item.ValueType)
                 {
-                    case MenuItemValueType.Boolean:
+                    case MenuItemValueType.Numeric when Item.DataType == 1:
                         // A boolean item with identifier "13" is treated as a string instead of a
                         // boolean.
                         Type = ((Item.Identifier != null) && Item.Identifier.Equals("13")) ? ParameterType.String : ParameterType.Boolean;
                         break;
-                    case MenuItemValueType.Double:
+                    case MenuItemValueType.Numeric:
                         Type = ParameterType.Decimal;
                         break;
-                    case MenuItemValueType.Long:
+                    case MenuItemValueType.ChoiceList:
 
                         // A long is numeric only for data type 10; any other data type is shown as
                         // a string.
                         Type = (Item.DataType == 10) ? ParameterType.Integer : ParameterType.String;
                         break;
                     case MenuItemValueType.String:
+                    case MenuItemValueType.Custom:
                         switch (Item.DataType)
                         {
                             case 12:
@@ -73,7 +74,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
             // An item is an array when its reference has a last index above zero.
             IsArray = Item.Reference.LastParameterIndex > 0;
 
-            if(Item.Type == MenuItemType.HeadLine)
+            if(Item.Type == MenuItemType.ReadOnlyParameter)
             {
                 IsReadOnly = true;
             }

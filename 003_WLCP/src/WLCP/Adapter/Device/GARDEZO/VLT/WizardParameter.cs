@@ -4,7 +4,6 @@ using GARDEZO.Core.Drive.Data;
 using GARDEZO.Core.Drive.Wizard;
 using GARDEZO.Core.Variable.Formatting;
 using System.Collections.Generic;
-using GARDEZO.Core.Common.Formatting;
 using WLCP.Core.Device;
 using WLCP.Core.XmlParser;
 
@@ -90,7 +89,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
                 List<(int, double)> list = new List<(int, double)>();
                 for (int arrayIndex = 0; arrayIndex < Parameter.Value.Count; arrayIndex++)
                 {
-                    if (!Parameter.Value[arrayIndex].Attributes.HasFlag(VariableAttributes.Invalid))
+                    if (!Parameter.Value[arrayIndex].Attributes.HasFlag(VariableAttributes.IsHidden))
                     {
                         if (Scale != null && Scale > 0)
                         {

@@ -17,7 +17,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
             _parser = parser;
             Result = result;
             Ok = Result.Ok;
-            ErrorCode = Result.ErrorCode;
+            ErrorCode = (WLCP.Core.Device.WizardStatus)Result.ErrorCode;
             TextId = Result?.TextId;
             HelpId = Result?.HelpId;
         }

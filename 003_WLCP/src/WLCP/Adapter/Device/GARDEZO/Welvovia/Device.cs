@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using GARDEZO.API.Common;
-using GARDEZO.Core.Common.Attribute;
 using GARDEZO.Core.Common.Fault;
 using GARDEZO.Core.Common.Reference;
 using GARDEZO.Core.Common.Return;
@@ -13,7 +12,6 @@ using GARDEZO.Core.Device.Control;
 using GARDEZO.Core.Drive;
 using GARDEZO.Core.Drive.Data;
 using GARDEZO.Core.Drive.Fault;
-using GARDEZO.Core.Platform.Device;
 using GARDEZO.Core.Variable;
 using WLCP.Adapter.Device.GARDEZO.Base;
 using WLCP.Core.Device;
@@ -32,7 +30,7 @@ namespace WLCP.Adapter.Device.GARDEZO.Welvovia
         // ReSharper disable once SuggestBaseTypeForParameter
         private readonly IXmlParser _parser;
 
-        public Device(IDrive connection, ILogger logger, IXmlParser parser) : base(connection, logger, parser)
+        public Device(IDrive connection, ILogger logger, IXmlParser parser, IContainer container = null) : base(connection, logger, parser, container)
         {
             _parser = parser;
         }
@@ -95,7 +93,7 @@ namespace WLCP.Adapter.Device.GARDEZO.Welvovia
                                                            rootMenu = Connection.DataModel.GetRootMenu();
                                                            break;
                                                        case MenuType.Monitor:
-                                                           rootMenu = Connection.DataModel.GetRootMenu(global::GARDEZO.Core.Drive.Data.MenuType.Monitoring);
+                                                           rootMenu = Connection.DataModel.GetRootMenu(global::GARDEZO.Core.Drive.Data.MenuType.Quick);
                                                            break;
                                                        default:
                                                            // Only the parameter and monitoring menus are
@@ -468,7 +466,7 @@ namespace WLCP.Adapter.Device.GARDEZO.Welvovia
                                                    // Null, not an empty list, means there are no active
                                                    // alarms. The fault list is only queried when the
                                                    // drive reports a non-normal alarm state.
-                                                   if (Connection.DeviceControl.GetStatus().AlarmState == AlarmState.Normal)
+                                                   if (Connection.DeviceControl.GetStatus().AlarmState == AlarmState.NoAlarm)
                                                    {
                                                        return null;
                                                    }
@@ -497,7 +495,7 @@ namespace WLCP.Adapter.Device.GARDEZO.Welvovia
                                                {
                                                    // This reads every fault, not only the active ones.
                                                    // It returns null if the query fails.
-                                                   var faults = Connection.FaultDiagnostics.GetFaults(Faults.All);
+                                                   var faults = Connection.FaultDiagnostics.GetFaults(Faults.History);
                                                    if (faults.Ok)
                                                    {
                                                        return faults.Value.Select(fault => new DeviceAlarm(fault, false)).Cast<IDeviceAlarm>().ToList();
@@ -593,6 +591,160 @@ namespace WLCP.Adapter.Device.GARDEZO.Welvovia
         public async override Task<string> GetLCPFirmwareVersionAsync(CancellationToken token)
         {
             return "";
+        }
+
+        /// <summary>
+        /// Without firmware versions there is nothing to compare, so the drive and LCP are never
+        /// reported out of date and no newer version is known.
+        /// </summary>
+        public async override Task<bool> IsDriveVersionIncompatible(CancellationToken token)
+        {
+            return false;
+        }
+
+        public async override Task<bool> IsLCPVersionIncompatibleAsync(CancellationToken token)
+        {
+            return false;
+        }
+
+        public async override Task<Version> GetLatestDriveVersionAsync(CancellationToken token)
+        {
+            return null;
+        }
+
+        public override Version GetLatestLCPVersion()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// The drive type as the drive reports it.
+        /// </summary>
+        public async override Task<string> GetDeviceFCType(CancellationToken token)
+        {
+            return await Task.Factory.StartNew(() => Connection.DeviceInfo.GetAllInfos()
+                                                   .FirstOrDefault(info => info.Type == global::GARDEZO.Core.Device.Identification.DeviceInfoType.DriveType)?.Value ?? "",
+                                               token,
+                                               TaskCreationOptions.LongRunning,
+                                               TaskScheduler.Default);
+        }
+
+        /// <summary>
+        /// The mode label is the mode itself.
+        /// </summary>
+        public override Task<DeviceMode> GetDeviceModeLabelAsync(CancellationToken token)
+        {
+            return GetDeviceModeAsync(token);
+        }
+
+        /// <summary>
+        /// The drive has no status lines, so the status message is empty.
+        /// </summary>
+        public override string GetStatusMessage()
+        {
+            return "";
+        }
+
+        /// <summary>
+        /// The drive offers no drive profile parameters.
+        /// </summary>
+        public async override Task<IList<IDeviceParameter>> GetDriveProfileParametersAsync(CancellationToken token)
+        {
+            return new List<IDeviceParameter>();
+        }
+
+        protected override string GetParameterValue(IDeviceParameter parameter)
+        {
+            var item = ((DeviceParameter)parameter).Item;
+            var value = Connection.VariableService.GetVariableValue(item.Reference, 0, null);
+            return value.Ok ? new Base.DeviceParameterValue(item, value.Value, parameter.Type, item.Text, _parser).ValueAsString : null;
+        }
+
+        /// <summary>
+        /// The drive has no initial password and no LCP copy, so neither can be changed or made.
+        /// </summary>
+        public async override Task<bool> ChangeInitialPasswordAsync(string newPassword, CancellationToken token)
+        {
+            return false;
+        }
+
+        protected async override Task<bool> CheckLcpCopyCompatibilityByFirmwareVersion(CancellationToken token)
+        {
+            return false;
+        }
+
+        public async override Task<IList<MetaData>> CreateBackupMetadataAsync(string name)
+        {
+            return new List<MetaData>
+            {
+                new MetaData { Type = MetaDataType.name, Value = name },
+                new MetaData { Type = MetaDataType.device_type, Value = await GetDeviceFCType(CancellationToken.None) },
+                new MetaData { Type = MetaDataType.timestamp, Value = DateTime.Now.ToString() }
+            };
+        }
+
+        public async override Task<ParameterBackup> CreateParameterBackupAsync(ParameterSetup setupToBackup, CancellationToken token)
+        {
+            return null;
+        }
+
+        public async override Task<IList<ParameterReference>> RestoreParameterBackupAsync(ParameterBackup backup, ParameterSetup fromSetup, ParameterSetup toSetup, CancellationToken token)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// The help chatbot serves the VLT drives only, so no answer comes back.
+        /// </summary>
+        public async override Task<string> SendChatBotMessageAsync(string jsonMessage, bool isInitialized, CancellationToken token)
+        {
+            return null;
+        }
+
+        public async override Task<IWizardStartStopResult> StartWizardAsync(CancellationToken token)
+        {
+            return await Task.Factory.StartNew<IWizardStartStopResult>(() => new VLT.WizardStartStopResult(Connection.WizardService.StartWizard(), _parser),
+                                               token, TaskCreationOptions.LongRunning, TaskScheduler.Default);
+        }
+
+        public async override Task<IWizardStartStopResult> StopWizardAsync(CancellationToken token)
+        {
+            return await Task.Factory.StartNew<IWizardStartStopResult>(() => new VLT.WizardStartStopResult(Connection.WizardService.StopWizard(), _parser),
+                                               token, TaskCreationOptions.LongRunning, TaskScheduler.Default);
+        }
+
+        public async override Task<IWizardPageDescription> GetWizardPageDescriptionAsync(CancellationToken token)
+        {
+            return await Task.Factory.StartNew<IWizardPageDescription>(() => new VLT.WizardPageDescription(Connection.WizardService.DescribeWizardPage(), _parser),
+                                               token, TaskCreationOptions.LongRunning, TaskScheduler.Default);
+        }
+
+        public async override Task<bool> ChangeWizardScreenAsync(IWizardPageDescription pageDescription, CancellationToken token, int sleep = 0)
+        {
+            return await Task.Factory.StartNew(() =>
+                                               {
+                                                   if (sleep > 0)
+                                                   {
+                                                       Thread.Sleep(sleep);
+                                                   }
+
+                                                   return Connection.WizardService.NextWizardScreen().HasFlag(global::GARDEZO.Core.Transport.DDCP.Control.KeyPressStatus.KeyPressHandled);
+                                               },
+                                               token, TaskCreationOptions.LongRunning, TaskScheduler.Default);
+        }
+
+        public async override Task<bool> ChangeWizardToPreviousScreenAsync(CancellationToken token)
+        {
+            return await Task.Factory.StartNew(() => Connection.WizardService.PreviousWizardScreen().HasFlag(global::GARDEZO.Core.Transport.DDCP.Control.KeyPressStatus.KeyPressHandled),
+                                               token, TaskCreationOptions.LongRunning, TaskScheduler.Default);
+        }
+
+        public async override Task<bool> ChangeWizardParameterValueAsync(int value, CancellationToken token, byte parameterIndex = 1, ushort? arrayIndex = 0, bool isArrayParameter = false)
+        {
+            return await Task.Factory.StartNew(() => (isArrayParameter
+                                                         ? Connection.WizardService.ChangeWizardParameterValue(value, parameterIndex, arrayIndex)
+                                                         : Connection.WizardService.ChangeWizardParameterValue(value, parameterIndex)).Ok,
+                                               token, TaskCreationOptions.LongRunning, TaskScheduler.Default);
         }
 
         #endregion Device overrides

@@ -1,8 +1,8 @@
 using System.Threading;
 using System.Threading.Tasks;
-using VALBETO.Core.Connection;
+using WLCP.Core.Connection;
 
-namespace VALBETO.Adapter.Device.GARDEZO.FileTransfer {
+namespace WLCP.Adapter.Device.GARDEZO.FileTransfer {
     /// <summary>
     /// Every member succeeds without touching a device and ignores its arguments, including any
     /// cancellation token, so callers only ever see the success path.
@@ -32,17 +32,17 @@ namespace VALBETO.Adapter.Device.GARDEZO.FileTransfer {
             Task.Delay(500);
             // The same ten bytes come back whatever type and number are asked for.
             file = new byte[]{ 0x01, 0x02, 0x03, 0x04, 0x05, 0x06, 0x07, 0x08, 0x09, 0x0A };
-            return FileTransferStatusCode.Successful;
+            return FileTransferStatusCode.Ok;
         }
         /// <inheritdoc cref="IFileTransferProtocol.WriteFile"/>
         public FileTransferStatusCode WriteFile(FileType type, byte number, byte[] data, CancellationToken token) {
             Task.Delay(1000);
-            return FileTransferStatusCode.Successful;
+            return FileTransferStatusCode.Ok;
         }
         /// <inheritdoc cref="IFileTransferProtocol.DeleteFile"/>
         public FileTransferStatusCode DeleteFile(FileType type, byte number) {
             Task.Delay(500);
-            return FileTransferStatusCode.Successful;
+            return FileTransferStatusCode.Ok;
         }
         /// <inheritdoc cref="IFileTransferProtocol.DeleteAll"/>
         public int DeleteAll() {
@@ -52,7 +52,7 @@ namespace VALBETO.Adapter.Device.GARDEZO.FileTransfer {
         }
         /// <inheritdoc cref="IFileTransferProtocol.SetTimeout"/>
         public FileTransferStatusCode SetTimeout(uint timeout) {
-            return FileTransferStatusCode.Successful;
+            return FileTransferStatusCode.Ok;
         }
         /// <inheritdoc cref="IFileTransferProtocol.FindFreeIndexAsync"/>
         public Task<int> FindFreeIndexAsync() {

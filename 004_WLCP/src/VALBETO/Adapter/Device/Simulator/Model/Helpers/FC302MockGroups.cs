@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using VALBETO.Core.Device;
-using VALBETO.Core.XmlParser;
+using WLCP.Core.Device;
+using WLCP.Core.XmlParser;
 
-namespace VALBETO.Adapter.Device.Simulator.Model.Helpers
+namespace WLCP.Adapter.Device.Simulator.Model.Helpers
 {
     /// <summary>
     /// Static holder for the fixed parameter-group tree of the simulated drive. It has no state of

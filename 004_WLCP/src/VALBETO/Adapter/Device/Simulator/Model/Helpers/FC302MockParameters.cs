@@ -1,9 +1,9 @@
 using System.Collections.Generic;
-using VALBETO.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup;
-using VALBETO.Core.Device;
-using VALBETO.Core.XmlParser;
+using WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup;
+using WLCP.Core.Device;
+using WLCP.Core.XmlParser;
 
-namespace VALBETO.Adapter.Device.Simulator.Model.Helpers
+namespace WLCP.Adapter.Device.Simulator.Model.Helpers
 {
     /// <summary>
     /// Static entry point that gives the simulator its full table of setting codes for this drive

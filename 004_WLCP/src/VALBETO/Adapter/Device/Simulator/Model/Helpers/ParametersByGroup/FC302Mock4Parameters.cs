@@ -1,8 +1,7 @@
-using VALBETO.Adapter.Device.Simulator.Model.Helpers.ParsingModels;
-using VALBETO.Core.Device;
-using VALBETO.Core.XmlParser;
+using WLCP.Core.Device;
+using WLCP.Core.XmlParser;
 
-namespace VALBETO.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup
+namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup
 {
     /// <summary>
     /// Static factory of setting definitions for group 4. Each call returns a new instance, and the

@@ -1,6 +1,5 @@
 using System.Linq;
 using WLCP.Core.Device;
-using WLCP.Core.Helper;
 using WLCP.Core.XmlParser;
 
 namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup

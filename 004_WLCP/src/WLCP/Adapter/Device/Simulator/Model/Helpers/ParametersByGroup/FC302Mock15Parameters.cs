@@ -1,5 +1,4 @@
 using WLCP.Core.Device;
-using WLCP.Core.Helper;
 using WLCP.Core.XmlParser;
 
 namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup

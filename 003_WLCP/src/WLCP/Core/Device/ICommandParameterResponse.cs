@@ -1,0 +1,10 @@
+namespace WLCP.Core.Device
+{
+    /// <summary>
+    /// Drive answer to a wizard command.
+    /// </summary>
+    public interface ICommandParameterResponse
+    {
+        byte DialogState { get; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace WLCP.Core.Device
+{
+    /// <summary>
+    /// Rotation direction of the motor.
+    /// </summary>
+    public enum MotorDirection
+    {
+        None,
+        Forward,
+        Reverse
+    }
+}

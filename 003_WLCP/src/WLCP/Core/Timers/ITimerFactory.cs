@@ -1,0 +1,10 @@
+namespace WLCP.Core.Timers
+{
+    /// <summary>
+    /// Creates timers.
+    /// </summary>
+    public interface ITimerFactory
+    {
+        ITimer Create();
+    }
+}
