@@ -1,0 +1,52 @@
+// Stands in for Android.OS.Build, BuildVersionCodes, StrictMode, Environment and Vibrator of Mono.Android.
+using Android.Host;
+
+namespace Android.OS
+{
+    /// <summary>API levels the app compares with.</summary>
+    public enum BuildVersionCodes
+    {
+        Lollipop = 21,
+        M = 23,
+        O = 26
+    }
+
+    /// <summary>Facts about the device build.</summary>
+    public static class Build
+    {
+        public static class VERSION
+        {
+            /// <summary>The device runs Android 8.0 (API 26).</summary>
+            public static BuildVersionCodes SdkInt => BuildVersionCodes.O;
+        }
+    }
+
+    /// <summary>Developer checks of the VM; nothing is checked here.</summary>
+    public static class StrictMode
+    {
+        public static void SetVmPolicy(VmPolicy policy)
+        {
+        }
+
+        public sealed class VmPolicy : Java.Lang.Object
+        {
+            public sealed class Builder : Java.Lang.Object
+            {
+                public VmPolicy Build() => new VmPolicy();
+            }
+        }
+    }
+
+    /// <summary>Device storage folders.</summary>
+    public static class Environment
+    {
+        /// <summary>The shared storage ("sdcard"), a folder under Device.DataDirectory.</summary>
+        public static Java.IO.File ExternalStorageDirectory => new Java.IO.File(Device.ExternalStorageDirectory);
+    }
+
+    /// <summary>The vibration motor: each call is counted in Device.Vibrations.</summary>
+    public class Vibrator : Java.Lang.Object
+    {
+        public void Vibrate(long milliseconds) => Device.Vibrations++;
+    }
+}
