@@ -140,7 +140,7 @@ namespace GARDEZO.Communication.FC
                 // Try to determine true length
                 if (_receiveBuffer.Count > 1)
                 {
-                    if (_receiveBuffer[1] > 16)
+                    if (_receiveBuffer[1] > 14)
                     {
                         requiredLength = (int) (_receiveBuffer[1] + 2);
                     }

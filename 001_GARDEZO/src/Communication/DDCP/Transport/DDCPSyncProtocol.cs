@@ -61,11 +61,9 @@ namespace GARDEZO.Communication.DDCP.Transport
                         timeout = _timeout;
                     }
                     _lastReceivedMessage = null;
-                    _protocol.Transmit(telegram);
-
-                    // This is set only after Transmit returns, so a reply delivered during
-                    // Transmit is not yet matched and is ignored.
+                    // Set before Transmit, so a reply delivered while Transmit runs is matched too.
                     _lastSendMessage = telegram;
+                    _protocol.Transmit(telegram);
 
                     // The return value is not checked; a timeout is detected by
                     // _lastReceivedMessage still being null.

@@ -103,7 +103,7 @@ namespace GARDEZO.Device.V100.Drive.Fault
                     return new ServiceReturn<IMenu>
                     {
                         Ok = false,
-                        Error = V100StatusCodeConverter.ConvertToServiceError(errorCode),
+                        Error = V100StatusCodeConverter.ConvertToServiceError((sbyte)errorCode),
                         ErrorCode = errorCode
                     };
                 }

@@ -23,9 +23,10 @@ namespace GARDEZO.Device.VLT.FC.Drive.Data
 		private ILogger _logger;
 		private IList<IMenuItem> _menuItems;
 		/// <summary>
-		/// Highest parameter number scanned when the menu reference gives no upper bound.
+		/// Highest parameter number scanned when the menu reference gives no upper bound: the
+		/// 12-bit PNU of a telegram ends at 4095, and higher numbers would read lower ones again.
 		/// </summary>
-		private const ushort LastId = 4500;
+		private const ushort LastId = 4095;
 
 		public VLTFCDataModelService(IFCDataModelService dataModelService,
 			IVariableValueService variableValueService,
