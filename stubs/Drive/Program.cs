@@ -18,6 +18,9 @@ namespace Drive.Stub
             new Fc.FcTcpServer(new Fc.FcDriveTable(), address).Start();
             new Ddcp.DdcpServer(new Ddcp.VltDrive(), address).Start();
             new FileTransfer.FileTransferServer(address).Start();
+            new Vsp.VspServer(new Hmi.NxpProfile().Model).Start();
+            new Discovery.ConfiguratorResponder(address, new byte[] { 0x00, 0x50, 0xC2, 0, 0, 1 }, "NXP drive").Start();
+            new Discovery.DdpResponder(address, new byte[] { 0x00, 0x1B, 0x08, 0, 0, 2 }, "FC drive", address).Start();
             Console.WriteLine($"Stand-in drive on {address}; Ctrl+C stops it.");
             Thread.Sleep(Timeout.Infinite);
         }

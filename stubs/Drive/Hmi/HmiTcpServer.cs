@@ -23,7 +23,9 @@ namespace Drive.Stub.Hmi
         {
             _model = model;
             _listener = new TcpListener(IPAddress.Parse(address), port);
-            _listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+            // SO_REUSEADDR alone (not .NET's ReuseAddress, which adds SO_REUSEPORT on Linux): a restarted stand-in
+            // rebinds at once, while a second process on the same port still fails to bind.
+            _listener.Server.SetRawSocketOption(1, 2, BitConverter.GetBytes(1));
         }
 
         public void Start()

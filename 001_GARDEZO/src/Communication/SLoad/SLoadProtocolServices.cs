@@ -61,7 +61,7 @@ namespace GARDEZO.Communication.SLoad
                 }
 
                 var totalLines = GetSrecordLines(data);
-                progress(phase, lineCount, totalLines);
+                progress?.Invoke(phase, lineCount, totalLines);
 
                 using (var reader = new StreamReader(stream))
                 {
@@ -119,7 +119,7 @@ namespace GARDEZO.Communication.SLoad
                         }
 
                         ack = _protocol.SendAndReceive(cmd, 2000);
-                        progress(phase, lineCount, totalLines);
+                        progress?.Invoke(phase, lineCount, totalLines);
 
                         if (ack == 0x35)
                         {
@@ -162,7 +162,7 @@ namespace GARDEZO.Communication.SLoad
 
                         if (terminationFound && S7S8S9terminate)
                         {
-                            progress(phase, totalLines, totalLines);
+                            progress?.Invoke(phase, totalLines, totalLines);
                             _logger.Info("LoadRecord: break 2");
                             break;
                         }
