@@ -895,6 +895,8 @@ namespace WLCP.Android
 
 			public const int text_primary = 2131427505;
 
+			public const int colorDefaultBackground = 2131427506;
+
 			static Color()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -3636,6 +3638,27 @@ namespace WLCP.Android
 			// aapt resource value: 0x7f0902ad
 			public const int winkDaisyButton = 2131296941;
 			
+			// aapt resource value: 0x7f0902ae
+			public const int aboutLegalWebView = 2131296942;
+			
+			// aapt resource value: 0x7f0902af
+			public const int aboutVersionTextView = 2131296943;
+			
+			// aapt resource value: 0x7f0902b0
+			public const int actualSpeedTextView = 2131296944;
+			
+			// aapt resource value: 0x7f0902b1
+			public const int actualSpeedTitleTextView = 2131296945;
+			
+			// aapt resource value: 0x7f0902b2
+			public const int speedReferenceSeekBar = 2131296946;
+			
+			// aapt resource value: 0x7f0902b3
+			public const int speedReferenceTextView = 2131296947;
+			
+			// aapt resource value: 0x7f0902b4
+			public const int speedReferenceTitleTextView = 2131296948;
+			
 			static Id()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -4256,6 +4279,12 @@ namespace WLCP.Android
 			
 			// aapt resource value: 0x7f0300ae
 			public const int wizard = 2130903214;
+			
+			// aapt resource value: 0x7f0300af
+			public const int AboutLayout = 2130903215;
+			
+			// aapt resource value: 0x7f0300b0
+			public const int HandOnModeLayout = 2130903216;
 			
 			static Layout()
 			{

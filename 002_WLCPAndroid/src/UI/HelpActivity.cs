@@ -18,7 +18,6 @@ using WLCP.Android.Util;
 using WLCP.Common.Source.ViewModels;
 using WLCP.Common.Source.ViewModels.clouds;
 using WLCP.Core.Device;
-using WLCP.Core.Edit;
 using Xamarin.Essentials;
 
 namespace WLCP.Android.UI

@@ -3,6 +3,7 @@ using Android.App;
 using Android.Content.PM;
 using Android.OS;
 using Android.Widget;
+using GalaSoft.MvvmLight.Helpers;
 using WLCP.Android.Converters;
 using WLCP.Android.Util;
 using WLCP.Common.Resources;

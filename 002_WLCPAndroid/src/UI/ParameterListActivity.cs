@@ -106,7 +106,7 @@ namespace WLCP.Android.UI
             _adapterBinding = this.SetBinding(() => ParamListVm.GroupsAndParameters)
                 .WhenSourceChanges(() => _paramListAdapter.NotifyDataSetChanged());
 
-            ProgressBarBinding = this.SetBinding(() => ParamListVm.IsThinking)
+            ProgressBarBinding = this.SetBinding(() => ParamListVm.IsThinking, () => LoadingBar.Visibility)
                 .ConvertSourceToTarget(BooleanToVisibilityConverter.Convert);
 
             _titleBinding = this.SetBinding(() => ParamListVm.Identifier)

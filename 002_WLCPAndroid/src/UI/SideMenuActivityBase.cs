@@ -15,7 +15,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Windows.Input;
-using WLCP.Adapter.Device.GARDEZO.Connection;
 using WLCP.Android.Adapter.Views;
 using WLCP.Android.Converters;
 using WLCP.Android.Util;

@@ -6,7 +6,7 @@ using WLCP.Android.Util;
 using WLCP.Core.Logger;
 using WLCP.Common.Source.ViewModels;
 using Android.OS;
-using WLCP.Android.Resources.Style;
+using Style = WLCP.Android.Resource.Color;
 using System.Globalization;
 using System.Threading;
 using System;

@@ -12,7 +12,6 @@ using GalaSoft.MvvmLight.Helpers;
 using WLCP.Android.Adapter.Views;
 using WLCP.Android.UI.Fragments;
 using WLCP.Android.Util;
-using WLCP.Android.Util.Extensions;
 using WLCP.Common.Source.ViewModels.interfaces;
 using WLCP.Common.Source.ViewModels.Messages;
 using WLCP.Common.Source.Helpers.Views;

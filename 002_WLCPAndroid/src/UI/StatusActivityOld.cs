@@ -94,7 +94,7 @@ namespace WLCP.Android.UI
 
         private void BindData()
         {
-            ProgressBarBinding = this.SetBinding(() => StatusVm.IsThinking)
+            ProgressBarBinding = this.SetBinding(() => StatusVm.IsThinking, () => LoadingBar.Visibility)
                 .ConvertSourceToTarget(BooleanToVisibilityConverter.Convert);
 
             // One-way binding from the view model title straight into the title view, with no

@@ -9,7 +9,6 @@ using System;
 using System.Linq.Expressions;
 using WLCP.Android.Adapter.Views;
 using WLCP.Android.Converters;
-using WLCP.Android.UI.Base;
 using WLCP.Android.UI.Fragments;
 using WLCP.Android.Util;
 using WLCP.Common.Source.ViewModels;

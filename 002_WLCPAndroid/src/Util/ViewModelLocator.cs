@@ -32,7 +32,6 @@ using WLCP.Core.XmlParser;
 using WLCP.Adapter.Device.Simulator;
 using WLCP.Core.Timers;
 using WLCP.Android.UI;
-using PlatformFeatures = WLCP.Android.Helpers.PlatformFeatures;
 using WifiHandler = WLCP.Android.Adapter.WifiConnection.WifiHandler;
 using FileTransferConnector = WLCP.Adapter.Device.GARDEZO.FileTransfer.FileTransferConnector;
 using IParser = WLCP.Common.Source.Helpers.Utility.IParser;

@@ -123,7 +123,7 @@ namespace Android.App
         }
 
         /// <summary>Moves the fragments of the activity's managers to the state.</summary>
-        internal virtual void DispatchFragments(FragmentState state) => _fragmentManager?.Engine.Dispatch(state);
+        internal virtual void DispatchFragments(FragmentState state) => FragmentManager.Engine.Dispatch(state);
 
         internal virtual void DestroyFragments() => FragmentManager.Engine.DispatchDestroy();
 

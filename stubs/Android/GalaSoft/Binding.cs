@@ -165,7 +165,15 @@ namespace GalaSoft.MvvmLight.Helpers
             if (typeof(T) == typeof(string))
                 return (T)(object)value.ToString();
             var type = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
-            return (T)System.Convert.ChangeType(value, type, System.Globalization.CultureInfo.CurrentCulture);
+            // As in MvvmLight, a value that does not convert (before a converter is set) gives the default.
+            try
+            {
+                return (T)System.Convert.ChangeType(value, type, System.Globalization.CultureInfo.CurrentCulture);
+            }
+            catch (Exception e) when (e is InvalidCastException || e is FormatException || e is OverflowException)
+            {
+                return default(T);
+            }
         }
     }
 

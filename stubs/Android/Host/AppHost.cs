@@ -44,6 +44,9 @@ namespace Android.Host
         public static void Start(Assembly app)
         {
             ResourceTable.AppAssembly = app;
+            // As on Android, the Personal folder is the app's own files folder on the phone.
+            var files = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(Device.DataDirectory, "files")).FullName;
+            Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", files);
             MainThread.Post(() =>
             {
                 Runtime.ResourceIdManager.UpdateIdValues();

@@ -4,7 +4,6 @@ using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
-using WLCP.Core.Exceptions;
 using WLCP.Core.Files;
 using WLCP.Core.Logger;
 

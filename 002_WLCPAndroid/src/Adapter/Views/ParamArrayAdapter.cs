@@ -3,7 +3,6 @@ using Android.Content;
 using Android.Support.V4.App;
 using Android.Views;
 using Android.Widget;
-using WLCP.Android.Fragments;
 using WLCP.Common.Source.ViewModels.interfaces;
 
 namespace WLCP.Android.Adapter.Views

@@ -8,7 +8,6 @@ using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
 using GARDEZO;
-using WLCP.Android.Fragments;
 using WLCP.Common.Source.Infrastructure;
 using WLCP.Common.Source.Services.Dialog;
 using WLCP.Common.Source.Services.Navigation;

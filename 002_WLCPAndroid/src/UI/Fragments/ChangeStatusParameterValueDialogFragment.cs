@@ -7,6 +7,7 @@ using Android.Support.V4.App;
 using Android.Support.V4.View;
 using Android.Views;
 using Android.Widget;
+using Java.Lang;
 using WLCP.Android.Adapter.Views;
 using WLCP.Android.Util;
 using WLCP.Common.Resources;

@@ -21,6 +21,17 @@ namespace WLCP.Android.UI.Fragments
     /// </summary>
     public class ParameterEditDateTimeFragment : WlcpFragment
     {
+        public ParameterEditDateTimeFragment()
+        {
+        }
+
+        /// <summary>
+        /// The pager creates its pages with this constructor.
+        /// </summary>
+        public ParameterEditDateTimeFragment(bool isWizardFirstParam) : base(isWizardFirstParam)
+        {
+        }
+
         private ParameterEditArrayActivity _activity;
         
         private readonly ILogger _logger = ViewModelLocator.Current.LoggerFactory?.Create(

@@ -26,6 +26,17 @@ namespace WLCP.Android.UI.Fragments
     /// </summary>
     public class ParameterEditNumericFragment : WlcpFragment, SeekBar.IOnSeekBarChangeListener
     {
+        public ParameterEditNumericFragment()
+        {
+        }
+
+        /// <summary>
+        /// The pager creates its pages with this constructor.
+        /// </summary>
+        public ParameterEditNumericFragment(bool isWizardFirstParam) : base(isWizardFirstParam)
+        {
+        }
+
         #region Private Members
 
         private readonly ILogger _logger =

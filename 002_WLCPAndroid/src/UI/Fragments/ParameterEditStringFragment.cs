@@ -34,6 +34,14 @@ namespace WLCP.Android.UI.Fragments
             _logger = factory?.Create(nameof(ParameterEditStringFragment), true);
         }
 
+        /// <summary>
+        /// The pager creates its pages with this constructor.
+        /// </summary>
+        public ParameterEditStringFragment(bool isWizardFirstParam) : this()
+        {
+            IsWizardFirstParam = isWizardFirstParam;
+        }
+
         ParameterEditArrayActivity _activity;
         TextView _paramNameTitleTextView;
         TextView _paramInfoTitleTextView;

@@ -16,6 +16,17 @@ namespace WLCP.Android.UI.Fragments
 {
     public class ParameterEditTimeDifferenceFragment : WlcpFragment
     {
+        public ParameterEditTimeDifferenceFragment()
+        {
+        }
+
+        /// <summary>
+        /// The pager creates its pages with this constructor.
+        /// </summary>
+        public ParameterEditTimeDifferenceFragment(bool isWizardFirstParam) : base(isWizardFirstParam)
+        {
+        }
+
         private ParameterEditArrayActivity _activity;
         private TextView _paramNameTitleTextView;
         private TextView _paramInfoTitleTextView;

@@ -3,13 +3,11 @@ using Android.Content;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using DeviceArchitect.Communication.Client.Logging.Extensions;
 using GalaSoft.MvvmLight.Helpers;
 using WLCP.Android.Converters;
 using WLCP.Android.Util;
 using WLCP.Common.Extensions.ApplicationLogFileExtensions;
 using WLCP.Common.Source.ViewModels;
-using Dorrevia.WLCP.Android;
 using WLCP.Android.UI.NullViewModels;
 using WLCP.Common.Source.ViewModels.interfaces;
 using WLCP.Common.Source.ViewModels.interfaces.Editing;
@@ -19,6 +17,17 @@ namespace WLCP.Android.UI.Fragments
 {
     public class ParameterEditValueListFragment : WlcpFragment
     {
+        public ParameterEditValueListFragment()
+        {
+        }
+
+        /// <summary>
+        /// The pager creates its pages with this constructor.
+        /// </summary>
+        public ParameterEditValueListFragment(bool isWizardFirstParam) : base(isWizardFirstParam)
+        {
+        }
+
         private bool _viewInitialized;
         private ParameterEditArrayActivity _activity;
         private ArrayAdapter _adapter;

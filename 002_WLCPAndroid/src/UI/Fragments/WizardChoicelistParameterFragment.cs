@@ -14,6 +14,17 @@ namespace WLCP.Android.UI.Fragments
 {
     public class WizardChoicelistParameterFragment : WlcpFragment
     {
+        public WizardChoicelistParameterFragment()
+        {
+        }
+
+        /// <summary>
+        /// The pager creates its pages with this constructor.
+        /// </summary>
+        public WizardChoicelistParameterFragment(bool isWizardFirstParam) : base(isWizardFirstParam)
+        {
+        }
+
         private bool
                 _viewInitialized;
 

@@ -20,6 +20,17 @@ namespace WLCP.Android.UI.Fragments
 {
 	public class WizardChoicelistParameterFragmentSecond : WlcpFragment
 	{
+        public WizardChoicelistParameterFragmentSecond()
+        {
+        }
+
+        /// <summary>
+        /// The pager creates its pages with this constructor.
+        /// </summary>
+        public WizardChoicelistParameterFragmentSecond(bool isWizardFirstParam) : base(isWizardFirstParam)
+        {
+        }
+
         private bool _viewInitialized;
 
         private WizardActivity _activity;

@@ -17,6 +17,17 @@ namespace WLCP.Android.UI.Fragments
 {
     public class WizardNumericParameterFragment : WlcpFragment, SeekBar.IOnSeekBarChangeListener
     {
+        public WizardNumericParameterFragment()
+        {
+        }
+
+        /// <summary>
+        /// The pager creates its pages with this constructor.
+        /// </summary>
+        public WizardNumericParameterFragment(bool isWizardFirstParam) : base(isWizardFirstParam)
+        {
+        }
+
         /// <summary>
         /// The logger is created under the name of ParameterEditNumericActivity, so entries from
         /// this fragment appear under that name.
@@ -88,7 +99,7 @@ namespace WLCP.Android.UI.Fragments
             return view;
         }
 
-        public override void OnAttach(Android.Content.Context context)
+        public override void OnAttach(global::Android.Content.Context context)
         {
             base.OnAttach(context);
             // Only an exact WizardActivity is kept; a subclass or another host leaves _activity
@@ -132,7 +143,7 @@ namespace WLCP.Android.UI.Fragments
         {
             // IsThinking drives the busy indicator, with true and false mapped to visibility
             // values by the converter.
-            _progressBarBinding = this.SetBinding(() => WizardVm.IsThinking, () => LoadingBar?.Visibility)
+            _progressBarBinding = this.SetBinding(() => WizardVm.IsThinking, () => LoadingBar.Visibility)
                 .ConvertSourceToTarget(BooleanToVisibilityConverter.Convert);
 
             _paramNameTitleBinding = this.SetBinding(() => WizardVm.ParameterTextFirst)
@@ -208,7 +219,7 @@ namespace WLCP.Android.UI.Fragments
                 _valueBinding!.ForceUpdateValueFromSourceToTarget();
 #nullable disable
                 // Hides the soft keyboard once the value has been entered.
-                var inputManager = (Android.Views.InputMethods.InputMethodManager)Activity.GetSystemService(Android.Content.Context.InputMethodService);
+                var inputManager = (global::Android.Views.InputMethods.InputMethodManager)Activity.GetSystemService(global::Android.Content.Context.InputMethodService);
                 inputManager.HideSoftInputFromWindow(ValueEditText.WindowToken, 0);
 
 #nullable enable

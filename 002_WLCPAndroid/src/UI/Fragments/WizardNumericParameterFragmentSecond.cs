@@ -27,6 +27,17 @@ namespace WLCP.Android.UI.Fragments
     /// </summary>
     public class WizardNumericParameterFragmentSecond : WlcpFragment, SeekBar.IOnSeekBarChangeListener
     {
+        public WizardNumericParameterFragmentSecond()
+        {
+        }
+
+        /// <summary>
+        /// The pager creates its pages with this constructor.
+        /// </summary>
+        public WizardNumericParameterFragmentSecond(bool isWizardFirstParam) : base(isWizardFirstParam)
+        {
+        }
+
         /// <summary>
         /// Logger is null when the factory is missing, so every use must tolerate null.
         /// </summary>

@@ -5,5 +5,14 @@ namespace WLCP.Core.Connection
     /// </summary>
     public enum FileType : byte
     {
+        /// <summary>
+        /// Metadata (name, drive type, time) of an LCP backup; same number as its backup.
+        /// </summary>
+        LcpBackupMetadata = 0x20,
+
+        /// <summary>
+        /// The parameters of an LCP backup.
+        /// </summary>
+        LcpBackup = 0x21
     }
 }

@@ -13,7 +13,7 @@ namespace WLCP.Core.Helpers
         /// <summary>
         /// True while a parameter setup or backup runs; device polling pauses meanwhile.
         /// </summary>
-        bool IsParameterSetupOrBackUpRunning { get; }
+        bool IsParameterSetupOrBackUpRunning { get; set; }
 
         /// <summary>
         /// Returns the shared instance.

@@ -114,15 +114,23 @@ namespace WLCP.Common.Source.ViewModels
         {
             CancelPendingWork();
             var token = CancellationToken;
-            await RunThinkingAsync(async () =>
+            try
             {
-                var settings = await Device.GetMotorSpeedSettingsAsync(false, false, token);
-                MinSpeedReference = settings.MinSpeedReference;
-                MaxSpeedReference = settings.MaxSpeedReference;
-                Unit = settings.Unit;
-                Set(nameof(SpeedReference), ref _speedReference, settings.SpeedReference);
-                ShowActual(settings);
-            });
+                await RunThinkingAsync(async () =>
+                {
+                    var settings = await Device.GetMotorSpeedSettingsAsync(false, false, token);
+                    MinSpeedReference = settings.MinSpeedReference;
+                    MaxSpeedReference = settings.MaxSpeedReference;
+                    Unit = settings.Unit;
+                    Set(nameof(SpeedReference), ref _speedReference, settings.SpeedReference);
+                    ShowActual(settings);
+                });
+            }
+            catch (OperationCanceledException)
+            {
+                // The screen was left while the settings loaded: no polling then.
+                return;
+            }
 
             _pollTimer?.Dispose();
             _pollTimer = _timerFactory.Create();

@@ -344,8 +344,9 @@ namespace WLCP.Adapter.Device.Simulator
                     FC302MockStatusParameters.CreateStatusParameterChoiceList(this._xmlParser);
 
                     // Only identifiers 0-20 to 0-24 change a status slot. Every other parameter
-                    // skips the switch and only gets its Value set below.
-                    switch (parameter.Identifier)
+                    // (and an array element, written without a parameter) skips the switch and
+                    // only gets its value set below.
+                    switch (parameter?.Identifier)
                     {
                         case "0-20":
                             // The chosen value is a 1-based string index into
@@ -373,9 +374,9 @@ namespace WLCP.Adapter.Device.Simulator
                             break;
                     }
 
-                    await Task.Delay(300);
-
-                    (parameter as DeviceParameter).Value = valueAsString;
+                    // The value goes to the parameter's own value, or to the given value (an
+                    // array element) when no parameter is named, in the first form given.
+                    await this.NewSetParameterValueAsync(parameter != null ? (parameter as DeviceParameter).DeviceValue : parameterValue, valueAsString, valueAsBinary, valueAsDateTime, valueAsTimeSpan);
 
                     // 0xFF is the result ChangeInitialPasswordAsync checks for success. This
                     // method has no other return path, so it returns 0xFF whenever it does not
@@ -977,9 +978,9 @@ namespace WLCP.Adapter.Device.Simulator
 
         public async Task<string> SendChatBotMessageAsync (string jsonMessage, bool isInitialized, CancellationToken token)
         {
-            var url = new Uri(string.Format(@"https://chatbot.example/umbraco/api/ChatbotApi/Ask", string.Empty));
+            var url = new Uri(string.Format(WLCP.Core.Connection.ChatbotServer.Url, string.Empty));
 
-            var request = (HttpWebRequest)WebRequest.Create(@"https://chatbot.example/umbraco/api/ChatbotApi/Ask");
+            var request = (HttpWebRequest)WebRequest.Create(WLCP.Core.Connection.ChatbotServer.Url);
 
             try
             {

@@ -19,18 +19,18 @@ namespace WLCP.Adapter.Device.GARDEZO.Welvovia
             IsActive = active;
         }
 
-        public string Identifier => _faultElement["Number"].Value;
+        public string Identifier => _faultElement["Fcode"].Value;
         public string Name => _faultElement.Name;
         public string Help => "";
-        public string Value => _faultElement["Value"].Value;
+        public string Value => _faultElement["Subcode"].Value;
         public string Time => _faultElement["Time"].Value;
         /// <summary>
         /// Any type other than the exact string "Warning" counts as an alarm, including an empty or
         /// unexpected type.
         /// </summary>
-        public bool IsAlarm => _faultElement["Type"].Value != "Warning";
+        public bool IsAlarm => _faultElement["Ftype"].Value != "Warning";
         public bool IsActive { get; internal set; }
-        public string Type => _faultElement["Type"].Value;
+        public string Type => _faultElement["Ftype"].Value;
         public int Index { get; set; }
 
         /// <summary>

@@ -464,7 +464,7 @@ namespace WLCP.Adapter.Device.GARDEZO.Base
           {
             if (member.IsMenu && member.IsVisible)
             {
-              groups.Add(new DeviceParameterGroup(member, null, parent));
+              groups.Add(new DeviceParameterGroup(member, Parser, parent));
             }
           }
         }

@@ -1051,9 +1051,9 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
         
         public override async Task<string> SendChatBotMessageAsync(string jsonMessage, bool isInitialized, CancellationToken token)
         {
-            Uri uri = new Uri(string.Format("https://chatbot.example/umbraco/api/ChatbotApi/Ask", string.Empty));
+            Uri uri = new Uri(string.Format(WLCP.Core.Connection.ChatbotServer.Url, string.Empty));
 
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create("https://chatbot.example/umbraco/api/ChatbotApi/Ask");
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(WLCP.Core.Connection.ChatbotServer.Url);
             try
             {
                 // Cancellation aborts the web request, which makes the pending call throw; the

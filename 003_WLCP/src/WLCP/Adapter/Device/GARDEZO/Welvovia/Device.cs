@@ -93,7 +93,7 @@ namespace WLCP.Adapter.Device.GARDEZO.Welvovia
                                                            rootMenu = Connection.DataModel.GetRootMenu();
                                                            break;
                                                        case MenuType.Monitor:
-                                                           rootMenu = Connection.DataModel.GetRootMenu(global::GARDEZO.Core.Drive.Data.MenuType.Quick);
+                                                           rootMenu = Connection.DataModel.GetRootMenu(global::GARDEZO.Core.Drive.Data.MenuType.Main);
                                                            break;
                                                        default:
                                                            // Only the parameter and monitoring menus are

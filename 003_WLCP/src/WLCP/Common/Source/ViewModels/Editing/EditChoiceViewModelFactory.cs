@@ -1,0 +1,27 @@
+using WLCP.Common.Source.Helpers.Views;
+using WLCP.Common.Source.Helpers.Views.Editing;
+using WLCP.Common.Source.ViewModels.interfaces.Editing;
+using WLCP.Core.Device;
+using WLCP.Core.Logger;
+
+namespace WLCP.Common.Source.ViewModels.Editing
+{
+    public class EditChoiceViewModelFactory : IEditChoiceViewModelFactory
+    {
+        private readonly IChoiceParameterFactory _parameterFactory;
+        private readonly IWlcpDialogService _dialogService;
+        private readonly ILogger _logger;
+
+        public EditChoiceViewModelFactory(IChoiceParameterFactory parameterFactory, IWlcpDialogService dialogService, ILogger logger)
+        {
+            _parameterFactory = parameterFactory;
+            _dialogService = dialogService;
+            _logger = logger;
+        }
+
+        public EditChoiceViewModel Create(IDeviceParameter parameter, byte? index)
+        {
+            return new EditChoiceViewModel(_parameterFactory.Create(parameter, index), _dialogService, _logger);
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using WLCP.Common.Source.Helpers.Views;
+using WLCP.Common.Source.Helpers.Views.Editing;
+using WLCP.Common.Source.ViewModels.interfaces.Editing;
+using WLCP.Core.Device;
+using WLCP.Core.Logger;
+
+namespace WLCP.Common.Source.ViewModels.Editing
+{
+    public class TimeDifferenceViewModelFactory : IEditDifferenceViewModelFactory
+    {
+        private readonly ITimeDifferenceParameterFactory _parameterFactory;
+        private readonly IWlcpDialogService _dialogService;
+        private readonly ILogger _logger;
+
+        public TimeDifferenceViewModelFactory(ITimeDifferenceParameterFactory parameterFactory, IWlcpDialogService dialogService, ILogger logger)
+        {
+            _parameterFactory = parameterFactory;
+            _dialogService = dialogService;
+            _logger = logger;
+        }
+
+        public EditDifferenceViewModel Create(IDeviceParameter parameter, byte? index)
+        {
+            return new EditDifferenceViewModel(_parameterFactory.Create(parameter, index), _dialogService, _logger);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using WLCP.Common.Source.ViewModels.Editing;
+using WLCP.Core.Device;
+
+namespace WLCP.Common.Source.ViewModels.interfaces.Editing
+{
+    /// <summary>
+    /// Makes the editor of a time difference: of the parameter, or of its element at index.
+    /// </summary>
+    public interface IEditDifferenceViewModelFactory
+    {
+        EditDifferenceViewModel Create(IDeviceParameter parameter, byte? index);
+    }
+}
