@@ -47,6 +47,15 @@ namespace WLCP.Android.UI
             _titleTextBinding = this.SetBinding(() => ParamGraphVm.ParameterName, () => TitleTextView.Text);
         }
 
+        protected override async void OnResume()
+        {
+            base.OnResume();
+            // The graph page's parameter arrives once through the navigation service.
+            object parameter = ((Adapter.Views.WlcpAndroidNavigationService)ViewModelLocator.Current.Navigation).GetAndRemoveParameter(Intent);
+            await ParamGraphVm.ResumeAsync(parameter);
+            MyPlotView.Model = ParamGraphVm.PlotModel;
+        }
+
         protected override async void OnPause()
         {
             base.OnPause();

@@ -281,7 +281,7 @@ namespace Drive.Stub.Ddcp
                     continue;
                 }
 
-                var value = p.IsString ? Encoding.UTF8.GetBytes(p.Text) : Encode(p, ValueOf(p, reference.ParameterIndex));
+                var value = p.IsString ? Encoding.UTF8.GetBytes(p.Texts?[reference.ParameterIndex] ?? p.Text) : Encode(p, ValueOf(p, reference.ParameterIndex));
                 items.Add(Concat(new[] { (byte)value.Length, (byte)ParameterError.NoError, (byte)p.Type }, value));
             }
             return Answer(request, request.TypeHeader, Concat(items.ToArray()));
@@ -289,8 +289,22 @@ namespace Drive.Stub.Ddcp
 
         private int ValueOf(VltParameter p, int index)
         {
-            // The frequency read-out shows the actual speed (thousandths of a Hz) in tenths of a Hz.
-            return p.Number == 1613 ? _drive.ActualSpeed / 100 : p.Values[index];
+            // The read-outs follow the actual speed (thousandths of a Hz): frequency in tenths of a Hz,
+            // speed of a 4-pole motor in RPM, and a load current and power while it turns.
+            var running = _drive.ActualSpeed != 0;
+            switch (p.Number)
+            {
+                case 1613:
+                    return _drive.ActualSpeed / 100;
+                case 1617:
+                    return _drive.ActualSpeed * 30 / 1000;
+                case 1614:
+                    return running ? 1250 : 0;
+                case 1610:
+                    return running ? 550 : 0;
+                default:
+                    return p.Values[index];
+            }
         }
 
         private static byte[] Encode(VltParameter p, int value)
@@ -487,8 +501,8 @@ namespace Drive.Stub.Ddcp
         }
 
         /// <summary>
-        /// Down and OK go to the next page (OK on the last page ends the wizard), Up to the previous,
-        /// Cancel ends the wizard; anything else is rejected.
+        /// Down, Right and OK go to the next page (OK or Right on the last page ends the wizard), Up
+        /// to the previous, Cancel ends the wizard; anything else is rejected.
         /// </summary>
         private DDCPTelegram GotoNextWizardScreen(DDCPTelegram request, Keys keys)
         {
@@ -500,9 +514,11 @@ namespace Drive.Stub.Ddcp
                 {
                     case Keys.DownKeyboardBit when _drive.WizardPage < last:
                     case Keys.OkKeyboardBit when _drive.WizardPage < last:
+                    case Keys.RightKeyboardBit when _drive.WizardPage < last:
                         _drive.WizardPage++;
                         break;
                     case Keys.OkKeyboardBit:
+                    case Keys.RightKeyboardBit:
                     case Keys.CancelKeyboardBit:
                         _drive.WizardRunning = false;
                         break;

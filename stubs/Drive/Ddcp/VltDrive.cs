@@ -34,6 +34,10 @@ namespace Drive.Stub.Ddcp
         public bool PowerSizeIndependent;
         public int[] Values = { 0 };
         public string Text;
+        /// <summary>
+        /// One text per array index, for a string array; null otherwise.
+        /// </summary>
+        public string[] Texts;
 
         public ushort HelpId => (ushort)(TextId + 1);
         public bool IsString => Type == DataType.VisibleString;
@@ -133,6 +137,17 @@ namespace Drive.Stub.Ddcp
 
         public VltDrive()
         {
+            // Set-ups and display lines (0-**); the stand-in keeps one value per parameter, shared by all set-ups.
+            Add(new VltParameter { Number = 12, TextId = 2012, Type = DataType.Unsigned8, Max = 4 });
+            Add(new VltParameter { Number = 13, TextId = 2014, Type = DataType.Unsigned16, ArrayLength = 5, Access = ParameterAccess.AtReadOnly, Max = 65535, Values = new[] { 0, 2, 4, 8, 16 } });
+            Add(new VltParameter { Number = 14, TextId = 2016, Type = DataType.Integer32, Access = ParameterAccess.AtReadOnly, Min = int.MinValue, Max = int.MaxValue, Values = new[] { unchecked((int)0xAAAAAAAA) } });
+            Add(new VltParameter { Number = 15, TextId = 2018, Type = DataType.Unsigned8, Access = ParameterAccess.AtReadOnly, Max = 255, Values = new[] { 1 } });
+            var readouts = new[] { new ushort[] { 0, 3010 }, new ushort[] { 1502, 2502 }, new ushort[] { 1610, 2610 }, new ushort[] { 1613, 2613 }, new ushort[] { 1614, 2616 }, new ushort[] { 1617, 2618 } };
+            var lines = new[] { 1617, 1614, 1610, 1613, 1502 };
+            for (var line = 0; line < lines.Length; line++)
+            {
+                Add(new VltParameter { Number = (ushort)(20 + line), TextId = (ushort)(2020 + 2 * line), Type = DataType.Unsigned16, Max = 1617, Choices = readouts, Values = new[] { lines[line] } });
+            }
             Add(new VltParameter { Number = 120, TextId = 2120, Type = DataType.Unsigned32, Scale = 2, Min = 9, Max = 100000, Unit = "kW", Values = new[] { 750 }, InRestoreList = true, Protected = true });
             Add(new VltParameter { Number = 122, TextId = 2122, Type = DataType.Unsigned16, Min = 10, Max = 1000, Unit = "V", Values = new[] { 400 }, InRestoreList = true });
             Add(new VltParameter { Number = 123, TextId = 2124, Type = DataType.Unsigned16, Min = 20, Max = 1000, Unit = "Hz", Values = new[] { 50 }, InRestoreList = true });
@@ -140,14 +155,24 @@ namespace Drive.Stub.Ddcp
             Add(new VltParameter { Number = 301, TextId = 2302, Type = DataType.Unsigned8, Max = 3, Setups = SetupType.Commonsetupfact, Choices = new[] { new ushort[] { 0, 3010 }, new ushort[] { 1, 3011 }, new ushort[] { 2, 3012 }, new ushort[] { 3, 3013 } }, Values = new[] { 3 }, InRestoreList = true, PowerSizeIndependent = true });
             Add(new VltParameter { Number = 302, TextId = 2304, Type = DataType.Integer32, Scale = 3, Min = -999999, Max = 999999, Unit = "Hz", InRestoreList = true, PowerSizeIndependent = true });
             Add(new VltParameter { Number = 303, TextId = 2306, Type = DataType.Integer32, Scale = 3, Min = -999999, Max = 999999, Unit = "Hz", Values = new[] { 50000 }, InRestoreList = true, PowerSizeIndependent = true });
+            Add(new VltParameter { Number = 313, TextId = 2313, Type = DataType.Unsigned8, Max = 2 });
+            Add(new VltParameter { Number = 1500, TextId = 2500, Type = DataType.Unsigned32, Access = ParameterAccess.AtReadOnly, Max = int.MaxValue, Unit = "h", Values = new[] { 8760 } });
             Add(new VltParameter { Number = 1502, TextId = 2502, Type = DataType.Unsigned32, Access = ParameterAccess.AtReadOnly, Max = int.MaxValue, Unit = "kWh", Values = new[] { 1234 } });
             Add(new VltParameter { Number = 1530, TextId = 2530, Type = DataType.Unsigned8, ArrayLength = 10, Access = ParameterAccess.AtReadOnly, Max = 255, Values = new[] { 14, 13, 0, 0, 0, 0, 0, 0, 0, 0 } });
             Add(new VltParameter { Number = 1531, TextId = 2532, Type = DataType.Unsigned16, ArrayLength = 10, Access = ParameterAccess.AtReadOnly, Max = 65535, Values = new[] { 12, 7, 0, 0, 0, 0, 0, 0, 0, 0 } });
             Add(new VltParameter { Number = 1532, TextId = 2534, Type = DataType.Unsigned32, ArrayLength = 10, Access = ParameterAccess.AtReadOnly, Max = int.MaxValue, Unit = "s", Values = new[] { 7200, 3600, 0, 0, 0, 0, 0, 0, 0, 0 } });
             Add(new VltParameter { Number = 1540, TextId = 2540, Type = DataType.VisibleString, Access = ParameterAccess.AtReadOnly, Max = 20, Text = "FC-302" });
             Add(new VltParameter { Number = 1543, TextId = 2542, Type = DataType.VisibleString, Access = ParameterAccess.AtReadOnly, Max = 20, Text = "48.20" });
+            Add(new VltParameter { Number = 1541, TextId = 2544, Type = DataType.VisibleString, Access = ParameterAccess.AtReadOnly, Max = 20, Text = "P7K5" });
+            Add(new VltParameter { Number = 1542, TextId = 2546, Type = DataType.VisibleString, Access = ParameterAccess.AtReadOnly, Max = 20, Text = "380-500 V" });
+            Add(new VltParameter { Number = 1548, TextId = 2548, Type = DataType.VisibleString, Access = ParameterAccess.AtReadOnly, Max = 20, Text = "130B1107 1.9" });
+            Add(new VltParameter { Number = 1551, TextId = 2551, Type = DataType.VisibleString, Access = ParameterAccess.AtReadOnly, Max = 20, Text = "012345G123" });
+            Add(new VltParameter { Number = 1560, TextId = 2560, Type = DataType.VisibleString, ArrayLength = 4, Access = ParameterAccess.AtReadOnly, Max = 20, Texts = new[] { "MCA 101 Profibus", "No option", "MCB 112 PTC", "No option" } });
             Add(new VltParameter { Number = 1563, TextId = 2563, Type = DataType.VisibleString, Access = ParameterAccess.AtReadOnly, Max = 20, Text = "123456G789" });
+            Add(new VltParameter { Number = 1610, TextId = 2610, Type = DataType.Integer32, Scale = 2, Access = ParameterAccess.AtReadOnly, Min = -999999, Max = 999999, Unit = "kW" });
             Add(new VltParameter { Number = 1613, TextId = 2613, Type = DataType.Unsigned16, Scale = 1, Access = ParameterAccess.AtReadOnly, Max = 65535, Unit = "Hz" });
+            Add(new VltParameter { Number = 1614, TextId = 2616, Type = DataType.Integer32, Scale = 2, Access = ParameterAccess.AtReadOnly, Min = -999999, Max = 999999, Unit = "A" });
+            Add(new VltParameter { Number = 1617, TextId = 2618, Type = DataType.Integer32, Access = ParameterAccess.AtReadOnly, Min = -30000, Max = 30000, Unit = "RPM" });
 
             Menus[MainMenu] = new List<VltMenuEntry>
             {
@@ -158,8 +183,8 @@ namespace Drive.Stub.Ddcp
             };
             Menus[1] = Entries(120, 122, 123);
             Menus[3] = Entries(300, 301, 302, 303);
-            Menus[15] = Entries(1502, 1530, 1531, 1532, 1540, 1543, 1563);
-            Menus[16] = Entries(1613);
+            Menus[15] = Entries(1500, 1502, 1530, 1531, 1532, 1540, 1541, 1542, 1543, 1548, 1551, 1560, 1563);
+            Menus[16] = Entries(1610, 1613, 1614, 1617);
             Menus[QuickMenu] = new List<VltMenuEntry>
             {
                 SubMenu(EntryType.MenuContainingParameters, 1201, 10002),
@@ -171,6 +196,7 @@ namespace Drive.Stub.Ddcp
             WizardPages.Add(new VltWizardPage { ScreenType = 2, Elements = { new VltWizardElement { DriveParameter = 122, TextId = 3, HelpId = 4 }, new VltWizardElement { DriveParameter = 123, TextId = 3, HelpId = 4 } } });
             WizardPages.Add(new VltWizardPage { ScreenType = 1, Elements = { new VltWizardElement { TextId = 5, HelpId = 6, Value = 1, Choices = new[] { new[] { 0, 7 }, new[] { 1, 8 }, new[] { 2, 9 } } } } });
             WizardPages.Add(new VltWizardPage { ScreenType = 1, Elements = { new VltWizardElement { TextId = 10, HelpId = 11, UnitTextId = 12, Value = 1000, Min = 100, Max = 360000, Scale = 2 } } });
+            WizardPages.Add(new VltWizardPage { ScreenType = 0, TextId = 13, HelpId = 14 });
         }
 
         private void Add(VltParameter parameter)
@@ -213,7 +239,8 @@ namespace Drive.Stub.Ddcp
             {
                 return ParameterError.NoWriteAccess;
             }
-            if (parameter.Protected && !PasswordEntered)
+            // A restore from the panel (LCP copy) writes protected parameters too.
+            if (parameter.Protected && !PasswordEntered && !LcpCopyRunning)
             {
                 return ParameterError.DdcpPasswordNeeded;
             }

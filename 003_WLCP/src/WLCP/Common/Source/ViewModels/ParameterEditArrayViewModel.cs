@@ -8,6 +8,7 @@ using WLCP.Common.Source.Helpers.Views.Editing;
 using WLCP.Common.Source.ViewModels.Editing;
 using WLCP.Common.Source.ViewModels.interfaces.Editing;
 using WLCP.Core.Connection;
+using WLCP.Core.Device;
 using WLCP.Core.Logger;
 
 namespace WLCP.Common.Source.ViewModels
@@ -48,7 +49,7 @@ namespace WLCP.Common.Source.ViewModels
 
         public bool Editable => IsEditable;
 
-        public string HintInputValue => Parameter?.Type == Core.Device.ParameterType.ByteString
+        public string HintInputValue => Parameter?.Type == ParameterType.ByteString
             ? AppResources.Editing_ByteStringHint
             : AppResources.Editing_StringHint;
 

@@ -6,6 +6,9 @@ using WLCP.Core.Logger;
 
 namespace WLCP.Common.Source.ViewModels.Editing
 {
+    /// <summary>
+    /// Editors over the values its parameter factory makes.
+    /// </summary>
     public class TimeDifferenceViewModelFactory : IEditDifferenceViewModelFactory
     {
         private readonly ITimeDifferenceParameterFactory _parameterFactory;

@@ -1,5 +1,8 @@
 namespace WLCP.Common.Source.Helpers.Views.Editing
 {
+    /// <summary>
+    /// Makes the editable values of parameters on the connected drive.
+    /// </summary>
     public class PercentageParameterFactory : IPercentageParameterFactory
     {
         private readonly IPercentageValueFactory _valueFactory;

@@ -3,6 +3,9 @@ using WLCP.Core.Device;
 
 namespace WLCP.Common.Source.Helpers.Views.Editing
 {
+    /// <summary>
+    /// Makes the editable values of parameters on the connected drive.
+    /// </summary>
     public class StringParameterFactory : IStringParameterFactory
     {
         private readonly IDeviceConnection _connection;
