@@ -1,8 +1,6 @@
 // Stand-in for the network configurator of an HMI/TCP drive (a device we lack): answers the UDP scan on 65380.
-using System;
 using System.Net;
 using System.Net.Sockets;
-using System.Threading.Tasks;
 using GARDEZO.Communication.ConfiguratorClient.Model;
 using GARDEZO.Communication.ConfiguratorClient.Model.Base;
 
@@ -14,62 +12,31 @@ namespace Drive.Stub.Discovery
     /// because the client holds the port on its interface address. Run it only where a broadcast
     /// cannot leave the machine (a network namespace with loopback only).
     /// </summary>
-    public class ConfiguratorResponder : IDisposable
+    public class ConfiguratorResponder : UdpStandInResponder
     {
         public const int Port = 65380;
 
-        private readonly UdpClient _socket;
         private readonly string _driveAddress;
         private readonly byte[] _mac;
         private readonly string _name;
 
         public ConfiguratorResponder(string driveAddress, byte[] mac, string name, string bindAddress = "255.255.255.255")
+            : base(new UdpClient(new IPEndPoint(IPAddress.Parse(bindAddress), Port)))
         {
             _driveAddress = driveAddress;
             _mac = mac;
             _name = name;
-            _socket = new UdpClient(new IPEndPoint(IPAddress.Parse(bindAddress), Port));
         }
 
-        public void Start()
+        /// <summary>
+        /// Scan requests only: acknowledgements and other messages need no answer.
+        /// </summary>
+        protected override bool IsRequest(byte[] datagram)
         {
-            Task.Run(ReceiveLoop);
+            return datagram.Length != 0 && new HeaderPacket(datagram, 0, true).Code == HeaderPacketOpCode.ScanRequestMessage;
         }
 
-        public void Dispose()
-        {
-            _socket.Dispose();
-        }
-
-        private void ReceiveLoop()
-        {
-            while (true)
-            {
-                byte[] datagram;
-                var from = new IPEndPoint(IPAddress.Any, 0);
-                try
-                {
-                    datagram = _socket.Receive(ref from);
-                }
-                catch (ObjectDisposedException)
-                {
-                    return;
-                }
-                catch (SocketException)
-                {
-                    return;
-                }
-                if (datagram.Length == 0 || new HeaderPacket(datagram, 0, true).Code != HeaderPacketOpCode.ScanRequestMessage)
-                {
-                    // Acknowledgements and other messages need no answer.
-                    continue;
-                }
-                var response = Response();
-                _socket.Send(response, response.Length, from);
-            }
-        }
-
-        private byte[] Response()
+        protected override byte[] Response()
         {
             var trailer = new LastTrailerPacket();
             var name = new UserSpecificDataPacket(trailer) { UserSpecificData = _name };

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading.Tasks;
 
 namespace Drive.Stub.Discovery
 {
@@ -14,7 +13,7 @@ namespace Drive.Stub.Discovery
     /// version, GUID, information, TSC port, NA1, MAC, IP, subnet mask, gateway, device name, DHCP,
     /// DNS. Run it only where multicast cannot leave the machine (a network namespace with loopback only).
     /// </summary>
-    public class DdpResponder : IDisposable
+    public class DdpResponder : UdpStandInResponder
     {
         public const string Group = "224.0.5.128";
         public const int Port = 2362;
@@ -22,59 +21,32 @@ namespace Drive.Stub.Discovery
         private const ushort DiscoveryRequest = 0x01;
         private const ushort DiscoveryResponse = 0x02;
 
-        private readonly UdpClient _socket;
         private readonly string _driveAddress;
         private readonly byte[] _mac;
         private readonly string _name;
 
         public DdpResponder(string driveAddress, byte[] mac, string name, string interfaceAddress = "127.0.0.1")
+            : base(JoinGroup(interfaceAddress))
         {
             _driveAddress = driveAddress;
             _mac = mac;
             _name = name;
-            _socket = new UdpClient(new IPEndPoint(IPAddress.Parse(Group), Port));
-            _socket.JoinMulticastGroup(IPAddress.Parse(Group), IPAddress.Parse(interfaceAddress));
         }
 
-        public void Start()
+        private static UdpClient JoinGroup(string interfaceAddress)
         {
-            Task.Run(ReceiveLoop);
+            var socket = new UdpClient(new IPEndPoint(IPAddress.Parse(Group), Port));
+            socket.JoinMulticastGroup(IPAddress.Parse(Group), IPAddress.Parse(interfaceAddress));
+            return socket;
         }
 
-        public void Dispose()
+        protected override bool IsRequest(byte[] datagram)
         {
-            _socket.Dispose();
+            return datagram.Length >= 8 && Encoding.ASCII.GetString(datagram, 0, 4) == "DVKT"
+                && (datagram[4] << 8 | datagram[5]) == DiscoveryRequest;
         }
 
-        private void ReceiveLoop()
-        {
-            while (true)
-            {
-                byte[] datagram;
-                var from = new IPEndPoint(IPAddress.Any, 0);
-                try
-                {
-                    datagram = _socket.Receive(ref from);
-                }
-                catch (ObjectDisposedException)
-                {
-                    return;
-                }
-                catch (SocketException)
-                {
-                    return;
-                }
-                if (datagram.Length < 8 || Encoding.ASCII.GetString(datagram, 0, 4) != "DVKT"
-                    || (datagram[4] << 8 | datagram[5]) != DiscoveryRequest)
-                {
-                    continue;
-                }
-                var response = Response();
-                _socket.Send(response, response.Length, from);
-            }
-        }
-
-        private byte[] Response()
+        protected override byte[] Response()
         {
             var ip = IPAddress.Parse(_driveAddress).GetAddressBytes();
             var payload = new List<byte>();

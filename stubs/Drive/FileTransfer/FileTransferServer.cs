@@ -3,9 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 using GARDEZO.Common.Utils.Conversion;
 
 namespace Drive.Stub.FileTransfer
@@ -15,7 +13,7 @@ namespace Drive.Stub.FileTransfer
     /// opcode (2), file id (1), file type (1), sequence number (4), status (4), payload length (4);
     /// the payload follows. After a write start the client streams the file raw, without headers.
     /// </summary>
-    public sealed class FileTransferServer : IDisposable
+    public sealed class FileTransferServer : TcpStandInServer
     {
         public const int DefaultPort = 5002;
 
@@ -59,9 +57,6 @@ namespace Drive.Stub.FileTransfer
         /// </summary>
         public const uint Capacity = 4 * 1024 * 1024;
 
-        private readonly TcpListener _listener;
-        private readonly List<TcpClient> _clients = new List<TcpClient>();
-
         /// <summary>
         /// Files by (type, number); guarded by the dictionary itself.
         /// </summary>
@@ -70,67 +65,34 @@ namespace Drive.Stub.FileTransfer
         public uint WaitTimeout { get; private set; }
 
         public FileTransferServer(string address = "127.0.0.1", int port = DefaultPort)
+            : base("File transfer", address, port)
         {
-            _listener = new TcpListener(IPAddress.Parse(address), port);
         }
-
-        public int Port => ((IPEndPoint)_listener.LocalEndpoint).Port;
 
         public FileTransferServer Start()
         {
-            _listener.Start();
-            new Thread(Accept) { IsBackground = true, Name = "File transfer accept" }.Start();
+            Listen();
             return this;
         }
 
-        private void Accept()
-        {
-            try
-            {
-                while (true)
-                {
-                    var client = _listener.AcceptTcpClient();
-                    lock (_clients)
-                    {
-                        _clients.Add(client);
-                    }
-                    new Thread(() => Serve(client)) { IsBackground = true, Name = "File transfer client" }.Start();
-                }
-            }
-            catch (Exception e) when (e is SocketException || e is ObjectDisposedException)
-            {
-                // The listener was stopped.
-            }
-        }
-
-        private void Serve(TcpClient client)
+        protected override void Serve(TcpClient client)
         {
             var session = new Session();
             try
             {
-                using (client)
+                var stream = client.GetStream();
+                var buffer = new byte[0];
+                var chunk = new byte[65536];
+                int read;
+                while ((read = stream.Read(chunk, 0, chunk.Length)) > 0)
                 {
-                    var stream = client.GetStream();
-                    var buffer = new byte[0];
-                    var chunk = new byte[65536];
-                    int read;
-                    while ((read = stream.Read(chunk, 0, chunk.Length)) > 0)
-                    {
-                        buffer = CustomBitConverter.Combine(buffer, chunk.ToByteArray(0, read));
-                        buffer = Consume(session, buffer, stream);
-                    }
+                    buffer = CustomBitConverter.Combine(buffer, chunk.ToByteArray(0, read));
+                    buffer = Consume(session, buffer, stream);
                 }
             }
             catch (Exception e) when (e is IOException || e is ObjectDisposedException)
             {
                 // The client went away.
-            }
-            finally
-            {
-                lock (_clients)
-                {
-                    _clients.Remove(client);
-                }
             }
         }
 
@@ -284,18 +246,5 @@ namespace Drive.Stub.FileTransfer
         }
 
         private static byte[] U32(uint value) => CustomBitConverter.GetBytes(value, true);
-
-        public void Dispose()
-        {
-            _listener.Stop();
-            lock (_clients)
-            {
-                foreach (var client in _clients)
-                {
-                    client.Close();
-                }
-                _clients.Clear();
-            }
-        }
     }
 }

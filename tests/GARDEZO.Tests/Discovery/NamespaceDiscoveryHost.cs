@@ -47,7 +47,7 @@ namespace GARDEZO.Tests.Discovery
                 fc.Start();
                 configurator.Start();
                 ddp.Start();
-                foreach (var found in API1.DeviceConnector.Discover(3000, MediaType.Ethernet))
+                foreach (var found in API1.DeviceConnector.Discover(9000, MediaType.Ethernet))
                 {
                     Console.WriteLine(string.Join("|", found.MediaType, found.DeviceType, found.ConnectionString,
                         found.DataLinkIdentification, found.SerialNumber, found.Name));

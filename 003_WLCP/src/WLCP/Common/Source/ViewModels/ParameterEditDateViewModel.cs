@@ -23,7 +23,7 @@ namespace WLCP.Common.Source.ViewModels
             : base(deviceConnection, stringProvider, navigation, dialogService, logger)
         {
             _editorFactory = editorFactory;
-            SetParameterValueCommand = new RelayCommand(SetParameterValue, CanSetParameterValue);
+            SetParameterValueCommand = new RelayCommand(ConfirmThroughEditor, CanConfirmThroughEditor);
         }
 
         public DateTime? DateTimeValue
@@ -59,7 +59,7 @@ namespace WLCP.Common.Source.ViewModels
             }
 
             _editor = _editorFactory.Create(parameter, null);
-            SetEditor(_editor, _editor.SetValueCommand);
+            SetEditor(_editor, _editor.SetValueCommand, _editor.WriteAsync);
             RaisePropertyChanged(nameof(IsTimeOnly));
             await _editor.LoadCurrentValueAsync();
         }
@@ -70,16 +70,6 @@ namespace WLCP.Common.Source.ViewModels
             {
                 RaisePropertyChanged(nameof(DateTimeValue));
             }
-        }
-
-        private bool CanSetParameterValue()
-        {
-            return _editor != null && _editor.SetValueCommand.CanExecute(null);
-        }
-
-        private async void SetParameterValue()
-        {
-            await WriteAndGoBackAsync(_editor.WriteAsync);
         }
     }
 }

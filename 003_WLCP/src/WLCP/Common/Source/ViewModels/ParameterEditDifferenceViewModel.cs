@@ -23,7 +23,7 @@ namespace WLCP.Common.Source.ViewModels
             : base(deviceConnection, stringProvider, navigation, dialogService, logger)
         {
             _editorFactory = editorFactory;
-            SetValueCommand = new RelayCommand(SetValue, CanSetValue);
+            SetValueCommand = new RelayCommand(ConfirmThroughEditor, CanConfirmThroughEditor);
         }
 
         public TimeSpan? Value
@@ -53,7 +53,7 @@ namespace WLCP.Common.Source.ViewModels
             }
 
             _editor = _editorFactory.Create(parameter, null);
-            SetEditor(_editor, _editor.SetValueCommand);
+            SetEditor(_editor, _editor.SetValueCommand, _editor.WriteAsync);
             RaisePropertyChanged(nameof(Max));
             await _editor.LoadCurrentValueAsync();
         }
@@ -64,16 +64,6 @@ namespace WLCP.Common.Source.ViewModels
             {
                 RaisePropertyChanged(nameof(Value));
             }
-        }
-
-        private bool CanSetValue()
-        {
-            return _editor != null && _editor.SetValueCommand.CanExecute(null);
-        }
-
-        private async void SetValue()
-        {
-            await WriteAndGoBackAsync(_editor.WriteAsync);
         }
     }
 }

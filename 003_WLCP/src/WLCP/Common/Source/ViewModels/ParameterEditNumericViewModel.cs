@@ -27,7 +27,7 @@ namespace WLCP.Common.Source.ViewModels
             _editorFactory = editorFactory;
             _navigation = navigation;
             _dialogService = dialogService;
-            SelectValueCommand = new RelayCommand(SelectValue, CanSelectValue);
+            SelectValueCommand = new RelayCommand(ConfirmThroughEditor, CanConfirmThroughEditor);
             GoToGraphingCommand = new RelayCommand(GoToGraphing);
         }
 
@@ -93,7 +93,7 @@ namespace WLCP.Common.Source.ViewModels
             }
 
             _editor = _editorFactory.Create(parameter, null);
-            SetEditor(_editor, _editor.SetValueCommand);
+            SetEditor(_editor, _editor.SetValueCommand, _editor.WriteAsync);
             RaisePropertyChanged(nameof(MinValueShown));
             RaisePropertyChanged(nameof(MaxValueShown));
             RaisePropertyChanged(nameof(Unit));
@@ -111,16 +111,6 @@ namespace WLCP.Common.Source.ViewModels
                     RaisePropertyChanged(nameof(CurrentValue));
                     break;
             }
-        }
-
-        private bool CanSelectValue()
-        {
-            return _editor != null && _editor.SetValueCommand.CanExecute(null);
-        }
-
-        private async void SelectValue()
-        {
-            await WriteAndGoBackAsync(_editor.WriteAsync);
         }
 
         private void GoToGraphing()

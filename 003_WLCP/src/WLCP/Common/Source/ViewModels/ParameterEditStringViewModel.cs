@@ -22,7 +22,7 @@ namespace WLCP.Common.Source.ViewModels
             : base(deviceConnection, stringProvider, navigation, dialogService, logger)
         {
             _editorFactory = editorFactory;
-            SetSelectedValueCommand = new RelayCommand(SetSelectedValue, CanSetSelectedValue);
+            SetSelectedValueCommand = new RelayCommand(ConfirmThroughEditor, CanConfirmThroughEditor);
         }
 
         public virtual string HintInputValue => AppResources.Editing_StringHint;
@@ -52,7 +52,7 @@ namespace WLCP.Common.Source.ViewModels
             }
 
             _editor = _editorFactory.Create(parameter, null);
-            SetEditor(_editor, _editor.SetValueCommand);
+            SetEditor(_editor, _editor.SetValueCommand, _editor.WriteAsync);
             await _editor.LoadCurrentValueAsync();
         }
 
@@ -62,16 +62,6 @@ namespace WLCP.Common.Source.ViewModels
             {
                 RaisePropertyChanged(nameof(SelectedValue));
             }
-        }
-
-        private bool CanSetSelectedValue()
-        {
-            return _editor != null && _editor.SetValueCommand.CanExecute(null);
-        }
-
-        private async void SetSelectedValue()
-        {
-            await WriteAndGoBackAsync(_editor.WriteAsync);
         }
     }
 }

@@ -52,7 +52,7 @@ namespace WLCP.Common.Source.ViewModels
             }
 
             _editor = _editorFactory.Create(parameter, null);
-            SetEditor(_editor, _editor.SetSelectedCommand);
+            SetEditor(_editor, _editor.SetSelectedCommand, _editor.WriteAsync);
             await _editor.LoadCurrentValueAsync();
             ValueItems.Clear();
             foreach (var item in _editor.ValueItems)

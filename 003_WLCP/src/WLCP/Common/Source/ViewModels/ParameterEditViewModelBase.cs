@@ -23,6 +23,7 @@ namespace WLCP.Common.Source.ViewModels
         private readonly ILogger _logger;
         private IEditValueViewModel _editor;
         private RelayCommand _editorCommand;
+        private Func<Task<bool>> _editorWrite;
         private string _identifier;
         private string _parameterName;
         private string _infoSubtitle;
@@ -104,10 +105,10 @@ namespace WLCP.Common.Source.ViewModels
         }
 
         /// <summary>
-        /// Follows a new value editor: its busy flag becomes the screen's, and its write command's
-        /// state the confirm command's.
+        /// Follows a new value editor: its busy flag becomes the screen's, its write command's
+        /// state the confirm command's, and its write the one ConfirmThroughEditor runs.
         /// </summary>
-        protected void SetEditor(IEditValueViewModel editor, RelayCommand editorCommand)
+        protected void SetEditor(IEditValueViewModel editor, RelayCommand editorCommand, Func<Task<bool>> editorWrite)
         {
             if (_editor != null)
             {
@@ -117,6 +118,7 @@ namespace WLCP.Common.Source.ViewModels
 
             _editor = editor;
             _editorCommand = editorCommand;
+            _editorWrite = editorWrite;
             _editor.PropertyChanged += EditorPropertyChanged;
             _editorCommand.CanExecuteChanged += EditorCanExecuteChanged;
         }
@@ -131,6 +133,22 @@ namespace WLCP.Common.Source.ViewModels
         /// </summary>
         protected virtual void OnEditorPropertyChanged(string propertyName)
         {
+        }
+
+        /// <summary>
+        /// Whether a confirm command over the editor can run: once there is an editor whose write command can.
+        /// </summary>
+        protected bool CanConfirmThroughEditor()
+        {
+            return _editor != null && _editorCommand.CanExecute(null);
+        }
+
+        /// <summary>
+        /// A confirm command's action: writes through the editor, then goes back.
+        /// </summary>
+        protected async void ConfirmThroughEditor()
+        {
+            await WriteAndGoBackAsync(_editorWrite);
         }
 
         /// <summary>
