@@ -8,14 +8,13 @@ using WLCP.Common.Source.ViewModels;
 using Xunit;
 using PageKeys = WLCP.Common.Source.Helpers.Views.WlcpNavigationService.PageKeys;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace WLCP.Android.Tests
 {
     /// <summary>
     /// The app in the stand-in host: start, legal terms, demo connection, status, every screen.
     /// </summary>
-    public class AppTests : IClassFixture<PhoneApp>
+    [Collection(PhoneCollection.Name)]
+    public class AppTests
     {
         private readonly PhoneApp _app;
 

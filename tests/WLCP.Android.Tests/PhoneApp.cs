@@ -4,29 +4,62 @@ using System.IO;
 using System.Threading;
 using Activity = Android.App.Activity;
 using Android.Host;
+using Chatbot.Stub;
+using Drive.Stub.Ddcp;
+using Drive.Stub.FileTransfer;
 using GalaSoft.MvvmLight.Ioc;
 using WLCP.Android.UI;
+using WLCP.Common.Source.Adapter.Settings;
 using WLCP.Common.Source.Helpers.Views;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace WLCP.Android.Tests
 {
     /// <summary>
-    /// The app, started once on a fresh stand-in phone through its own MainApplication (and so its
-    /// own ViewModelLocator wiring), as the launcher starts it. The steps a user takes to reach a
-    /// screen run once, whichever test needs them first.
+    /// Every launcher test shares the one app that the stand-in phone runs.
     /// </summary>
-    public sealed class PhoneApp
+    [CollectionDefinition(Name)]
+    public class PhoneCollection : ICollectionFixture<PhoneApp>
     {
+        public const string Name = "The app on the stand-in phone";
+    }
+
+    /// <summary>
+    /// The app, started once on a fresh stand-in phone through its own MainApplication (and so its
+    /// own ViewModelLocator wiring), as the launcher starts it, with its drive address and chatbot
+    /// URL pointed at the stand-in drive and chatbot started here. The steps a user takes to reach
+    /// a screen run as a test needs them, from wherever the previous test left the app.
+    /// </summary>
+    public sealed class PhoneApp : IDisposable
+    {
+        /// <summary>The stand-in drive and chatbot listen here (the tests of WLCP.Tests keep 127.0.0.1).</summary>
+        public const string Address = "127.0.0.3";
+
+        private readonly DdcpServer _ddcp;
+        private readonly ChatbotServer _chatbot;
         private Type _activityAfterAccepting;
-        private bool _demoConnected;
+        private bool? _connectedToDemo;
 
         public PhoneApp()
         {
+            _ddcp = new DdcpServer(Drive, Address).Start();
+            Panel = new FileTransferServer(Address).Start();
+            _chatbot = new ChatbotServer(Address).Start();
+            Environment.SetEnvironmentVariable(Settings.DriveAddressVariable, Address);
+            Environment.SetEnvironmentVariable(WLCP.Core.Connection.ChatbotServer.UrlVariable, _chatbot.AskUrl);
             Device.DataDirectory = Path.Combine(Path.GetTempPath(), "wlcp-android-tests-" + Guid.NewGuid().ToString("N"));
             Phone.Start(typeof(MainApplication).Assembly);
             FirstActivity = CurrentActivity?.GetType();
             FirstScreen = Phone.Show();
         }
+
+        /// <summary>The stand-in drive's state (lock it while reading or changing it).</summary>
+        public VltDrive Drive { get; } = new VltDrive();
+
+        /// <summary>The stand-in drive's LCP file transfer.</summary>
+        public FileTransferServer Panel { get; }
 
         /// <summary>The activity on screen once the app had started.</summary>
         public Type FirstActivity { get; }
@@ -36,7 +69,7 @@ namespace WLCP.Android.Tests
 
         public static Activity CurrentActivity => MainThread.Invoke(() => AppHost.CurrentActivity);
 
-        /// <summary>Taps Accept on the legal terms; returns the activity that follows.</summary>
+        /// <summary>Taps Accept on the legal terms, once; returns the activity that followed.</summary>
         public Type AcceptLegalTerms()
         {
             if (_activityAfterAccepting == null)
@@ -48,17 +81,61 @@ namespace WLCP.Android.Tests
             return _activityAfterAccepting;
         }
 
-        /// <summary>Picks the demo drive on the connection screen and launches; waits for the status screen.</summary>
-        public void ConnectDemoDrive()
+        /// <summary>Ends on the status screen of the demo drive.</summary>
+        public void ConnectDemoDrive() => Connect(true);
+
+        /// <summary>Ends on the status screen of the stand-in drive.</summary>
+        public void ConnectStandInDrive() => Connect(false);
+
+        private void Connect(bool demo)
         {
             AcceptLegalTerms();
-            if (!_demoConnected)
+            if (_connectedToDemo == demo)
             {
-                Phone.Tap("DemoButton");
-                Phone.Tap("LaunchWLCPButton");
-                WaitFor(() => CurrentActivity is StatusActivity);
-                _demoConnected = true;
+                BackToStatus();
+                if (CurrentActivity is StatusActivity)
+                    return;
             }
+            else if (_connectedToDemo != null)
+            {
+                Disconnect();
+            }
+
+            _connectedToDemo = null;
+            Assert.IsType<DeviceConnectionActivity>(CurrentActivity);
+            Phone.Tap(demo ? "DemoButton" : "DeviceButton");
+            Phone.Tap("LaunchWLCPButton");
+            Assert.True(WaitFor(() => CurrentActivity is StatusActivity), "the status screen did not open");
+            _connectedToDemo = demo;
+        }
+
+        /// <summary>Side menu → Disconnect → Disconnect; ends on the connection screen.</summary>
+        public void Disconnect()
+        {
+            BackToStatus();
+            Phone.Tap("sideMenuButton");
+            Phone.Tap("side_menu_disconnect_toggle");
+            Phone.Tap("android:button1");
+            Assert.True(WaitFor(() => CurrentActivity is DeviceConnectionActivity), "the connection screen did not open");
+            _connectedToDemo = null;
+        }
+
+        /// <summary>Presses Back (closing dialogs first) until the status screen is on top.</summary>
+        public void BackToStatus()
+        {
+            for (var i = 0; i < 10 && !(CurrentActivity is StatusActivity) && !(CurrentActivity is DeviceConnectionActivity); i++)
+                Phone.Back();
+            if (MainThread.Invoke(() => AppHost.CurrentDialog) != null)
+                Phone.Back();
+            Phone.Wait(100);
+        }
+
+        /// <summary>Opens the side menu and taps its entry.</summary>
+        public static void OpenSideMenu(string entry)
+        {
+            Phone.Tap("sideMenuButton");
+            Phone.Tap(entry);
+            Phone.Wait(200);
         }
 
         /// <summary>Navigates as the view models do, through the app's registered IWlcpNavigation.</summary>
@@ -83,6 +160,13 @@ namespace WLCP.Android.Tests
             }
 
             return true;
+        }
+
+        public void Dispose()
+        {
+            _ddcp.Dispose();
+            Panel.Dispose();
+            _chatbot.Dispose();
         }
     }
 }
