@@ -1,5 +1,6 @@
 // Stand-in for the measure objects of an NX drive (a device we lack): cyclic measurement pushes.
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using GARDEZO.Common.Utils.Conversion;
 using GARDEZO.Communication.HMIProtocol.Utils;
@@ -10,8 +11,9 @@ namespace Drive.Stub.Hmi.Nx
     /// <summary>
     /// Measure object (Objects.Measurement): WRITE_WITH_RESPONSE [count, type, set, slot, interval(2)
     /// in 10 ms, points(2)...] → [0] (1 for an unknown point), then the values are pushed on
-    /// Objects.MeasurementAsyncSlot as [type, set, count, (timestamp(2) for types 11-13), values];
-    /// WRITE [0, type, set] stops the set.
+    /// Objects.MeasurementAsyncSlot as [type, set, count, (timestamp(2) for types 11-13), values]:
+    /// types 1/11 every item each interval, 3/13 every item when one changed, 2/12 only the changed
+    /// items, each push listing their points(2) before the values; WRITE [0, type, set] stops the set.
     /// </summary>
     public class NxMeasureObject : IHmiObject
     {
@@ -53,23 +55,43 @@ namespace Drive.Stub.Hmi.Nx
                 }
                 var measurementType = data[1];
                 var set = data[2];
+                var references = CustomBitConverter.ToByteArray(data, 6, 2 * points.Count);
+                var sent = new byte[points.Count][];
                 var intervalMs = System.Math.Max(MinimumIntervalMs, CustomBitConverter.ToUInt16(data, 4, false) * 10);
-                _timer = new Timer(_ => PushValues(measurementType, set, points), null, intervalMs, intervalMs);
+                _timer = new Timer(_ => PushValues(measurementType, set, references, points, sent), null, intervalMs, intervalMs);
                 return new byte[] { 0 };
             }
         }
 
-        private void PushValues(byte measurementType, byte set, IList<NxVariable> points)
+        /// <param name="references">The points as defined, two bytes each.</param>
+        /// <param name="sent">The value last pushed of each point, null before the first push.</param>
+        private void PushValues(byte measurementType, byte set, byte[] references, IList<NxVariable> points, byte[][] sent)
         {
-            var message = new List<byte> { measurementType, set, (byte)points.Count };
-            if (measurementType >= 11 && measurementType <= 13)
+            var timestamped = measurementType >= 11 && measurementType <= 13;
+            if (timestamped)
             {
                 _timestamp += 10;
+            }
+            var changed = Enumerable.Range(0, points.Count).Where(i => sent[i] == null || !sent[i].SequenceEqual(points[i].Bytes)).ToList();
+            var changedOnly = measurementType % 10 == 2;
+            if (measurementType % 10 != 1 && changed.Count == 0)
+            {
+                return;
+            }
+            var pushed = changedOnly ? changed : Enumerable.Range(0, points.Count).ToList();
+            var message = new List<byte> { measurementType, set, (byte)pushed.Count };
+            if (timestamped)
+            {
                 message.AddRange(CustomBitConverter.GetBytes(_timestamp, false));
             }
-            foreach (var point in points)
+            if (changedOnly)
             {
-                message.AddRange(point.Bytes);
+                pushed.ForEach(i => message.AddRange(CustomBitConverter.ToByteArray(references, 2 * i, 2)));
+            }
+            foreach (var i in pushed)
+            {
+                sent[i] = points[i].Bytes;
+                message.AddRange(sent[i]);
             }
             _model.Push(Objects.MeasurementAsyncSlot, message.ToArray());
         }
