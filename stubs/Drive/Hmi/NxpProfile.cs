@@ -72,7 +72,7 @@ namespace Drive.Stub.Hmi
             Model.Add(new NxMeasureObject(Model, Variables));
             Model.Add(Safety);
             Model.Add(new NxSerialChannelObject());
-            Datalogger = new NxDebugObject(NxVariables.WireReference(OutputFrequencyIndex), LoggedSamples);
+            Datalogger = new NxDebugObject(Variables, NxVariables.WireReference(OutputFrequencyIndex), LoggedSamples);
             Model.Add(Datalogger);
             DataModel = new NxpDataModel(this);
         }

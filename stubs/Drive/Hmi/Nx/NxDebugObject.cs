@@ -1,4 +1,5 @@
 // Stand-in for the debug object of an NXP drive (a device we lack): the datalogger and its memory.
+using System;
 using System.Collections.Generic;
 using GARDEZO.Common.Utils.Conversion;
 using GARDEZO.Communication.HMIProtocol.Utils;
@@ -9,8 +10,10 @@ namespace Drive.Stub.Hmi.Nx
     /// <summary>
     /// Debug object (ProtocolCommands.DLog) with the NXP datalogger: READ 0D 0A history → [0, 0,
     /// trigger info], 0D 04 → trigger info, 0D 05 → [0, settings], 0D 0C → [0, version], 08 addr(4)
-    /// size(2) 01 → [addr(4), memory]; WRITE_WITH_RESPONSE C8 07/08/02 → [0]. The long datalogger
-    /// (10 ..) answers 0xFA, no licence. One log of Int16 samples of one signal sits in memory.
+    /// size(2) 01 → [addr(4), memory]; WRITE_WITH_RESPONSE C8 07 settings → [0] keeps the settings and
+    /// records a new log of the same number of records from the signals they name ([1] for a signal
+    /// the drive lacks), C8 08/02 → [0]. The long datalogger (10 ..) answers 0xFA, no licence. At
+    /// first one log of Int16 samples of one signal sits in memory.
     /// </summary>
     public class NxDebugObject : IHmiObject
     {
@@ -18,16 +21,29 @@ namespace Drive.Stub.Hmi.Nx
         private const int InfoSize = 164;
         private const int SettingsSize = 0x80;
         private const byte NoLicence = 0xFA;
+        private const int SignalCount = 16;
 
-        private readonly ushort _signalReference;
-        private readonly short[] _samples;
+        private readonly NxVariables _variables;
+        private readonly int _records;
+        private byte[] _settings;
+        private byte[] _memory;
+        private int _recordSize;
 
+        /// <param name="variables">The drive's variables, which new settings log.</param>
         /// <param name="signalReference">Wire reference of the logged signal.</param>
         /// <param name="samples">The logged Int16 samples, oldest first.</param>
-        public NxDebugObject(ushort signalReference, params short[] samples)
+        public NxDebugObject(NxVariables variables, ushort signalReference, params short[] samples)
         {
-            _signalReference = signalReference;
-            _samples = samples;
+            _variables = variables;
+            _records = samples.Length;
+            _recordSize = 2;
+            _settings = Settings(signalReference);
+            var memory = new List<byte>();
+            foreach (var sample in samples)
+            {
+                memory.AddRange(CustomBitConverter.GetBytes(sample, false));
+            }
+            _memory = memory.ToArray();
         }
 
         public byte Number => ProtocolCommands.DLog;
@@ -46,10 +62,9 @@ namespace Drive.Stub.Hmi.Nx
                 var size = CustomBitConverter.ToUInt16(data, 5, false);
                 var reply = new byte[4 + size];
                 CustomBitConverter.SetBytes(reply, 0, address, false);
-                var memory = Memory();
-                for (var i = 0; i < size && address - LogAddress + i < memory.Length; i++)
+                for (var i = 0; i < size && address - LogAddress + i < _memory.Length; i++)
                 {
-                    reply[4 + i] = memory[address - LogAddress + i];
+                    reply[4 + i] = _memory[address - LogAddress + i];
                 }
                 return reply;
             }
@@ -58,6 +73,10 @@ namespace Drive.Stub.Hmi.Nx
                 if (data[1] == 0x08)
                 {
                     DownloadComplete = true;
+                }
+                if (data[1] == 0x07)
+                {
+                    return new[] { Record(CustomBitConverter.ToByteArray(data, 2, data.Length - 2)) };
                 }
                 return new byte[] { 0 };
             }
@@ -68,7 +87,7 @@ namespace Drive.Stub.Hmi.Nx
                 case 0x04:
                     return TriggerInfo();
                 case 0x05:
-                    return CustomBitConverter.Combine(new byte[] { 0 }, Settings());
+                    return CustomBitConverter.Combine(new byte[] { 0 }, _settings);
                 case 0x0C:
                     return new byte[] { 0, 1 };
                 default:
@@ -76,30 +95,59 @@ namespace Drive.Stub.Hmi.Nx
             }
         }
 
-        private byte[] Memory()
+        /// <summary>
+        /// Keeps the settings and logs the signals they name, in signal order, into every record: the
+        /// first eight signals (references from 0x04, types from 0x24, index bits at 0x34) and the
+        /// eight more of a 0x6C-byte header (references from 0x42, types from 0x62, index bits at
+        /// 0x6A). Returns the call's status.
+        /// </summary>
+        private byte Record(byte[] settings)
         {
-            var memory = new List<byte>();
-            foreach (var sample in _samples)
+            var record = new List<byte>();
+            for (var i = 0; i < SignalCount && (i < 8 || settings.Length >= 0x6C); i++)
             {
-                memory.AddRange(CustomBitConverter.GetBytes(sample, false));
+                var first = i < 8;
+                var type = settings[first ? 0x24 + i : 0x62 + i - 8];
+                if (type == 0)
+                {
+                    continue;
+                }
+                var reference = CustomBitConverter.ToUInt32(settings, first ? 0x04 + 4 * i : 0x42 + 4 * (i - 8), false);
+                var byIndex = (CustomBitConverter.ToUInt16(settings, first ? 0x34 : 0x6A, false) >> (i % 8) & 1) == 1;
+                var variable = _variables.Find((ushort)reference, !byIndex);
+                if (variable == null)
+                {
+                    return 1;
+                }
+                var value = new byte[IecTypeConverter.GetIecSize(type)];
+                IecTypeConverter.SetValue(value, 0, type, false, variable.Value);
+                record.AddRange(value);
             }
-            return memory.ToArray();
+            _settings = settings;
+            _recordSize = record.Count;
+            _memory = new byte[_recordSize * _records];
+            for (var i = 0; i < _records; i++)
+            {
+                record.CopyTo(_memory, i * _recordSize);
+            }
+            return 0;
         }
 
         /// <summary>
         /// NXPDataloggerTriggInfoStruct, big-endian: start, end, current, record size, sample count,
-        /// post samples, then the settings header with the signal types at 92 and the rate at 110.
+        /// post samples, then at 56 the settings header the log ran with (signal types at 92, the
+        /// rate at 110).
         /// </summary>
         private byte[] TriggerInfo()
         {
             var info = new byte[InfoSize];
             CustomBitConverter.SetBytes(info, 0, LogAddress, false);
-            CustomBitConverter.SetBytes(info, 4, LogAddress + 2 * _samples.Length, false);
+            CustomBitConverter.SetBytes(info, 4, LogAddress + _memory.Length, false);
             CustomBitConverter.SetBytes(info, 8, LogAddress, false);
-            CustomBitConverter.SetBytes(info, 12, 2, false);
-            CustomBitConverter.SetBytes(info, 16, _samples.Length, false);
-            CustomBitConverter.SetBytes(info, 20, _samples.Length, false);
-            info[92] = (byte)GARDEZO.Core.Variable.IecDataType.Int16;
+            CustomBitConverter.SetBytes(info, 12, _recordSize, false);
+            CustomBitConverter.SetBytes(info, 16, _records, false);
+            CustomBitConverter.SetBytes(info, 20, _records, false);
+            Array.Copy(_settings, 0, info, 56, Math.Min(_settings.Length, InfoSize - 56));
             return info;
         }
 
@@ -107,11 +155,11 @@ namespace Drive.Stub.Hmi.Nx
         /// Settings header: version (4), eight signal references (4 each) at 0x04, their types at
         /// 0x24, attribute bits at 0x34 (bit n: signal n is an index).
         /// </summary>
-        private byte[] Settings()
+        private static byte[] Settings(ushort signalReference)
         {
             var settings = new byte[SettingsSize];
             CustomBitConverter.SetBytes(settings, 0, (uint)0x40, false);
-            CustomBitConverter.SetBytes(settings, 0x04, (uint)_signalReference, false);
+            CustomBitConverter.SetBytes(settings, 0x04, (uint)signalReference, false);
             settings[0x24] = (byte)GARDEZO.Core.Variable.IecDataType.Int16;
             CustomBitConverter.SetBytes(settings, 0x34, (ushort)0x0001, false);
             return settings;
