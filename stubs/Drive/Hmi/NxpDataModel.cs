@@ -13,7 +13,7 @@ namespace Drive.Stub.Hmi
     /// What the NX data model reads from the drive: the application menu (M1 monitor values, P2
     /// parameters, the expander boards with option board A in slot 1, the system menu), the
     /// definition objects behind it, and in the VFS of the active application its variable vectors,
-    /// one language (English) and the unit texts.
+    /// one language (English) and the unit texts. The menu's parameter limits bound the writes.
     /// </summary>
     public class NxpDataModel
     {
@@ -34,6 +34,13 @@ namespace Drive.Stub.Hmi
             Menu.AddGroup(Position(3), 'E', "Expander boards", 0x8000 | 488);
             Menu.AddGroup(Position(3, 1), 'E', "Slot A", 0, 1);
             Menu.AddGroup(Position(4), 'S', "System menu", 0x8000 | 491);
+
+            foreach (var parameter in Menu.Entries.Where(entry => entry.Kind == NxMenu.ParameterKind))
+            {
+                var variable = profile.Variables.ByIndex(parameter.VariableIndex);
+                variable.Min = parameter.Min;
+                variable.Max = parameter.Max;
+            }
 
             new IdentificationStructure(profile.Init.Devices[(ushort)TypeOfDevice.OptionCardSlotA]) { CC_id = OptionBoardType };
 

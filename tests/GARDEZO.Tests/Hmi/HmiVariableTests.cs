@@ -8,7 +8,7 @@ using Xunit;
 namespace GARDEZO.Tests.Hmi
 {
     /// <summary>
-    /// Variables on the NXP drive: read one, read several in one request, write, and the drive's refusal.
+    /// Variables on the NXP drive: read one, read several in one request, write, and the drive's refusals.
     /// </summary>
     [Collection(HmiCollection.Name)]
     public class HmiVariableTests
@@ -71,7 +71,7 @@ namespace GARDEZO.Tests.Hmi
         }
 
         [Fact]
-        public void UnknownVariableIsRefusedByTheDrive()
+        public void UnknownVariableAndValueOutOfRangeAreRefusedByTheDrive()
         {
             var drive = Connect.OverCan(_drive.Profile);
             try
@@ -83,6 +83,11 @@ namespace GARDEZO.Tests.Hmi
                 var written = drive.VariableService.SetVariableValue(unknown, value);
                 Assert.False(written.Ok);
                 Assert.Equal(ServiceError.IdNotFound, written.Error);
+
+                value.ValueAsDouble = 40000;
+                var maxFrequency = drive.ReferenceFactory.CreateHmiIndexReference(NxpProfile.MaxFrequencyIndex);
+                Assert.Equal(ServiceError.ValueIsOutOfRange, drive.VariableService.SetVariableValue(maxFrequency, value).Error);
+                Assert.Equal(5000, _drive.Profile.Variables.ByIndex(NxpProfile.MaxFrequencyIndex).Value);
             }
             finally
             {

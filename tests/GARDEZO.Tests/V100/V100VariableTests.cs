@@ -9,8 +9,8 @@ using Xunit;
 namespace GARDEZO.Tests.V100
 {
     /// <summary>
-    /// Variables on the V100 drive: memory variables by module/table/row and by name, power unit
-    /// variables, and the drive's refusals.
+    /// Variables on the V100 drive: memory variables by module/table/row and by name, a string
+    /// written and read back, power unit variables, and the drive's refusals.
     /// </summary>
     [Collection(HmiCollection.Name)]
     public class V100VariableTests : IClassFixture<V100DriveFixture>
@@ -59,6 +59,27 @@ namespace GARDEZO.Tests.V100
         }
 
         [Fact]
+        public void WritesAStringAndReadsItBack()
+        {
+            var drive = _drive.Connect();
+            try
+            {
+                var driveName = drive.ReferenceFactory.CreateHmiMtrReference(301, 80, 7);
+                var value = drive.VariableService.CreateVariableValue((ushort)IecDataType.String251);
+                value.ValueAsString = "Pump 2";
+                Assert.True(drive.VariableService.SetVariableValue(driveName, value).Ok);
+
+                drive.VariableService.RemoveVariableValueFromCache(driveName);
+                Assert.Equal("Pump 2", drive.VariableService.GetVariableValue(driveName).Value.ValueAsString);
+            }
+            finally
+            {
+                _drive.Profile.Variables.Find(301, 80, 7).Value = V100Profile.DriveName;
+                Connect.Dispose(drive);
+            }
+        }
+
+        [Fact]
         public void ReadsPowerUnitVariableWithGivenType()
         {
             var drive = _drive.Connect();
@@ -78,7 +99,7 @@ namespace GARDEZO.Tests.V100
         }
 
         [Fact]
-        public void UnknownReadOnlyAndWrongSizeAreRefused()
+        public void UnknownReadOnlyWrongSizeAndOutOfLimitsAreRefused()
         {
             var drive = _drive.Connect();
             try
@@ -96,6 +117,12 @@ namespace GARDEZO.Tests.V100
                 var written = drive.VariableService.SetVariableValue(Application(drive, V100Profile.MaxFrequencyRow), wide);
                 Assert.False(written.Ok);
                 Assert.Equal(ServiceError.SizeMismatch, written.Error);
+
+                value.ValueAsDouble = 40000;
+                var outOfLimits = drive.VariableService.SetVariableValue(Application(drive, V100Profile.MaxFrequencyRow), value);
+                Assert.Equal(ServiceError.ParameterOutOfLimits, outOfLimits.Error);
+                Assert.Equal((ushort)5000, _drive.Profile.Variables.Find(V100Profile.ApplicationModule, V100Profile.VariableTable,
+                    V100Profile.MaxFrequencyRow).Value);
 
                 Assert.False(drive.VariableService.FindVariableReference(new GARDEZO.Common.Utils.DeviceReferenceWithName("NoSuch", 0, 0)).Ok);
             }

@@ -9,12 +9,14 @@ namespace Drive.Stub.Hmi.Nx
     /// <summary>
     /// Variable object (0x0B). Reads: function 0/1 [fn, ref(2), (count(2))] → [type, values] or 0xFF;
     /// 3/4 [fn, n, identifier, refs] → [identifier, values], one-byte values behind a pad byte; 10
-    /// [fn, index(2), slot] → [type, value]. Writes: [fn, ref(2), (offset(2) | slot), value] → [ack].
+    /// [fn, index(2), slot] → [type, value]. Writes: [fn, ref(2), (offset(2) | slot), value] → [ack],
+    /// 8 for a value outside the parameter's limits.
     /// </summary>
     public class NxVariableObject : IHmiObject
     {
         private const byte ReadFailed = 0xFF;
         private const byte IdNotFound = 2;
+        private const byte ValueIsOutOfRange = 8;
         private const byte DataLengthError = 9;
         private const byte UnknownCommand = 11;
 
@@ -100,7 +102,12 @@ namespace Drive.Stub.Hmi.Nx
             {
                 return new[] { DataLengthError };
             }
-            variable.Bytes = CustomBitConverter.ToByteArray(data, valueOffset, variable.Size);
+            var value = System.Convert.ToDouble(IecTypeConverter.GetValue(data, valueOffset, variable.DataType, false));
+            if (value < variable.Min || value > variable.Max)
+            {
+                return new[] { ValueIsOutOfRange };
+            }
+            variable.Value = value;
             return new byte[] { 0 };
         }
     }

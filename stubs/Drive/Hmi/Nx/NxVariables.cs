@@ -62,6 +62,16 @@ namespace Drive.Stub.Hmi.Nx
 
         public double Value { get; set; }
 
+        /// <summary>
+        /// Lowest value a write may give a parameter, null for none.
+        /// </summary>
+        public int? Min { get; set; }
+
+        /// <summary>
+        /// Highest value a write may give a parameter, null for none.
+        /// </summary>
+        public int? Max { get; set; }
+
         public int Size => IecTypeConverter.GetIecSize(DataType);
 
         public byte[] Bytes

@@ -9,8 +9,9 @@ namespace Drive.Stub.Hmi.V100
     /// <summary>
     /// Data access object (0x69), which also carries parameter access. Requests lead with [fn,
     /// user(2)]; replies with a signed status byte. 3 GetParameterValue [m, t, r, max(2)] → value;
-    /// 4 SetVariableValue [m, t, r, length(2), value]; 8 GetVariableMtrByName [count(2), {m, t,
-    /// name NUL}] → {m, t, r}; 9 GetVariables [max(2), 0(4), {m, t, r}] → {size(2), type(2), value}.
+    /// 4 SetVariableValue [m, t, r, length(2), value], a string up to its type's size, a value outside
+    /// a parameter's limits refused; 8 GetVariableMtrByName [count(2), {m, t, name NUL}] → {m, t, r};
+    /// 9 GetVariables [max(2), 0(4), {m, t, r}] → {size(2), type(2), value}.
     /// </summary>
     public class V100DataAccess : IHmiObject
     {
@@ -50,10 +51,23 @@ namespace Drive.Stub.Hmi.V100
                     {
                         return V100Status.Reply(V100Status.Readonly);
                     }
+                    // A string takes up to its type's size and is kept as the text it holds.
                     var length = CustomBitConverter.ToUInt16(data, 9, false);
-                    if (length != variable.Bytes.Length || data.Length != 11 + length)
+                    var isString = IecTypeConverter.IsStringType(variable.Type);
+                    var fits = isString ? length <= IecTypeConverter.GetIecSize(variable.Type) : length == variable.Bytes.Length;
+                    if (!fits || data.Length != 11 + length)
                     {
                         return V100Status.Reply(V100Status.SizeMismatch);
+                    }
+                    if (isString)
+                    {
+                        variable.Value = IecTypeConverter.GetValue(data, 11, variable.Type, true, length);
+                        return V100Status.Reply(V100Status.Ok);
+                    }
+                    var value = System.Convert.ToDouble(IecTypeConverter.GetValue(data, 11, variable.Type, true));
+                    if (value < variable.Min || value > variable.Max)
+                    {
+                        return V100Status.Reply(V100Status.ParameterOutOfLimits);
                     }
                     variable.Bytes = CustomBitConverter.ToByteArray(data, 11, length);
                     return V100Status.Reply(V100Status.Ok);

@@ -117,7 +117,8 @@ namespace Drive.Stub.Hmi.V100
                     new V100Column("Address", (ushort)IecDataType.UDInt32))
                 .Add("MaxFreq", uint16, 0x1000u)
                 .Add("FreqOut", uint16, 0x1002u));
-            Variables.Add(ApplicationModule, VariableTable, MaxFrequencyRow, new V100Variable("MaxFreq", uint16, 5000));
+            var maxFrequency = Variables.Add(ApplicationModule, VariableTable, MaxFrequencyRow,
+                new V100Variable("MaxFreq", uint16, 5000) { Min = 0, Max = 32000 });
             Variables.Add(ApplicationModule, VariableTable, OutputFrequencyRow, new V100Variable("FreqOut", uint16, 2500, true));
 
             Tables.Add(ApplicationModule, TextTable, V100Table.Texts("Max frequency", "Output frequency", "Monitor", "Hz"));
@@ -127,7 +128,7 @@ namespace Drive.Stub.Hmi.V100
             Tables.Add(ApplicationModule, 1, new V100Table(V100Column.Link("Text"), V100Column.Link("Var"),
                     new V100Column("Min", (ushort)IecDataType.DInt32), new V100Column("Max", (ushort)IecDataType.DInt32),
                     V100Column.Link("UnitText"), new V100Column("VarID", (ushort)IecDataType.UDInt32))
-                .Add(ApplicationModule, TextTable, (short)1, ApplicationModule, VariableTable, MaxFrequencyRow, 0, 32000,
+                .Add(ApplicationModule, TextTable, (short)1, ApplicationModule, VariableTable, MaxFrequencyRow, maxFrequency.Min, maxFrequency.Max,
                     ApplicationModule, TextTable, (short)4, 102u));
             Tables.Add(ApplicationModule, MonitorMenuTable, new V100Table(V100Column.Link("Text"), V100Column.Link("Var"))
                 .Add(ApplicationModule, TextTable, (short)2, ApplicationModule, (short)2, (short)1));

@@ -17,6 +17,7 @@ namespace Drive.Stub.Hmi.V100
         public static readonly byte NotFound = unchecked((byte)GeneralErrorCode.NotFound);
         public static readonly byte Readonly = unchecked((byte)GeneralErrorCode.Readonly);
         public static readonly byte SizeMismatch = unchecked((byte)GeneralErrorCode.SizeMismatch);
+        public static readonly byte ParameterOutOfLimits = (byte)GeneralErrorCode.ParameterOutOfLimits;
 
         public static byte[] Reply(byte status)
         {

@@ -4,8 +4,8 @@ using GARDEZO.Common.Utils.Conversion;
 namespace Drive.Stub.Hmi.V100
 {
     /// <summary>
-    /// A drive variable: IEC type, value bytes (little-endian, as the V100 sends values) and the
-    /// name the data access object finds it by.
+    /// A drive variable: IEC type, value bytes (little-endian, as the V100 sends values), the name
+    /// the data access object finds it by and, for a parameter, its limits.
     /// </summary>
     public class V100Variable
     {
@@ -22,6 +22,16 @@ namespace Drive.Stub.Hmi.V100
         public ushort Type { get; }
 
         public bool ReadOnly { get; }
+
+        /// <summary>
+        /// Lowest value a write may give a parameter, null for none.
+        /// </summary>
+        public int? Min { get; set; }
+
+        /// <summary>
+        /// Highest value a write may give a parameter, null for none.
+        /// </summary>
+        public int? Max { get; set; }
 
         public byte[] Bytes { get; set; }
 
