@@ -167,7 +167,7 @@ namespace Drive.Stub.Ddcp
             Add(new VltParameter { Number = 1542, TextId = 2546, Type = DataType.VisibleString, Access = ParameterAccess.AtReadOnly, Max = 20, Text = "380-500 V" });
             Add(new VltParameter { Number = 1548, TextId = 2548, Type = DataType.VisibleString, Access = ParameterAccess.AtReadOnly, Max = 20, Text = "130B1107 1.9" });
             Add(new VltParameter { Number = 1551, TextId = 2551, Type = DataType.VisibleString, Access = ParameterAccess.AtReadOnly, Max = 20, Text = "012345G123" });
-            Add(new VltParameter { Number = 1560, TextId = 2560, Type = DataType.VisibleString, ArrayLength = 4, Access = ParameterAccess.AtReadOnly, Max = 20, Texts = new[] { "MCA 101 Profibus", "No option", "MCB 112 PTC", "No option" } });
+            Add(new VltParameter { Number = 1560, TextId = 2560, Type = DataType.VisibleString, ArrayLength = 4, Access = ParameterAccess.AtReadOnly, Max = 20, Texts = new[] { "Fieldbus option", "No option", "Thermistor input", "No option" } });
             Add(new VltParameter { Number = 1563, TextId = 2563, Type = DataType.VisibleString, Access = ParameterAccess.AtReadOnly, Max = 20, Text = "123456G789" });
             Add(new VltParameter { Number = 1610, TextId = 2610, Type = DataType.Integer32, Scale = 2, Access = ParameterAccess.AtReadOnly, Min = -999999, Max = 999999, Unit = "kW" });
             Add(new VltParameter { Number = 1613, TextId = 2613, Type = DataType.Unsigned16, Scale = 1, Access = ParameterAccess.AtReadOnly, Max = 65535, Unit = "Hz" });
