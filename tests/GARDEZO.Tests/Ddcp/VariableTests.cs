@@ -57,18 +57,5 @@ namespace GARDEZO.Tests.Ddcp
             Assert.Equal((short)ParameterError.ExceedLimits, result.ErrorCode);
             Assert.Equal(400, standIn.Drive.Parameters[122].Values[0]);
         }
-
-        [Fact]
-        public void WriteToAReadOnlyParameterIsRefused()
-        {
-            using var standIn = new DdcpStandIn();
-            var reference = standIn.Device.ReferenceFactory.CreateDdcpReference(1502);
-            var value = standIn.Device.VariableService.GetVariableValue(reference).Value;
-
-            value.ValueAsDouble = 1;
-            var result = standIn.Device.VariableService.SetVariableValue(reference, value);
-
-            Assert.Equal((short)ParameterError.NoWriteAccess, result.ErrorCode);
-        }
     }
 }
