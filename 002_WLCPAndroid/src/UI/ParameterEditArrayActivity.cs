@@ -96,6 +96,8 @@ namespace WLCP.Android.UI
 
             _logger?.Debug("OnPause");
 
+            // The view model is shared, so the pager lets go of its Current until the next resume.
+            _currentPageBinding?.Detach();
             await ParamEditArrayVm.PauseAsync();
         }
 

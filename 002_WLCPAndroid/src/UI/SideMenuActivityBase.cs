@@ -605,6 +605,9 @@ namespace WLCP.Android.UI
                                 holder.Image.SetImageResource(R.Drawable.bullet_arrow_red_down);
                                 holder.ListView.Visibility = ViewStates.Visible;
                                 holder.ListView.Adapter = _paramListAdapter;
+                                // This runs when the binding is made and on every change of the
+                                // list, so the handler is removed first to be held only once.
+                                holder.ListView.ItemClick -= ParameterSelectedCommandExecute;
                                 holder.ListView.ItemClick += ParameterSelectedCommandExecute;
                                 // The nested list gets a fixed height of 60 dp per entry; for
                                 // example, 5 entries at 60 dp give 300 dp, so the whole group
@@ -621,8 +624,7 @@ namespace WLCP.Android.UI
                             {
                                 holder.Image.SetImageResource(R.Drawable.bullet_arrow_red_left);
                                 holder.ListView.Adapter = null;
-                                // Removing the handler when collapsing pairs with the += above, so
-                                // an expanded row holds only one subscription.
+                                // A collapsed row holds no subscription.
                                 holder.ListView.ItemClick -= ParameterSelectedCommandExecute;
                                 holder.ListView.Visibility = ViewStates.Gone;
                             }

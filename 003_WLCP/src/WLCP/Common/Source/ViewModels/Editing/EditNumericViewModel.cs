@@ -35,13 +35,14 @@ namespace WLCP.Common.Source.ViewModels.Editing
             get => _currentValue;
             set
             {
-                if (_percentage == null)
+                // The slider set to where the value already is (as the screen does after a typed or
+                // loaded value) leaves the value as it is.
+                if (_percentage == null || !Set(ref _currentValue, value))
                 {
                     return;
                 }
 
                 _isSliding = true;
-                Set(ref _currentValue, value);
                 Edit(_parameter.Format(_percentage.FromPercentage(value)));
                 _isSliding = false;
             }
