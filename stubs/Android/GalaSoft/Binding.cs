@@ -117,6 +117,11 @@ namespace GalaSoft.MvvmLight.Helpers
             {
                 _target.SetValue(Convert(Value));
             }
+            catch (Exception)
+            {
+                // As in MvvmLight, a path that throws (a view of a page no longer shown) leaves the
+                // target as it is, and the source's change goes on.
+            }
             finally
             {
                 _updating = false;
