@@ -127,6 +127,9 @@ namespace WLCP.Android.Tests
                 Phone.Back();
             if (MainThread.Invoke(() => AppHost.CurrentDialog) != null)
                 Phone.Back();
+            // A drawer left open when a screen was opened from it is still open there.
+            if (CurrentActivity is StatusActivity && !Phone.Show().Contains("(closed drawer)"))
+                Phone.Back();
             Phone.Wait(100);
         }
 
