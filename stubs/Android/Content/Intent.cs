@@ -6,7 +6,7 @@ using Android.OS;
 namespace Android.Content
 {
     /// <summary>A request to start an activity or a message to broadcast receivers, with its extras.</summary>
-    public class Intent : Java.Lang.Object
+    public class Intent : Java.Lang.Object, IParcelable
     {
         public const string ActionSend = "android.intent.action.SEND";
         public const string ActionSendMultiple = "android.intent.action.SEND_MULTIPLE";
