@@ -1045,19 +1045,19 @@ namespace WLCP.Android.UI
         {
             AnimateFloatingButtons();
             // Each mode button closes the buttons before sending its mode command.
-            StatusVm.SetModeOffCommand.Execute(null);
+            StatusVm.SetModeAutoOnCommand.Execute(null);
         }
 
         private void FloatingButtonCenterClicked(object o, EventArgs e)
         {
             AnimateFloatingButtons();
-            StatusVm.SetModeAutoOnCommand.Execute(null);
+            StatusVm.SetModeHandsOnCommand.Execute(null);
         }
 
         private void FloatingButtonBottomClicked(object o, EventArgs e)
         {
             AnimateFloatingButtons();
-            StatusVm.SetModeHandsOnCommand.Execute(null);
+            StatusVm.SetModeOffCommand.Execute(null);
         }
 
         private void SearchEditTextEntered(object sender, View.KeyEventArgs e)
