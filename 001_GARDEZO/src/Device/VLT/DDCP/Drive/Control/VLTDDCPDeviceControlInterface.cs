@@ -340,8 +340,7 @@ namespace GARDEZO.Device.VLT.DDCP.Drive.Control
             int actualSpeed;
             _ddcpDriveControlService.GetSpeedReference(out speedReference, out actualSpeed);
 
-            // The clockwise value is the inverse of the alarm flag.
-            var clockwise = !_alarmService.GetActiveAlarms().MotorRotatingClockwise;
+            var clockwise = _alarmService.GetActiveAlarms().MotorRotatingClockwise;
 
             _speedReference = speedReference / (double)SpeedReferenceFactor;
             Logger.DebugWithFormat("Speed:{0}, reference:{1}", actualSpeed / (double)SpeedReferenceFactor, _speedReference);
