@@ -120,13 +120,16 @@ namespace WLCP.Android.Tests
             _connectedToDemo = null;
         }
 
-        /// <summary>Presses Back (closing dialogs first) until the status screen is on top.</summary>
+        /// <summary>Presses Back (closing dialogs first) until the status screen is on top, else uses the side menu.</summary>
         public void BackToStatus()
         {
             for (var i = 0; i < 10 && !(CurrentActivity is StatusActivity) && !(CurrentActivity is DeviceConnectionActivity); i++)
                 Phone.Back();
             if (MainThread.Invoke(() => AppHost.CurrentDialog) != null)
                 Phone.Back();
+            // The screens that keep the back key (alarm log, hand-on, LCP copy) are left through the side menu.
+            if (!(CurrentActivity is StatusActivity) && !(CurrentActivity is DeviceConnectionActivity))
+                OpenSideMenu("side_menu_status_toggle");
             Phone.Wait(100);
         }
 
