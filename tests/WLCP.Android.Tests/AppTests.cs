@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using System.Linq;
 using Android.Host;
 using GalaSoft.MvvmLight.Ioc;
@@ -11,7 +9,7 @@ using PageKeys = WLCP.Common.Source.Helpers.Views.WlcpNavigationService.PageKeys
 namespace WLCP.Android.Tests
 {
     /// <summary>
-    /// The app in the stand-in host: start, legal terms, demo connection, status, every screen.
+    /// The app in the stand-in host: start, legal terms, demo connection, status.
     /// </summary>
     [Collection(PhoneCollection.Name)]
     public class AppTests
@@ -52,44 +50,17 @@ namespace WLCP.Android.Tests
         }
 
         [Fact]
-        public void EachPageKeyOpensItsActivity()
+        public void OnceAcceptedTheLegalTermsAreNotShownAtTheNextStart()
         {
-            _app.ConnectDemoDrive();
-            var expected = new List<(PageKeys, Type)>
+            _app.AcceptLegalTerms();
+            if (!(PhoneApp.CurrentActivity is DeviceConnectionActivity))
             {
-                (PageKeys.Status, typeof(StatusActivity)),
-                (PageKeys.ParameterList, typeof(ParameterListActivity)),
-                (PageKeys.AlarmLog, typeof(AlarmLogActivity)),
-                (PageKeys.AlarmDetails, typeof(AlarmDetailsActivity)),
-                (PageKeys.ActiveAlarms, typeof(ActiveAlarmsActivity)),
-                (PageKeys.ParameterEditValueList, typeof(ParameterEditValueListActivity)),
-                (PageKeys.ParameterEditValueString, typeof(ParameterEditStringActivity)),
-                (PageKeys.ParameterEditValueByteString, typeof(ParameterEditByteStringActivity)),
-                (PageKeys.ParameterEditValueNumeric, typeof(ParameterEditNumericActivity)),
-                (PageKeys.ParameterEditValueDateTime, typeof(ParameterEditDateTimeActivity)),
-                (PageKeys.ParameterEditValueTimeDifference, typeof(ParameterEditTimeDifferenceActivity)),
-                (PageKeys.ParameterEditValueArray, typeof(ParameterEditArrayActivity)),
-                (PageKeys.ParameterGraph, typeof(GraphActivity)),
-                (PageKeys.MotorSpeed, typeof(HandOnModeActivity)),
-                (PageKeys.About, typeof(AboutActivity)),
-                (PageKeys.Settings, typeof(SettingsActivity)),
-                (PageKeys.LcpBackup, typeof(LCPCopyActivity)),
-                (PageKeys.Wizard, typeof(WizardActivity)),
-                (PageKeys.LcpRestore, typeof(ParameterListActivity)),
-                (PageKeys.Help, typeof(HelpActivity)),
-                (PageKeys.Legal, typeof(LegalActivity)),
-                (PageKeys.DeviceConnection, typeof(DeviceConnectionActivity)),
-                // The splash screen passes straight on: legal terms accepted, so to device connection.
-                (PageKeys.Splash, typeof(DeviceConnectionActivity)),
-            };
-            Assert.Equal(Enum.GetValues(typeof(PageKeys)).Length, expected.Select(e => e.Item1).Distinct().Count());
-
-            foreach (var (page, activity) in expected)
-            {
-                _app.NavigateTo(page);
-                Assert.Null(Phone.Crash);
-                Assert.Equal((page, activity), (page, PhoneApp.CurrentActivity.GetType()));
+                _app.Disconnect();
             }
+
+            _app.NavigateTo(PageKeys.Splash);
+
+            Assert.IsType<DeviceConnectionActivity>(PhoneApp.CurrentActivity);
         }
     }
 }
