@@ -1,0 +1,113 @@
+using Android.Host;
+using WLCP.Android.UI;
+using WLCP.Common.Resources;
+using Xunit;
+
+namespace WLCP.Android.Tests
+{
+    /// <summary>
+    /// The refusals the setup wizard rests on, on the stand-in drive (its fourth page asks the
+    /// ramp time, 1.00 to 3600.00 s).
+    /// </summary>
+    [Collection(PhoneCollection.Name)]
+    public class WizardRuleTests
+    {
+        private const string WizardScreenBusy =
+            "The wizard screen keeps the UI thread busy, so every tap waits out the settle time (wizard, issue 18); run once that is mended.";
+
+        private readonly PhoneApp _app;
+
+        public WizardRuleTests(PhoneApp app)
+        {
+            _app = app;
+        }
+
+        [Fact(Skip = WizardScreenBusy)]
+        public void AWizardTheDriveDoesNotStartIsReportedAndTheScreenCloses()
+        {
+            _app.ConnectStandInDrive();
+            SetWizardRunning(true);
+            try
+            {
+                OpenWizard();
+
+                Assert.True(PhoneApp.WaitFor(() => Screen.Print().Contains($"android:message TextView \"{AppResources.Wizard_StartFailedMessage}\"")), Phone.Show());
+                Phone.Tap("android:button1");
+                Assert.True(PhoneApp.WaitFor(() => !(PhoneApp.CurrentActivity is WizardActivity)), Phone.Show());
+            }
+            finally
+            {
+                SetWizardRunning(false);
+                _app.BackToStatus();
+            }
+        }
+
+        [Fact(Skip = WizardScreenBusy)]
+        public void AValueOutsideItsRangeIsRefusedAndThePageStays()
+        {
+            _app.ConnectStandInDrive();
+            try
+            {
+                OpenWizard();
+                for (var page = 0; page < 3; page++)
+                {
+                    Next();
+                }
+
+                Phone.Type("et_param_value", "5000");
+                Phone.Tap("button_set");
+
+                Assert.True(PhoneApp.WaitFor(() => Screen.Print().Contains($"android:message TextView \"{AppResources.Wizard_ValueRejectedMessage}\"")), Phone.Show());
+                lock (_app.Drive)
+                {
+                    Assert.Equal((3, 1000), (_app.Drive.WizardPage, _app.Drive.WizardPages[3].Elements[0].Value));
+                }
+            }
+            finally
+            {
+                _app.BackToStatus();
+            }
+        }
+
+        /// <summary>Side menu → Quick menu → Setup wizard.</summary>
+        private static void OpenWizard()
+        {
+            PhoneApp.OpenSideMenu("side_menu_quick_menu_toggle");
+            if (!Phone.Show().Contains($"item_name TextView \"{AppResources.SideMenu_Wizard}\""))
+            {
+                Phone.Tap("side_menu_quick_menu_toggle");
+            }
+
+            Assert.True(PhoneApp.WaitFor(() => Screen.Print().Contains($"item_name TextView \"{AppResources.SideMenu_Wizard}\"")), Phone.Show());
+            Phone.Select("sideMenuListView", 0);
+            Assert.True(PhoneApp.WaitFor(() => PhoneApp.CurrentActivity is WizardActivity), Phone.Show());
+        }
+
+        /// <summary>Taps Next and waits for the drive's next page.</summary>
+        private void Next()
+        {
+            int page;
+            lock (_app.Drive)
+            {
+                page = _app.Drive.WizardPage;
+            }
+
+            Phone.Tap("button_set");
+            Assert.True(PhoneApp.WaitFor(() =>
+            {
+                lock (_app.Drive)
+                {
+                    return _app.Drive.WizardPage == page + 1;
+                }
+            }), Phone.Show());
+        }
+
+        private void SetWizardRunning(bool running)
+        {
+            lock (_app.Drive)
+            {
+                _app.Drive.WizardRunning = running;
+            }
+        }
+    }
+}
