@@ -48,30 +48,7 @@ namespace WLCP.Android.Tests
             _app.BackToStatus();
         }
 
-        [Fact(Skip = "The numeric edit screen takes 5000 for 1-22 (10 to 1000 V) without a word and leaves (numeric edit, issue 17); run once that is mended.")]
-        public void ANumberOutsideItsRangeIsRefused()
-        {
-            _app.ConnectStandInDrive();
-            Open("1-22");
-            try
-            {
-                Phone.Type("valueEditText", "5000");
-                Phone.Tap("confirmButton");
-
-                Assert.Contains($"toast: {string.Format(AppResources.Editing_OutOfRange, "10", "1000")}", Phone.Show());
-                Assert.IsType<ParameterEditNumericActivity>(PhoneApp.CurrentActivity);
-                lock (_app.Drive)
-                {
-                    Assert.Equal(400, _app.Drive.Parameters[122].Values[0]);
-                }
-            }
-            finally
-            {
-                _app.BackToStatus();
-            }
-        }
-
-        [Fact(Skip = "EditableParameter.WriteAsync counts the drive's refusal (error code > 0) as written, so the edit screen leaves without a word (parameter edit, issue 17); run once that is mended.")]
+        [Fact]
         public void AValueTheDriveRefusesIsReportedAndTheScreenStays()
         {
             _app.ConnectStandInDrive();

@@ -14,6 +14,12 @@ namespace WLCP.Common.Source.Helpers.Views.Editing
     /// </summary>
     public abstract class EditableParameter<T>
     {
+        /// <summary>
+        /// What IDevice.SetParameterValueAsync returns for a write the drive took (the drives'
+        /// NoError); anything else is a refusal or a failed write.
+        /// </summary>
+        private const int NoError = 0xFF;
+
         private readonly IDeviceConnection _connection;
         private IDeviceParameterValue _value;
 
@@ -61,7 +67,7 @@ namespace WLCP.Common.Source.Helpers.Views.Editing
             var device = _connection.ConnectedDevice;
             if (!Index.HasValue)
             {
-                return await SetAsync(device, Parameter, null, value) >= 0;
+                return await SetAsync(device, Parameter, null, value) == NoError;
             }
 
             // An element is written through its own value, which a read provides.
@@ -70,7 +76,7 @@ namespace WLCP.Common.Source.Helpers.Views.Editing
                 await ReadAsync(CancellationToken.None);
             }
 
-            return await SetAsync(device, null, _value, value) >= 0;
+            return await SetAsync(device, null, _value, value) == NoError;
         }
 
         /// <summary>
