@@ -126,6 +126,7 @@ namespace WLCP.Android.UI
                 }
             };
 
+            WizardVm.Closed += WizardClosed;
             Init();
         }
         
@@ -141,10 +142,19 @@ namespace WLCP.Android.UI
         protected override async void OnDestroy()
         {
             base.OnDestroy();
+            WizardVm.Closed -= WizardClosed;
             _valueItemsBinding?.Detach();
             _valueItemsBinding = null;
             _progressBarBinding = null;
             await WizardVm.StopWizardAsync();
+        }
+
+        /// <summary>
+        /// The view model closes the screen; through OnBackPressed it would run BackCommand again.
+        /// </summary>
+        private void WizardClosed(object sender, EventArgs e)
+        {
+            Finish();
         }
 
         private async void Init()

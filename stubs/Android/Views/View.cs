@@ -119,14 +119,17 @@ namespace Android.Views
         /// <summary>The token of the window the view is attached to.</summary>
         public IBinder WindowToken => RootToken;
 
-        private IBinder RootToken
+        private IBinder RootToken => RootWindow?.Root.Token;
+
+        /// <summary>The window the view is attached to, or null.</summary>
+        private Window RootWindow
         {
             get
             {
                 View view = this;
                 while (view.Parent is View parent)
                     view = parent;
-                return (view.Parent as ViewRoot)?.Token;
+                return (view.Parent as ViewRoot)?.Window;
             }
         }
 
@@ -218,7 +221,9 @@ namespace Android.Views
             Host.MainThread.Post(() =>
             {
                 _layoutPending = false;
-                OnLayoutPass();
+                // The window of a destroyed activity is gone and gets no more frames.
+                if ((RootWindow?.Context as App.Activity)?.IsDestroyed != true)
+                    OnLayoutPass();
             });
         }
 

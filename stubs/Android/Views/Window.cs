@@ -15,10 +15,14 @@ namespace Android.Views
 
         internal Window(Context context)
         {
+            Context = context;
             Root = new ViewRoot(this);
             Content = new FrameLayout(context) { Id = Android.Resource.Id.Content };
             Content.Parent = Root;
         }
+
+        /// <summary>The activity (or the dialog's context) the window belongs to.</summary>
+        internal Context Context { get; }
 
         /// <summary>The content frame (android.R.id.content) that SetContentView fills.</summary>
         internal FrameLayout Content { get; }

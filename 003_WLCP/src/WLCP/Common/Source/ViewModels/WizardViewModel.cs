@@ -51,7 +51,6 @@ namespace WLCP.Common.Source.ViewModels
             public int SelectedItemValue;
         }
 
-        private readonly IWlcpNavigation _navigation;
         private readonly IWlcpDialogService _dialogService;
         private readonly ILogger _logger;
         private readonly Slot _first = new Slot("First");
@@ -60,10 +59,9 @@ namespace WLCP.Common.Source.ViewModels
         private bool _isRunning;
         private ScreenType _screenType;
 
-        public WizardViewModel(IDeviceConnection deviceConnection, IWlcpNavigation navigation, IWlcpDialogService dialogService, ILogger logger)
+        public WizardViewModel(IDeviceConnection deviceConnection, IWlcpDialogService dialogService, ILogger logger)
             : base(deviceConnection)
         {
-            _navigation = navigation;
             _dialogService = dialogService;
             _logger = logger;
             Title = AppResources.Wizard_Title;
@@ -72,6 +70,11 @@ namespace WLCP.Common.Source.ViewModels
             MoveNextCommand = new RelayCommand<bool>(MoveNext);
             InfoCommand = new RelayCommand<bool>(Info);
         }
+
+        /// <summary>
+        /// The wizard ended, did not start or was left on its first page: its screen closes.
+        /// </summary>
+        public event EventHandler Closed;
 
         public string WizardPageTitle => AppResources.Wizard_Title;
 
@@ -225,7 +228,7 @@ namespace WLCP.Common.Source.ViewModels
             if (result == null || !result.Ok)
             {
                 await _dialogService.ShowErrorAsync(AppResources.Wizard_ErrorTitle, result?.Text ?? AppResources.Wizard_StartFailedMessage, AppResources.General_Ok);
-                _navigation.GoBack();
+                Closed?.Invoke(this, EventArgs.Empty);
                 return false;
             }
 
@@ -252,7 +255,7 @@ namespace WLCP.Common.Source.ViewModels
             if (page == null || !page.IsRunning)
             {
                 _page = null;
-                _navigation.GoBack();
+                Closed?.Invoke(this, EventArgs.Empty);
                 return;
             }
 
@@ -493,7 +496,7 @@ namespace WLCP.Common.Source.ViewModels
             }
             else
             {
-                _navigation.GoBack();
+                Closed?.Invoke(this, EventArgs.Empty);
             }
         }
 
