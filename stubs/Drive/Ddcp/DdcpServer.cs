@@ -30,6 +30,10 @@ namespace Drive.Stub.Ddcp
 
         protected override void Serve(TcpClient client)
         {
+            lock (_drive)
+            {
+                _drive.Connections++;
+            }
             var handler = new DdcpRequestHandler(_drive);
             var buffer = new byte[0];
             var chunk = new byte[4096];

@@ -114,6 +114,7 @@ namespace Drive.Stub.Ddcp
         public bool LcpCopyRunning;
         public bool Winking;
         public int Winks;
+        public int Connections;
         public int ClosedConnections;
         public int Pings;
         public Keys LastKeys;

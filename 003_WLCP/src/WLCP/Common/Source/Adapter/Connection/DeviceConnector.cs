@@ -80,6 +80,7 @@ namespace WLCP.Common.Source.Adapter.Connection
             try
             {
                 await device.CloseConnectionAsync();
+                device.Dispose();
                 await _factory.DisposeAsync(device);
             }
             catch (Exception e)
