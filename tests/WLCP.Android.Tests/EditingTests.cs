@@ -24,18 +24,18 @@ namespace WLCP.Android.Tests
         }
 
         [Fact]
-        public void ASideMenuParameterOfTheMainMenuOpensOneEditScreen()
+        public void ASideMenuSubGroupOfTheMainMenuOpensOneParameterList()
         {
             _app.ConnectStandInDrive();
-            OpenMenu("side_menu_main_menu_toggle");
 
-            // The drive's first group of its main menu holds 1-20, 1-22 and 1-23.
-            Phone.Select("sideMenuListView", 0);
-            Assert.True(Shows("item_identifier TextView \"1-20\"\\s+item_name TextView \"2120\"\\s+item_identifier TextView \"1-22\"\\s+"
-                + "item_name TextView \"2122\"\\s+item_identifier TextView \"1-23\""), Phone.Show());
-            Phone.Select("report_settings_lv", 1);
+            // The drive's first group of its main menu holds the sub-group of 1-20, 1-22 and 1-23.
+            OpenMainMenuList(0, 0, "1-20");
+            Assert.True(Shows("item_identifier TextView \"1-20\"\\s+item_name TextView \"2120\"[\\s\\S]*item_identifier TextView \"1-22\"\\s+"
+                + "item_name TextView \"2122\"[\\s\\S]*item_identifier TextView \"1-23\""), Phone.Show());
+            Phone.Select("paramListView", 1);
             Assert.True(Shows("navigation_title TextView \"1-22\""), Phone.Show());
 
+            Phone.Back();
             Phone.Back();
             Assert.IsType<StatusActivity>(PhoneApp.CurrentActivity);
             Assert.Null(Phone.Crash);
@@ -75,10 +75,8 @@ namespace WLCP.Android.Tests
             _app.ConnectStandInDrive();
             lock (_app.Drive)
                 _app.Drive.Parameters[123].Values[0] = 50;
-            OpenMenu("side_menu_main_menu_toggle");
-            Phone.Select("sideMenuListView", 0);
-            Assert.True(Shows("item_identifier TextView \"1-23\""), Phone.Show());
-            Phone.Select("report_settings_lv", 2);
+            OpenMainMenuList(0, 0, "1-23");
+            Phone.Select("paramListView", 2);
             Assert.True(Loaded("valueEditText EditText \"50\""), Phone.Show());
 
             Phone.Type("valueEditText", "5000");
@@ -99,10 +97,8 @@ namespace WLCP.Android.Tests
             _app.ConnectStandInDrive();
             lock (_app.Drive)
                 _app.Drive.Parameters[301].Values[0] = 3;
-            OpenMenu("side_menu_main_menu_toggle");
-            Phone.Select("sideMenuListView", 1);
-            Assert.True(Shows("item_identifier TextView \"3-01\""), Phone.Show());
-            Phone.Select("report_settings_lv", 1);
+            OpenMainMenuList(1, 0, "3-01");
+            Phone.Select("paramListView", 1);
             Assert.True(Loaded("valueSpinner Spinner selected=3 of 4"), Phone.Show());
 
             Phone.Select("valueSpinner", 1);
@@ -195,10 +191,8 @@ namespace WLCP.Android.Tests
         public void TheGraphOfAReadOnlyValuePlotsTheDrivesValue()
         {
             _app.ConnectStandInDrive();
-            OpenMenu("side_menu_main_menu_toggle");
-            Phone.Select("sideMenuListView", 2);
-            Assert.True(Shows("item_identifier TextView \"15-00\""), Phone.Show());
-            Phone.Select("report_settings_lv", 0);
+            OpenMainMenuList(2, 0, "15-00");
+            Phone.Select("paramListView", 0);
             Assert.True(Shows("valueEditText EditText \"8760\" disabled"), Phone.Show());
 
             // The graph screen draws every batch of samples as it comes, so the UI thread is idle
@@ -244,6 +238,12 @@ namespace WLCP.Android.Tests
         private void OpenDemoList(int group, int subGroup, string identifier)
         {
             _app.ConnectDemoDrive();
+            OpenMainMenuList(group, subGroup, identifier);
+        }
+
+        /// <summary>Main menu, its group and sub-group; ends on the sub-group's parameter list, showing the parameter.</summary>
+        private static void OpenMainMenuList(int group, int subGroup, string identifier)
+        {
             OpenMenu("side_menu_main_menu_toggle");
             Phone.Select("sideMenuListView", group);
             Assert.True(PhoneApp.WaitFor(() => Screen.Print().Contains("report_settings_lv ListView")), Phone.Show());

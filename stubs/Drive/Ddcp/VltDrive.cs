@@ -175,17 +175,33 @@ namespace Drive.Stub.Ddcp
             Add(new VltParameter { Number = 1614, TextId = 2616, Type = DataType.Integer32, Scale = 2, Access = ParameterAccess.AtReadOnly, Min = -999999, Max = 999999, Unit = "A" });
             Add(new VltParameter { Number = 1617, TextId = 2618, Type = DataType.Integer32, Access = ParameterAccess.AtReadOnly, Min = -30000, Max = 30000, Unit = "RPM" });
 
+            // Groups (1-**) hold sub-groups (1-2*), which hold the parameters (1-20).
             Menus[MainMenu] = new List<VltMenuEntry>
             {
-                SubMenu(EntryType.MenuContainingParameters, 1010, 1),
-                SubMenu(EntryType.MenuContainingParameters, 1030, 3),
-                SubMenu(EntryType.MenuContainingParameters, 1150, 15),
-                SubMenu(EntryType.MenuContainingParameters, 1160, 16),
+                SubMenu(EntryType.MenuContainingMenus, 1010, 1),
+                SubMenu(EntryType.MenuContainingMenus, 1030, 3),
+                SubMenu(EntryType.MenuContainingMenus, 1150, 15),
+                SubMenu(EntryType.MenuContainingMenus, 1160, 16),
             };
-            Menus[1] = Entries(120, 122, 123);
-            Menus[3] = Entries(300, 301, 302, 303);
-            Menus[15] = Entries(1500, 1502, 1530, 1531, 1532, 1540, 1541, 1542, 1543, 1548, 1551, 1560, 1563);
-            Menus[16] = Entries(1610, 1613, 1614, 1617);
+            Menus[1] = new List<VltMenuEntry> { SubMenu(EntryType.MenuContainingParameters, 1300, 12) };
+            Menus[3] = new List<VltMenuEntry> { SubMenu(EntryType.MenuContainingParameters, 1303, 30) };
+            Menus[15] = new List<VltMenuEntry>
+            {
+                SubMenu(EntryType.MenuContainingParameters, 1306, 150),
+                SubMenu(EntryType.MenuContainingParameters, 1309, 153),
+                SubMenu(EntryType.MenuContainingParameters, 1312, 154),
+                SubMenu(EntryType.MenuContainingParameters, 1315, 155),
+                SubMenu(EntryType.MenuContainingParameters, 1318, 156),
+            };
+            Menus[16] = new List<VltMenuEntry> { SubMenu(EntryType.MenuContainingParameters, 1321, 161) };
+            Menus[12] = Entries(120, 122, 123);
+            Menus[30] = Entries(300, 301, 302, 303);
+            Menus[150] = Entries(1500, 1502);
+            Menus[153] = Entries(1530, 1531, 1532);
+            Menus[154] = Entries(1540, 1541, 1542, 1543, 1548);
+            Menus[155] = Entries(1551);
+            Menus[156] = Entries(1560, 1563);
+            Menus[161] = Entries(1610, 1613, 1614, 1617);
             Menus[QuickMenu] = new List<VltMenuEntry>
             {
                 SubMenu(EntryType.MenuContainingParameters, 1201, 10002),

@@ -17,7 +17,7 @@ namespace GARDEZO.Tests.Ddcp
             var model = standIn.Device.DataModel;
 
             var root = model.GetRootMenu(MenuType.Main);
-            var items = model.GetMenuItems(model.GetMenu(root[0]));
+            var items = model.GetMenuItems(model.GetMenu(model.GetMenu(root[0])[0]));
 
             Assert.Equal(new[] { "Load and Motor", "Reference / Ramps", "Drive Information", "Data Readouts" }, root.Select(e => e.Text));
             Assert.True(root.All(e => e.IsMenu));
