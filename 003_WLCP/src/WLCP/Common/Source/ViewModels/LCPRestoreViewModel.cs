@@ -29,8 +29,8 @@ namespace WLCP.Common.Source.ViewModels
         /// </summary>
         public enum RestoreMode
         {
-            Default,
             Copy,
+            Default = Copy,
             Backup,
             Export,
             Import,
