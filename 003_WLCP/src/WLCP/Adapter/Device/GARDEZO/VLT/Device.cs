@@ -464,7 +464,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
 
                     // Only plain text strings get a byte size; HEX and BIN formatted strings pass
                     // size 0.
-                    if (value.Type == ParameterType.String && value.MenuItem.Format != "HEX" && value.MenuItem.Format != "BIN")
+                    if (value.MenuItem.ValueType == MenuItemValueType.String && value.MenuItem.Format != "HEX" && value.MenuItem.Format != "BIN")
                     {
                         size = Encoding.UTF8.GetBytes(valueAsString).Length;
                     }
