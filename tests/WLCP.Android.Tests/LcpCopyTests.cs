@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using Android.Host;
@@ -14,7 +13,7 @@ namespace WLCP.Android.Tests
     /// drive; a phone backup exported, deleted and imported again.
     /// </summary>
     [Collection(PhoneCollection.Name)]
-    public class LcpCopyTests : IDisposable
+    public class LcpCopyTests
     {
         private readonly PhoneApp _app;
 
@@ -81,19 +80,6 @@ namespace WLCP.Android.Tests
             Phone.Select("bottom_navigation", 3);
             WaitForScreen("sd_file_name TextView \"Conveyor C\"");
             Assert.Null(Phone.Crash);
-        }
-
-        /// <summary>
-        /// Back does not close the LCP copy screen; the side menu's Status does.
-        /// </summary>
-        public void Dispose()
-        {
-            if (PhoneApp.CurrentActivity is LCPCopyActivity)
-            {
-                Phone.Tap("sideMenuButton");
-                Phone.Tap("side_menu_status_toggle");
-                Assert.True(PhoneApp.WaitFor(() => PhoneApp.CurrentActivity is StatusActivity), Phone.Show());
-            }
         }
 
         private int MotorVoltage

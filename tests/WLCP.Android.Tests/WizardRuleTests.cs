@@ -12,9 +12,6 @@ namespace WLCP.Android.Tests
     [Collection(PhoneCollection.Name)]
     public class WizardRuleTests
     {
-        private const string WizardScreenBusy =
-            "The wizard screen keeps the UI thread busy, so every tap waits out the settle time (wizard, issue 18); run once that is mended.";
-
         private readonly PhoneApp _app;
 
         public WizardRuleTests(PhoneApp app)
@@ -22,7 +19,7 @@ namespace WLCP.Android.Tests
             _app = app;
         }
 
-        [Fact(Skip = WizardScreenBusy)]
+        [Fact]
         public void AWizardTheDriveDoesNotStartIsReportedAndTheScreenCloses()
         {
             _app.ConnectStandInDrive();
@@ -42,7 +39,7 @@ namespace WLCP.Android.Tests
             }
         }
 
-        [Fact(Skip = WizardScreenBusy)]
+        [Fact]
         public void AValueOutsideItsRangeIsRefusedAndThePageStays()
         {
             _app.ConnectStandInDrive();
@@ -55,6 +52,7 @@ namespace WLCP.Android.Tests
                 }
 
                 Phone.Type("et_param_value", "5000");
+                Phone.Enter("et_param_value");
                 Phone.Tap("button_set");
 
                 Assert.True(PhoneApp.WaitFor(() => Screen.Print().Contains($"android:message TextView \"{AppResources.Wizard_ValueRejectedMessage}\"")), Phone.Show());

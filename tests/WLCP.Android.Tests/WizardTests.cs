@@ -1,7 +1,6 @@
 using Android.Host;
 using GalaSoft.MvvmLight.Ioc;
 using WLCP.Android.UI;
-using WLCP.Common.Resources;
 using WLCP.Common.Source.ViewModels;
 using Xunit;
 using static WLCP.Android.Tests.UserSteps;
@@ -10,7 +9,7 @@ namespace WLCP.Android.Tests
 {
     /// <summary>
     /// The setup wizard (side menu → Quick menu → Setup wizard): walked to its end, left on its
-    /// first page, refused by the drive, and on the demo drive, which has no wizard pages.
+    /// first page, and on the demo drive, which has no wizard pages.
     /// </summary>
     [Collection(PhoneCollection.Name)]
     public class WizardTests
@@ -71,34 +70,6 @@ namespace WLCP.Android.Tests
             }
 
             Assert.Null(Phone.Crash);
-        }
-
-        [Fact]
-        public void AWizardTheDriveDoesNotStartShowsWhyAndCloses()
-        {
-            _app.ConnectStandInDrive();
-            lock (_app.Drive)
-            {
-                // The drive's own panel runs it.
-                _app.Drive.WizardRunning = true;
-            }
-
-            try
-            {
-                OpenWizard();
-                WaitForScreen(AppResources.Wizard_StartFailedMessage);
-                Phone.Tap("android:button1");
-
-                Assert.True(PhoneApp.WaitFor(() => PhoneApp.CurrentActivity is StatusActivity), Phone.Show());
-                Assert.Null(Phone.Crash);
-            }
-            finally
-            {
-                lock (_app.Drive)
-                {
-                    _app.Drive.WizardRunning = false;
-                }
-            }
         }
 
         [Fact]
