@@ -58,11 +58,7 @@ namespace WLCP.Android.Tests
         public void SearchFindsAParameterByItsNumberAndOpensIt()
         {
             _app.ConnectStandInDrive();
-            if (!Phone.Show().Contains("searchEditText EditText"))
-                Phone.Tap("toolbarLangaugeLayout");
-
-            Phone.Type("searchEditText", "1-22");
-            Phone.Enter("searchEditText");
+            UserSteps.Search("1-22");
             Assert.True(Shows("searchResultNumber TextView \"1-22\"\\s+searchResultName TextView \"2122\"\\s+searchResultValue TextView \"400 V\""), Phone.Show());
             Phone.Tap("menu_item_layout");
 

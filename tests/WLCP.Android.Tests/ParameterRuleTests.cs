@@ -3,6 +3,7 @@ using GARDEZO.Core.Transport.DDCP;
 using WLCP.Android.UI;
 using WLCP.Common.Resources;
 using Xunit;
+using static WLCP.Android.Tests.UserSteps;
 
 namespace WLCP.Android.Tests
 {
@@ -73,18 +74,6 @@ namespace WLCP.Android.Tests
                 SetAccess(ParameterAccess.AtReadwrite);
                 _app.BackToStatus();
             }
-        }
-
-        /// <summary>Searches the parameter by its number from the toolbar (opening the search field unless it shows).</summary>
-        private static void Search(string number)
-        {
-            if (!Phone.Show().Contains("searchEditText EditText"))
-            {
-                Phone.Tap("toolbarLangaugeLayout");
-            }
-
-            Phone.Type("searchEditText", number);
-            Phone.Enter("searchEditText");
         }
 
         /// <summary>Searches the parameter and opens its edit screen.</summary>

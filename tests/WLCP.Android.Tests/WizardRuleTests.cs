@@ -2,6 +2,7 @@ using Android.Host;
 using WLCP.Android.UI;
 using WLCP.Common.Resources;
 using Xunit;
+using static WLCP.Android.Tests.UserSteps;
 
 namespace WLCP.Android.Tests
 {
@@ -45,7 +46,7 @@ namespace WLCP.Android.Tests
             _app.ConnectStandInDrive();
             try
             {
-                OpenWizard();
+                OpenTheStartedWizard();
                 for (var page = 0; page < 3; page++)
                 {
                     Next();
@@ -65,20 +66,6 @@ namespace WLCP.Android.Tests
             {
                 _app.BackToStatus();
             }
-        }
-
-        /// <summary>Side menu → Quick menu → Setup wizard.</summary>
-        private static void OpenWizard()
-        {
-            PhoneApp.OpenSideMenu("side_menu_quick_menu_toggle");
-            if (!Phone.Show().Contains($"item_name TextView \"{AppResources.SideMenu_Wizard}\""))
-            {
-                Phone.Tap("side_menu_quick_menu_toggle");
-            }
-
-            Assert.True(PhoneApp.WaitFor(() => Screen.Print().Contains($"item_name TextView \"{AppResources.SideMenu_Wizard}\"")), Phone.Show());
-            Phone.Select("sideMenuListView", 0);
-            Assert.True(PhoneApp.WaitFor(() => PhoneApp.CurrentActivity is WizardActivity), Phone.Show());
         }
 
         /// <summary>Taps Next and waits for the drive's next page.</summary>

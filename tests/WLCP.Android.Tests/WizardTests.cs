@@ -1,7 +1,5 @@
 using Android.Host;
-using GalaSoft.MvvmLight.Ioc;
 using WLCP.Android.UI;
-using WLCP.Common.Source.ViewModels;
 using Xunit;
 using static WLCP.Android.Tests.UserSteps;
 
@@ -82,20 +80,6 @@ namespace WLCP.Android.Tests
 
             Assert.True(PhoneApp.WaitFor(() => PhoneApp.CurrentActivity is StatusActivity), Phone.Show());
             Assert.Null(Phone.Crash);
-        }
-
-        private static void OpenWizard()
-        {
-            OpenSideMenuRows("side_menu_quick_menu_toggle");
-            Phone.Select("sideMenuListView", 0);
-        }
-
-        /// <summary>Opens the wizard and waits until the drive has started it and sent its first page.</summary>
-        private static void OpenTheStartedWizard()
-        {
-            OpenWizard();
-            var wizard = SimpleIoc.Default.GetInstance<WizardViewModel>();
-            Assert.True(PhoneApp.WaitFor(() => PhoneApp.CurrentActivity is WizardActivity && wizard.ValueSelectedCommand.CanExecute(null)), Phone.Show());
         }
     }
 }
