@@ -38,7 +38,9 @@ namespace GARDEZO.Common.Utils.Conversion
 
             if (typeof(T) == typeof(sbyte))
             {
-                return ToSByte(value);
+                return sbyte.TryParse(value.ToString(), out sbyte newValue)
+                           ? newValue
+                           : ToSByte(Convert.ToByte(value, CultureInfo.InvariantCulture));
             }
 
             if (typeof(T) == typeof(ushort))
@@ -863,10 +865,10 @@ namespace GARDEZO.Common.Utils.Conversion
         /// The num of bytes(may also null terminated) </param>
         public static void SetBytes(this byte[] array, int startIndex, byte[] value, int valueOffset = 0, int size = 0)
         {
-            int valueByteLength = value.Length;
+            int valueByteLength = value.Length - valueOffset;
 
             // size greater implicitly move to next field
-            if (size > 0 && size < value.Length)
+            if (size > 0 && size < valueByteLength)
             {
                 valueByteLength = size;
             }
