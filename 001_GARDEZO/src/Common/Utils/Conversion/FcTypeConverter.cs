@@ -65,11 +65,11 @@ namespace GARDEZO.Common.Utils.Conversion
 
                 case 0x0C: // BT_UDINT_BOOL
                 case 0x35: // HARDWARE_ADDR
-                    // The field holds 6 bytes, copied into the first six places of an 8-byte
-                    // buffer. With little-endian order the result is below 2^48. Otherwise those
-                    // six bytes become the most significant ones.
+                    // The field holds 6 bytes, copied into an 8-byte buffer so the result is
+                    // below 2^48: into the first six places with little-endian order, else into
+                    // the last six.
                     var bytes = new byte[8];
-                    Buffer.BlockCopy(data, offset, bytes, 0, 6);
+                    Buffer.BlockCopy(data, offset, bytes, isLittleEndian ? 0 : 2, 6);
                     return CustomBitConverter.ToUInt64(bytes, 0, isLittleEndian);                
 
                 default:
@@ -186,9 +186,11 @@ namespace GARDEZO.Common.Utils.Conversion
 
                 case 0x0C: // BT_UDINT_BOOL
                 case 0x35: // HARDWARE_ADDR
-                    // Produces 8 bytes from a ulong, while GetSize reports 6 for these codes. The
-                    // destination passed to SetValue must therefore have room for 8.
-                    return CustomBitConverter.GetBytes(Convert.ToUInt64(value, CultureInfo.InvariantCulture), isLittleEndian);
+                    // Produces 6 bytes, matching GetSize, taken from the low-order part of a ulong.
+                    var wordBytes = CustomBitConverter.GetBytes(Convert.ToUInt64(value, CultureInfo.InvariantCulture), isLittleEndian);
+                    var fieldBytes = new byte[6];
+                    Buffer.BlockCopy(wordBytes, isLittleEndian ? 0 : 2, fieldBytes, 0, 6);
+                    return fieldBytes;
 
                 default:
                     throw new NotImplementedException(string.Format("FCDatatype {0} not implemented!", typeNumber));
