@@ -102,9 +102,8 @@ namespace GARDEZO.Common.Utils.Conversion
 			//Jen proto, aby nemohl IecDataType nabyt hodnotu mimo pole indexu
 			_types[20] = new IecType(IecDataType.Unknown, "", 0, 0, 0);
 
-			// Listed as 8 bytes, but GetValue and GetBinaryValue handle Float as a .NET Single,
-			// which is 4 bytes.
-			_types[21] = new IecType(IecDataType.Float, "FLOAT", 8, 0, UInt64.MaxValue);
+			// GetValue and GetBinaryValue handle Float as a .NET Single, which is 4 bytes.
+			_types[21] = new IecType(IecDataType.Float, "FLOAT", 4, 0, UInt64.MaxValue);
 		}
 
 		/// <summary>
@@ -289,6 +288,8 @@ namespace GARDEZO.Common.Utils.Conversion
 					if (data.Length != 0)
 						data[data.Length - 1] = 0;
 				}
+				else if (size == 0)
+					data = new Byte[1];
 			}
 
 			// Writes to destination without bounds checks; offset plus size must fit in the array.
