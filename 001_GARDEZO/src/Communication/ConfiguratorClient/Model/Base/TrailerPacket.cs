@@ -97,10 +97,10 @@ namespace GARDEZO.Communication.ConfiguratorClient.Model.Base
         }
 
         /// <summary>
-        /// E.g. a 6-byte payload gives a 9-byte block; ushort arithmetic wraps for payloads above
-        /// 65532.
+        /// E.g. a 6-byte payload gives a 9-byte block; payloads above 65532 do not fit a ushort
+        /// total and throw an OverflowException.
         /// </summary>
-        private ushort TotalDataLength => (ushort)(PayloadLength + FrameSize);
+        private ushort TotalDataLength => checked((ushort)(PayloadLength + FrameSize));
 
         protected int PayloadOffset => Offset + FrameSize;
 
