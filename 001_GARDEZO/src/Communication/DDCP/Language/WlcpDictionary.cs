@@ -252,6 +252,7 @@ public class WlcpDictionary {
         {
             // Find first \0
             var temp = Array.IndexOf(_languageHeader.LanguageDisplayName, (char)0);
+            if (temp < 0) temp = _languageHeader.LanguageDisplayName.Length;
 
             // Find the first non-\0 after it
             var tempTemp = Array.FindIndex(_languageHeader.LanguageDisplayName, temp, x => x != '\0');
@@ -304,9 +305,9 @@ public class WlcpDictionary {
         if (_compressedTexts[0] != _inputFile[dictFileHeader.OffsetOfTexts] ||
             _compressedOffsets[0] != _inputFile[dictFileHeader.OffsetOfDictionaryKeyOffsets] ||
             _offsetSize != dictFileHeader.BitSizeOfDictionaryKeyOffsets ||
-            _huffmanTree[0] != _inputFile[dictFileHeader.OffsetOfHuffmanTree] ||
+            _huffmanTree[0] != BitConverter.ToUInt16(_inputFile, (int) dictFileHeader.OffsetOfHuffmanTree) ||
             _huffmanLeaves != dictFileHeader.NumberOfHuffmanLeaves ||
-            _napping[0] != _inputFile[dictFileHeader.OffsetOfDictionaryKeyMapping]) {
+            _napping[0] != BitConverter.ToInt32(_inputFile, (int) dictFileHeader.OffsetOfDictionaryKeyMapping)) {
             outStream.WriteLine("ERROR: Programming bug with Huffman compression!");
             return;
         }
