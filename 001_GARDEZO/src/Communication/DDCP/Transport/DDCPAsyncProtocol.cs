@@ -63,9 +63,19 @@ namespace GARDEZO.Communication.DDCP.Transport
                     return; // waiting for more data...
                 }
 
-                // The buffer is cleared once a full telegram is taken, so bytes arriving after it
-                // in the same chunk are discarded.
-                _receivedBytes = null;
+                // Once a full telegram is taken, any bytes following it in the same chunk are kept
+                // as the start of the next telegram.
+                int remaining = _receivedBytes.Length - (int) telegram.Length;
+                if (remaining > 0)
+                {
+                    var rest = new byte[remaining];
+                    System.Buffer.BlockCopy(_receivedBytes, (int) telegram.Length, rest, 0, remaining);
+                    _receivedBytes = rest;
+                }
+                else
+                {
+                    _receivedBytes = null;
+                }
             }
 
             _logger.DebugWithFormat($"DDCP telegram with id {telegram.RequestId} received.");
