@@ -100,7 +100,7 @@ namespace GARDEZO.Communication.DDCP.Wizard
         /// <summary>
         /// Offset relative to the start of the header.
         /// </summary>
-        public ushort WizardDictionaryKeyRecOffset => CustomBitConverter.ToUInt16(ar, Offset + 49, IsLittleEndian);
+        public ushort WizardDictionaryKeyRecOffset => CustomBitConverter.ToUInt16(ar, Offset + 39, IsLittleEndian);
 
         /// <summary>
         /// Number of languages for which dictionaries are in the file.
