@@ -85,7 +85,10 @@ namespace GARDEZO.Communication.DDP
         /// </summary>
         public void Scan(DeviceFound deviceFoundCallback)
         {
-            _devicesFound.Clear();
+            lock (_devicesFound)
+            {
+                _devicesFound.Clear();
+            }
             _deviceFoundCallback = deviceFoundCallback;
             var requestFrame = new DdpDiscoveryRequest();
             // Fixed identifier placed in every request, replacing the random one the frame
@@ -181,8 +184,11 @@ namespace GARDEZO.Communication.DDP
                 _logger.Error("DDP response parse problem occurred.", ex);
                 return;
             }
-            if (_devicesFound.Contains(newDiscoveredDevice.Ip)) return;
-            _devicesFound.Add(newDiscoveredDevice.Ip);
+            lock (_devicesFound)
+            {
+                if (_devicesFound.Contains(newDiscoveredDevice.Ip)) return;
+                _devicesFound.Add(newDiscoveredDevice.Ip);
+            }
             if (_deviceFoundCallback != null)
             {
                 _deviceFoundCallback(newDiscoveredDevice);
