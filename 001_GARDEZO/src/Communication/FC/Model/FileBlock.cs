@@ -14,7 +14,7 @@ namespace GARDEZO.Communication.FC.Model
         /// </summary>
         public bool Ok => Type == TelegramType.FileTelegram && IsBccValid;
 
-        public byte TelegramByteLength => (byte)(ar[1] + 2);
+        public byte TelegramByteLength => (byte)(ar[Offset + 1] + 2);
 
         public byte TelegramNumber => ar[PayloadOffset];
 
