@@ -284,7 +284,7 @@ namespace GARDEZO.Communication.FC.Parameter
                 case FcDataType.TimeDifferenceWithoutDateIndication:
                     // Converting from the string throws on a fraction or a negative value; Convert
                     // would otherwise round or wrap.
-                    return Convert.ToUInt32(formated.ToString(CultureInfo.InvariantCulture));
+                    return Convert.ToUInt32(formated.ToString("G15", CultureInfo.InvariantCulture));
 
                 case FcDataType.TimeDifference:
                 case FcDataType.BitSequence:
