@@ -443,9 +443,9 @@ namespace GARDEZO.Communication.HMIProtocol
                 {
                     _logger.Debug("HMI offline, trying to connect.");
 
-                    // Serial links autobaud; other links only wait for any valid frame from the
-                    // drive and then go online.
-                    if (_usedDataLink == DataLinkType.Serial)
+                    // Serial and CAN links autobaud; other links only wait for any valid frame from
+                    // the drive and then go online.
+                    if (_usedDataLink == DataLinkType.Serial || _usedDataLink == DataLinkType.Can)
                     {
                         _transmitterWorkingState = WorkingState.Autobaud;
                         _logger.Debug("Connecting...");
