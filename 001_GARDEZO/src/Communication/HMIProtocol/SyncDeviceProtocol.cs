@@ -57,10 +57,10 @@ namespace GARDEZO.Communication.HMIProtocol
                         timeout = _messageTimeoutInMs;
 
                     _lastReceivedMessage = null;
-                    _asyncDeviceProtocol.SendRead(outMessage);
-                    // Assigned after sending, so a reply that arrives before this line finds no
-                    // pending request and the call times out.
+                    _mutex.Reset();
+                    // Assigned before sending, so an early reply finds the pending request.
                     _lastSendMessage = outMessage;
+                    _asyncDeviceProtocol.SendRead(outMessage);
                     // The return value is ignored; a timeout is detected by _lastReceivedMessage
                     // still being null.
                     _mutex.WaitOne(timeout);
@@ -73,6 +73,7 @@ namespace GARDEZO.Communication.HMIProtocol
                 finally
                 {
                     // Reset so a Set from this exchange cannot release the next call early.
+                    _lastSendMessage = null;
                     _mutex.Reset();
                 }
             }
