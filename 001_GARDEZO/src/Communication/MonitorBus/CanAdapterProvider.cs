@@ -150,8 +150,8 @@ namespace GARDEZO.Communication.MonitorBus
         }
 
         /// <summary>
-        /// Returns null when the driver fails to initialise; the temporary driver is not disposed
-        /// here.
+        /// Returns null when the driver fails to initialise; the temporary driver is disposed
+        /// before returning.
         /// </summary>
         public static IList<int> GetActiveDevices(ICanAdapter port, int timeout, ILogger logger)
         {
@@ -163,6 +163,7 @@ namespace GARDEZO.Communication.MonitorBus
                 monitorBus.GetCanAdapters();
                 devices = monitorBus.GetActiveDevices(port, timeout, logger);
             }
+            monitorBus.Dispose();
             return devices;
         }
     }
