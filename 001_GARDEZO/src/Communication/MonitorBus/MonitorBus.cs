@@ -209,13 +209,21 @@ namespace GARDEZO.Communication.MonitorBus
         #endregion
 
         /// <summary>
-        /// Frees the process-wide library; any delegates still held then point into unloaded memory
-        /// until LoadMonbusDll runs again.
+        /// Frees the process-wide library and clears the delegates until LoadMonbusDll runs again.
         /// </summary>
         public void Dispose()
         {
             if (_monBus != IntPtr.Zero)
             {
+                _sendReadMessage = _sendWriteWithResponse = null;
+                _postMessage = null;
+                _loadCanDriveLib = null;
+                _getCanBoardInfo = null;
+                _changeBaudrate = null;
+                _setConfigFile = null;
+                _getAllActiveNodesStatus = null;
+                _setRouterSetup = _setCrossRefSetupFile = null;
+                _scanCanHardware = _openConnection = _closeConnection = _closeMeasure = _shutDown = null;
                 FreeLibrary(_monBus);
                 _monBus = IntPtr.Zero;
             }
