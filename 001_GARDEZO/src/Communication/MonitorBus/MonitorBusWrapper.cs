@@ -226,9 +226,25 @@ namespace GARDEZO.Communication.MonitorBus
                 _logger.ErrorWithFormat("Error Scanning CAN Hardware");
                 return false;
             }
-            // GetCanAdapters reloads drivers and replaces the given port with the first adapter
-            // found. An empty list throws ArgumentOutOfRangeException.
-            _canDevicePort = GetCanAdapters()[0];
+            // GetCanAdapters reloads drivers; the given port is kept, refreshed from the matching
+            // adapter if one is found, and its own driver is then loaded and scanned again.
+            var matchingPort = GetCanAdapters().Find(a => a.Name == _canDevicePort.Name && a.DriverId == _canDevicePort.DriverId);
+            if (matchingPort != null)
+            {
+                _canDevicePort = matchingPort;
+            }
+
+            if (!ChangeCanDriver(_canDevicePort.DriverId))
+            {
+                return false;
+            }
+
+            ret = ScanHardware();
+            if (ret != 0)
+            {
+                _logger.ErrorWithFormat("Error Scanning CAN Hardware");
+                return false;
+            }
 
             if (!SetHardwareConfigFile(IniSetups.GetBoardInfoConfigFile(_canDevicePort, _canDevicePort.DriverId.ToString(), 50), _canDevicePort.Name))
             {
