@@ -153,7 +153,7 @@ namespace GARDEZO.Communication.SLoad
                                 ack = 0x35;
                         }
 
-                        if (ack >= 0x34 || ack == 0x31 || ack < 0x30)
+                        if (ack == null || ack >= 0x34 || ack == 0x31 || ack == 0x32 || ack < 0x30)
                         {
                             error = true;
                             _logger.InfoWithFormat("LoadRecord: break 1, ack={0}", ack);
