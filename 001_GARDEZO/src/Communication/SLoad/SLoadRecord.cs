@@ -281,8 +281,8 @@ namespace GARDEZO.Communication.SLoad
                             break;
                         }
 
-                        versionInfo = new byte[dat.Length];
-                        Buffer.BlockCopy(dat, 0, versionInfo, 0, dat.Length);
+                        Array.Resize(ref versionInfo, index + dat.Length);
+                        Buffer.BlockCopy(dat, 0, versionInfo, index, dat.Length);
                         index += (ushort)dat.Length;
                         found = true;
                     }
