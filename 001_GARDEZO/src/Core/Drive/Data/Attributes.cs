@@ -3,8 +3,7 @@ using System;
 namespace GARDEZO.Core.Drive.Data
 {
   /// <summary>
-  /// Members after None take implicit values in declaration order, so reordering changes their
-  /// numbers.
+  /// Members after None take explicit single-bit values, so they can be combined as flags.
   /// </summary>
   [Flags]
   /// <since>1.0.0.0</since>
@@ -14,10 +13,10 @@ namespace GARDEZO.Core.Drive.Data
     None = 0,
 
     /// <since>1.0.0.0</since>
-    ParameterValueNotSavedOverPowerOff,
+    ParameterValueNotSavedOverPowerOff = 1,
     /// <since>1.0.0.0</since>
-    PasswordProtected,
+    PasswordProtected = 2,
     /// <since>1.0.0.0</since>
-    Dynamic
+    Dynamic = 4
   }
 }
