@@ -167,7 +167,7 @@ namespace GARDEZO.Core.Transport.DDCP {
     }
 
     /// <summary>
-    /// Members without a value count up from 2, so FiletypeSplashscreen is 0x12 and WlcpUpdate
+    /// Members without a value count up from 2; FiletypeSplashscreen is set to 0x12 and WlcpUpdate
     /// follows at 0x13.
     /// </summary>
     public enum FileType : byte {
@@ -188,7 +188,7 @@ namespace GARDEZO.Core.Transport.DDCP {
         FiletypeGenibusClass10Toc,
         FiletypeWizard,
         FiletypePicture,
-        FiletypeSplashscreen,
+        FiletypeSplashscreen = 0x12,
         FiletypeWlcpUpdate = 0x13
     }
 }
