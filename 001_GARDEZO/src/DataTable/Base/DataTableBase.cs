@@ -206,10 +206,12 @@ namespace GARDEZO.DataTable.Base
             var result = new DataTableRowCollection();
             foreach (var row in this)
             {
+                if (((GARDEZO.Core.Platform.Data.Collection.ICollection<object>)row)[column] == null)
+                    continue;
                 switch (queryOperator)
                 {
                     case SelectQuery.StartsWith:
-                        // A null cell throws on ToString, and an unknown column throws
+                        // A null cell is skipped, and an unknown column throws
                         // ArgumentException. The comparison is culture-sensitive.
                         if (((GARDEZO.Core.Platform.Data.Collection.ICollection<object>)row)[column].ToString().StartsWith(comparison))
                             result.Add(row);
