@@ -34,8 +34,8 @@ namespace GARDEZO.DataTable.Basic
         }
 
         /// <summary>
-        /// Builds JSON by hand with no escaping, so quotes or backslashes in names or values
-        /// produce invalid output. An empty table yields an empty string, not "[]".
+        /// Builds JSON by hand, escaping quotes, backslashes and control characters in names
+        /// and values. An empty table yields an empty string, not "[]".
         /// </summary>
         public string AsJson
         {
@@ -54,11 +54,11 @@ namespace GARDEZO.DataTable.Basic
                             {
                                 // Cells are read by position, which relies on the row's keys being
                                 // ordered like the columns. Every value is written as a string.
-                                sb.Append("\"" + TableColumns[j].Name + "\":\"" + ((ICollection<object>)Rows[i])[j] + "\",");
+                                sb.Append("\"" + JsonEscape(TableColumns[j].Name) + "\":\"" + JsonEscape(((ICollection<object>)Rows[i])[j]) + "\",");
                             }
                             else if (j == TableColumns.Count - 1)
                             {
-                                sb.Append("\"" + TableColumns[j].Name + "\":\"" + ((ICollection<object>)Rows[i])[j] + "\"");
+                                sb.Append("\"" + JsonEscape(TableColumns[j].Name) + "\":\"" + JsonEscape(((ICollection<object>)Rows[i])[j]) + "\"");
                             }
                         }
                         sb.Append(i == Rows.Count - 1 ? "}" : "},");
@@ -67,6 +67,25 @@ namespace GARDEZO.DataTable.Basic
                 }
                 return sb.ToString();
             }
+        }
+
+        private static string JsonEscape(object value)
+        {
+            var s = value == null ? string.Empty : value.ToString();
+            var sb = new StringBuilder(s.Length);
+            foreach (var c in s)
+            {
+                switch (c)
+                {
+                    case '"': sb.Append("\\\""); break;
+                    case '\\': sb.Append("\\\\"); break;
+                    default:
+                        if (c < ' ') sb.Append("\\u").Append(((int)c).ToString("x4"));
+                        else sb.Append(c);
+                        break;
+                }
+            }
+            return sb.ToString();
         }
     }
 }
