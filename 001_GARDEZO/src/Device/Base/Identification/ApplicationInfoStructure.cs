@@ -75,9 +75,8 @@ namespace GARDEZO.Device.Base.Identification
         {
             get
             {
-                // Compares the array length, not Offset + 60, so a buffer with a nonzero offset
-                // can still read past its end.
-                if (ar.Length <= 60)
+                // Returns null when the buffer ends before the comment at Offset + 60.
+                if (ar.Length <= Offset + 60)
                     return null;
 
                 return CustomBitConverter.ToString(ar, Offset + 60, 120);
