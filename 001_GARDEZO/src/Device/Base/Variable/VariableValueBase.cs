@@ -121,7 +121,7 @@ namespace GARDEZO.Device.Base.Variable
         // reads as 12.34. Here any numeric formatter applies, including values 10 or below.
         int amountOfDecimals = formatterValue % 10;
         double correctValue = GetValueAsDouble(amountOfDecimals);
-        return FormatVisibleDecimals(correctValue.ToString(CultureInfo.InvariantCulture), amountOfDecimals);
+        return FormatVisibleDecimals(((decimal)correctValue).ToString(CultureInfo.InvariantCulture), amountOfDecimals);
       }
       if (UnformattedValue is double)
       {
