@@ -181,12 +181,12 @@ namespace GARDEZO.Device.NXBase.Drive.Application
             }
 
             {
-                // Another pool is already open, so the call returns without opening the requested
-                // one and the write that follows goes to the pool that is open.
+                // Another pool is already open, so it is closed before the requested one is
+                // opened and the write that follows goes to the requested pool.
                 if (_currentPool != NumberOfPools)
                 {
                     _logger.DebugWithFormat("Pool {0} already open.", _currentPool);
-                    return;
+                    CloseCurrentPool();
                 }
 
                 _logger.DebugWithFormat("Opening pool number {0}.", pool);
