@@ -361,12 +361,12 @@ namespace GARDEZO.Device.NXBase.Drive.Application
                         if (streamReader.PeekLine() != null)
                         {
                             // skip empty lines / removed comments
-                            while (RemoveCommentsAndWhiteSpace(streamReader.PeekLine()).Length == 0)
+                            while (streamReader.PeekLine() != null && RemoveCommentsAndWhiteSpace(streamReader.PeekLine()).Length == 0)
                             {
                                 _logger.DebugWithFormat("Skipping: {0}", streamReader.ReadLine());
                             }
 
-                            wholeStatement += RemoveCommentsAndWhiteSpace(streamReader.ReadLine());
+                            wholeStatement += RemoveCommentsAndWhiteSpace(streamReader.ReadLine() ?? string.Empty);
                         }
                     }
                 }
@@ -471,7 +471,7 @@ namespace GARDEZO.Device.NXBase.Drive.Application
 
             // Names are matched case-insensitively; unknown names give null, which the executer
             // skips.
-            switch (name.ToLower())
+            switch (name?.ToLower())
             {
                 case "dir":
                     return new DirStatement(expressions, name.ToLower(), Win1252Encoder);
