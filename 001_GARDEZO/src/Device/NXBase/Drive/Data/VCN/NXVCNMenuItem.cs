@@ -172,7 +172,9 @@ namespace GARDEZO.Device.NXBase.Drive.Data.VCN
             get
             {
                 byte val;
-                if (byte.TryParse(ItemTableRow["Format"].ToString(), out val))
+                if (ItemTableRow == null)
+                    return null;
+                if (byte.TryParse(ItemTableRow["Format"]?.ToString(), out val))
                 {
                     return val.ToString();
                 }
