@@ -78,8 +78,8 @@ namespace GARDEZO.Device.NXBase.Drive.Fault
         }
 
         /// <summary>
-        /// The device reports maxIndex on each call, which ends the loop early. A reported 0xFF
-        /// would make the byte counter wrap past 255, so the loop would never end.
+        /// The device reports maxIndex on each call, which ends the loop early. The loop stops once
+        /// the counter reaches maxIndex, so a reported 0xFF does not wrap the byte counter.
         /// </summary>
         private void LoadFaults(bool active, ref IList<IFaultStructure> faultList)
         {
@@ -100,6 +100,7 @@ namespace GARDEZO.Device.NXBase.Drive.Fault
                 {
                     faultList.Add(structure);
                 }
+                if (i == maxIndex) break;
             }
         }
     }
