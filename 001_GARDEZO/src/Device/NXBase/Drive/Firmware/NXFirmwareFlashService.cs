@@ -89,8 +89,9 @@ namespace GARDEZO.Device.NXBase.Drive.Firmware
                     // lets the update through without any check.
                     if (systemSw.ExtraData[6] == 1 || systemSw.ExtraData[6] == 2) // patchlevel 0.x or 1.x
                     {
-                        // The indexer throws if the archive comment has no VB line.
-                        string vbComment = comment[VcnCommentItem.VB.ToString()];
+                        // A missing VB line in the archive comment counts as empty.
+                        string vbComment;
+                        comment.TryGetValue(VcnCommentItem.VB.ToString(), out vbComment);
                         if (!string.IsNullOrEmpty(vbComment))
                         {
                             // The check is a plain substring match. With VB_id 661, any comment
@@ -311,6 +312,7 @@ namespace GARDEZO.Device.NXBase.Drive.Firmware
             _messageChannelReserver.Reserved = true;
             if (!resetAndSyncOk || !_fwFlashService.Sync(DefaultTimeout))
             {
+                _messageChannelReserver.Reserved = false;
                 return new ServiceReturn {Ok = false, Error = ServiceError.FirmwareFlash_ResetAndSynFailed};
             }
             // Cancel before continuing
@@ -324,6 +326,7 @@ namespace GARDEZO.Device.NXBase.Drive.Firmware
             ushort bootVersion, revision;
             if (!ReadTargetId(out bootVersion, out revision))
             {
+                _messageChannelReserver.Reserved = false;
                 return new ServiceReturn {Ok = false, Error = ServiceError.FirmwareFlash_ReadingTargetIdFailed};
             }
             
@@ -343,12 +346,14 @@ namespace GARDEZO.Device.NXBase.Drive.Firmware
             
             if (firmware == null)
             {
+                _messageChannelReserver.Reserved = false;
                 return new ServiceReturn {Ok = false, Error = ServiceError.FirmwareFlash_NoValidFirmwareFound};
             }
             _logger.DebugWithFormat("Matching boot version {0}, loader {1} and firmware {2}", firmware.BootVersion, firmware.LoaderName, firmware.FirmwareName);
             // Change baudrate for the file uploads to initial baudrate
             if (!_fwFlashService.SetBaudRate(initialBaudRate))
             {
+                _messageChannelReserver.Reserved = false;
                 return new ServiceReturn {Ok = false, Error = ServiceError.FirmwareFlash_FailedToSetInitialBaudrate};
             }
 
@@ -357,6 +362,7 @@ namespace GARDEZO.Device.NXBase.Drive.Firmware
                 // Download a loader
                 if (_fwFlashService.LoadRecord(firmware.Loader, progress, FirmwareUpdatePhase.Loader, cancellationToken, true) != SLoadStatus.Ok)
                 {
+                    _messageChannelReserver.Reserved = false;
                     return new ServiceReturn {Ok = false, Error = ServiceError.FirmwareFlash_FailedToLoadRecord};
                 }
             }
@@ -383,6 +389,7 @@ namespace GARDEZO.Device.NXBase.Drive.Firmware
                     {
                         if (!_fwFlashService.ErasePool((byte) (erasePools[i] - 1)))
                         {
+                            _messageChannelReserver.Reserved = false;
                             return new ServiceReturn { Ok = false, Error = ServiceError.FirmwareFlash_FailedToEraseTargetPool};
                         }
                         if (progress != null)
@@ -405,6 +412,7 @@ namespace GARDEZO.Device.NXBase.Drive.Firmware
             // Change baudrate to desired baudrate fo download
             if (!_fwFlashService.SetBaudRate(baudRate))
             {
+                _messageChannelReserver.Reserved = false;
                 return new ServiceReturn { Ok = false, Error = ServiceError.FirmwareFlash_FailedToSetBaudrate};
             }
             // Allow drive to update baudrate correctly
@@ -415,6 +423,7 @@ namespace GARDEZO.Device.NXBase.Drive.Firmware
                 // Download firmware
                 if (_fwFlashService.LoadRecord(firmware.Firmware, progress, FirmwareUpdatePhase.Firmware, cancellationToken, false) != 0)
                 {
+                    _messageChannelReserver.Reserved = false;
                     return new ServiceReturn { Ok = false, Error = ServiceError.FirmwareFlash_FailedToLoadRecord};
                 }
             }
