@@ -206,7 +206,7 @@ namespace GARDEZO.Device.NXBase.Transport
                         {
                             return;
                         }
-                        if (TimestampSupport)
+                        if (TimestampSupport && (functionCode == 11 || functionCode == 13))
                         {
                             offset = 5;
                         }
