@@ -61,7 +61,7 @@ namespace GARDEZO.Device.NXBase.Transport
 
             _parameterDefinitionObject.GetParameterDefinitionById(defId, out definition);
 
-            return true;
+            return definition != null;
         }
 
         /// <summary>
