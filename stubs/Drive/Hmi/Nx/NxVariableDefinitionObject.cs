@@ -8,7 +8,7 @@ namespace Drive.Stub.Hmi.Nx
 {
     /// <summary>
     /// Variable definition object (0x23): READ [2, 3072 + definition index(2) (| 0x8000 without a
-    /// slot), (slot)] → [0, 1, definition]: id, value index, name text, unit text byte, format, data
+    /// slot), (slot)] → [0, 1, definition]: id, value index, name text, unit text, format, data
     /// type, no conversion, no lock, then the value and the name and unit strings (NXVariableDefinition
     /// reads the strings right after its 32-byte head and the value); [0, 0] otherwise.
     /// </summary>
@@ -41,7 +41,7 @@ namespace Drive.Stub.Hmi.Nx
             var definition = new byte[32];
             CustomBitConverter.SetBytes(definition, 0, entry.VariableIndex, false);
             CustomBitConverter.SetBytes(definition, 2, NxVariables.WireReference(entry.VariableIndex), false);
-            definition[6] = entry.UnitText;
+            CustomBitConverter.SetBytes(definition, 6, (ushort)entry.UnitText, false);
             CustomBitConverter.SetBytes(definition, 14, entry.Format, false);
             CustomBitConverter.SetBytes(definition, 16, variable.DataType, false);
             CustomBitConverter.SetBytes(definition, 18, None, false);

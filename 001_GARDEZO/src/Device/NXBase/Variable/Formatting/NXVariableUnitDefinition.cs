@@ -22,16 +22,16 @@ namespace GARDEZO.Device.NXBase.Variable.Formatting
 	    /// <summary>
         /// Gets string unit.
         /// </summary>
-        public ushort UnitString => CustomBitConverter.ToByte(ar, Offset, IsLittleEndian);
+        public ushort UnitString => CustomBitConverter.ToUInt16(ar, Offset, IsLittleEndian);
 
         /// <summary>
         /// Gets conversion unit.
         /// </summary>
-        public ushort Conversion => CustomBitConverter.ToByte(ar, Offset + 2, IsLittleEndian);
+        public ushort Conversion => CustomBitConverter.ToUInt16(ar, Offset + 2, IsLittleEndian);
 		
 	    /// <summary>
 	    /// Gets index.
 	    /// </summary>
-	    public ushort Index => CustomBitConverter.ToByte(ar, Offset + 4, IsLittleEndian);
+	    public ushort Index => CustomBitConverter.ToUInt16(ar, Offset + 4, IsLittleEndian);
     }
 }
