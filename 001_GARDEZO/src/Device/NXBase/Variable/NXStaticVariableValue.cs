@@ -19,7 +19,7 @@ namespace GARDEZO.Device.NXBase.Variable
         /// The setter ignores assignments, so the fixed string cannot be changed after
         /// construction.
         /// </summary>
-        public virtual string ValueAsString { get { return _staticValueString; } set { } }
+        public override string ValueAsString { get { return _staticValueString; } set { } }
         public override string GetFormattedValue(string formatter = null)
         {
             // Falls back to normal formatting only when no fixed string was given.
