@@ -154,6 +154,10 @@ namespace GARDEZO.Device.NXBase.Variable
                     {
                         valueList.Add(value[0]);
                     }
+                    else if (i > 0)
+                    {
+                        valueList.Add(null);
+                    }
                     // clear temp list
                     tmpReferences.Clear();
 
@@ -161,9 +165,8 @@ namespace GARDEZO.Device.NXBase.Variable
                     if (valueList.Count == 0)
                     {
                         // This stops with a failure only while nothing at all has been read yet,
-                        // i.e. when the first reference fails; after that, failed reads are
-                        // skipped silently, so the result list can be shorter than references and
-                        // its positions can shift.
+                        // i.e. when the first reference fails; after that, a failed read leaves
+                        // null at its position, so the result list keeps the order of references.
                         return outputServiceReturn;
                     }
                 }
@@ -202,9 +205,11 @@ namespace GARDEZO.Device.NXBase.Variable
             {
                 if (reference.IsSystemIndex)
                 {
-                    // The return value of the system parameter write is not checked, so this
-                    // branch always reports Ok.
-                    _systemParameterObject.SetParameter(reference.Index, value);
+                    // A failed system parameter write is reported as not Ok.
+                    if (_systemParameterObject.SetParameter(reference.Index, value) == false)
+                    {
+                        return outputServiceReturn;
+                    }
                 }
                 else if (reference.Slot == 0)
                 {
