@@ -77,7 +77,7 @@ namespace GARDEZO.Device.NXP.Datalogger.Transport
             foreach (var bondd in days)
             {
                 var newbondd = oldbondd + bondd;
-                if (timeInDays < newbondd)
+                if (timeInDays <= newbondd)
                 {
                     long monthDay = timeInDays - oldbondd;
                     long yearDay = month;
