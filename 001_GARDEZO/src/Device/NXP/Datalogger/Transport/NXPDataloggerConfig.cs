@@ -36,9 +36,9 @@ namespace GARDEZO.Device.NXP.Datalogger.Transport
         public byte LogLength
         {
             // LogLength is at offset 59, inside the TriggerPosition field, so it is used only on
-            // the Long type. The setter copies 2 bytes, so the next byte is written too.
+            // the Long type. The setter writes only the single byte at offset 59.
             get { return (byte)((_type != DataloggerType.NXLong) ? 0 : CustomBitConverter.ToByte(ar, Offset + 59, IsLittleEndian)); }
-            set { if (_type == DataloggerType.NXLong) System.Buffer.BlockCopy(CustomBitConverter.GetBytes(value, IsLittleEndian), 0, ar, Offset + 59, 2); }
+            set { if (_type == DataloggerType.NXLong) ar[Offset + 59] = value; }
         }
 
         public TriggerMode Mode
@@ -73,9 +73,9 @@ namespace GARDEZO.Device.NXP.Datalogger.Transport
             set
             {
                 var tmp = (CustomBitConverter.ToUInt16(ar, Offset + 62, IsLittleEndian));
-                if (value == SettingsStored.NotStored)
+                if (value == SettingsStored.Stored)
                 {
-                    // This bit is inverted: a set bit means NotStored, matching the getter, which
+                    // A set bit means Stored, matching the getter, which
                     // returns Stored only when the bit is set.
                     tmp |= 1;
                 }
