@@ -361,6 +361,7 @@ namespace GARDEZO.Device.V100.DataTable
                                 values.RemoveAt(0);
 
                                 currentRow = 1;
+                                offset = 0;
                             }
                             else
                             {
@@ -376,6 +377,7 @@ namespace GARDEZO.Device.V100.DataTable
                                 values.Clear();
 
                                 currentRow += rows2;
+                                offset = remainingBytes;
                             }
                         }
                     }
