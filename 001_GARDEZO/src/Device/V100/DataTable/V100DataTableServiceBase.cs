@@ -158,8 +158,7 @@ namespace GARDEZO.Device.V100.DataTable
                     }
 
                     string typeValue;
-                    // When the type cell read fails, i is not incremented, so the same cell is
-                    // read again.
+                    // When the type cell read fails, no column info is returned.
                     if (DataTableObject.GetCellAsString(reference, Convert.ToString(i + 1000), out typeValue, out status))
                     {
                         ushort type = 0;
@@ -172,6 +171,11 @@ namespace GARDEZO.Device.V100.DataTable
 
                         i++;
                         cols.Add(new V100DataTableColumn(value, type, size));
+                    }
+                    else
+                    {
+                        Logger.ErrorWithFormat("Unable to load column info M{0}, T{1}. Type cell could not be read.", index.Module, index.Table);
+                        return null;
                     }
                 }
             }
