@@ -97,6 +97,7 @@ namespace GARDEZO.Device.V100.Datalogger
             {
                 // Closes an idle session once no open call has reset the online counter for longer
                 // than the timeout, e.g. more than 10000 ms with the defaults.
+                lock (_lock)
                 if (_onlineCounterMs > _timeoutMs && _isOpen)
                 {
                     CloseConnection();
@@ -419,6 +420,7 @@ namespace GARDEZO.Device.V100.Datalogger
             bool res = false;
             logdata = null;
             byte status;
+            lock (_lock)
             if (OpenConnection(out status))
             {
                 // Found out data file path to get it later
@@ -493,13 +495,14 @@ namespace GARDEZO.Device.V100.Datalogger
                                 "metadata" + number + ".vdb");
                             byte[] metadataContent;
                             
-                            // The final result is that of the metadata read, so missing metadata
+                            // The final result combines the download and the metadata read, so missing metadata
                             // returns false even though log data was still built with null
                             // metadata.
-                            res = _fileSystemService.GetFile(metadataPath, out metadataContent);
+                            var metadataRes = _fileSystemService.GetFile(metadataPath, out metadataContent);
 
-                            if (res)
+                            if (metadataRes)
                                 metadata = new DataloggerMetaData(new MemoryStream(metadataContent), _logger);
+                            res = res && metadataRes;
 
                             logdata = new DataloggerLoggedData(settings, data, metadata);
                         }
