@@ -38,8 +38,8 @@ namespace GARDEZO.Device.V100.Drive.Data
                 if (reference == null)
                     return true;
 
-                int attributes = Convert.ToInt32(this.DataElementFactory.GetPropertyVariableValue(reference, "Attributes").UnformattedValue);
-                int visibleLock = Convert.ToInt32(this.DataElementFactory.GetPropertyVariableValue(reference, "VisibleLock").UnformattedValue);
+                int attributes = Convert.ToInt32(this.DataElementFactory.GetPropertyVariableValue(reference, "Attributes")?.UnformattedValue);
+                int visibleLock = Convert.ToInt32(this.DataElementFactory.GetPropertyVariableValue(reference, "VisibleLock")?.UnformattedValue);
 
                 // Attribute bit 8192 forces visibility and wins over both the hide bit 1 and the
                 // visible lock.
