@@ -68,6 +68,7 @@ namespace GARDEZO.Device.V100.Drive.Identification
         private readonly IReference _energyCounterUnitReference;
         private readonly IReference _energyCounterFormatReference;
         private readonly IReference _energyUnitConversionPairReference;
+        private short _appliedApplicationNumber;
         /// <summary>
         /// These are looked up by name. The zero module and index are placeholders that
         /// FindVariableReferences replaces with resolved references.
@@ -327,11 +328,13 @@ namespace GARDEZO.Device.V100.Drive.Identification
             }
 
             //this is what is needed to identify the system software package currently running (needed if several applications installe)
-            _applicationSoftwarePackageReference.Module += current_application_number;
-            _applicationPackageIdReference.Module += current_application_number;
-            _applicationPackageVersionReference.Module += current_application_number;
-            _applicationContactInformationReference.Module += current_application_number;
-            _applicationDescriptionReference.Module += current_application_number;
+            short applicationOffset = (short)(current_application_number - _appliedApplicationNumber);
+            _appliedApplicationNumber = current_application_number;
+            _applicationSoftwarePackageReference.Module += applicationOffset;
+            _applicationPackageIdReference.Module += applicationOffset;
+            _applicationPackageVersionReference.Module += applicationOffset;
+            _applicationContactInformationReference.Module += applicationOffset;
+            _applicationDescriptionReference.Module += applicationOffset;
 
             var refs = new List<IReference>();
 
@@ -384,13 +387,13 @@ namespace GARDEZO.Device.V100.Drive.Identification
             // slot per reference. Any reference added to, removed from or moved in the refs list
             // above needs the same change in the sequence of values[++i] reads below, or every
             // later entry is labelled with the wrong type.
-            int i = 0;
+            int i = -1;
 
             // The customer code and segment label occupy the first two slots only when their name
             // lookup succeeded, because only then were they put at the front of refs.
             if (variableReferences.Ok)
             {
-                if (values[i] != null)
+                if (values[++i] != null)
                 {
                     data.Add(new DriveInfo(DeviceInfoType.M_CustomerCode, values[i].GetFormattedValue()));
                 }
@@ -431,12 +434,13 @@ namespace GARDEZO.Device.V100.Drive.Identification
                 data.Add(new DriveInfo(DeviceInfoType.M_ControlBootID, values[i].GetFormattedValue()));
 
             // The last three slots are, in refs order, the energy counter format, unit and value.
-            // The format's formatted text is passed as the format for the value. Unlike the
-            // entries above, these three are not checked for null.
+            // The format's formatted text is passed as the format for the value. Like the
+            // entries above, an entry whose values are missing is left out.
             var energyRegistryFormat = values[++i];
             var energyUnit = values[++i];
             var energyValue = values[++i];
-            data.Add(new DriveInfo(DeviceInfoType.EnergyCounterValue,  energyValue.GetFormattedValue(energyRegistryFormat.GetFormattedValue())));
+            if (energyValue != null && energyRegistryFormat != null)
+                data.Add(new DriveInfo(DeviceInfoType.EnergyCounterValue,  energyValue.GetFormattedValue(energyRegistryFormat.GetFormattedValue())));
 
             var conversionPairs = _variableValueFormatterService.GetConversionPairs(_energyUnitConversionPairReference);
 
@@ -445,7 +449,7 @@ namespace GARDEZO.Device.V100.Drive.Identification
             {
                 // The unit code is compared as a double with each pair's value, and the first
                 // match wins. If no pair matches, no unit entry is added.
-                if (conversionPair.Value == energyUnit.ValueAsDouble)
+                if (energyUnit != null && conversionPair.Value == energyUnit.ValueAsDouble)
                 {
                     data.Add(new DriveInfo(DeviceInfoType.EnergyCounterUnit, conversionPair.Name));
                     break;
