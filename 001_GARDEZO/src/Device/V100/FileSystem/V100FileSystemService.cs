@@ -35,10 +35,9 @@ namespace GARDEZO.Device.V100.FileSystem
 			else
 			{
 				byte errorCode;
-				// The result and error code of a single delete are not checked; this branch always
-				// reports success.
-				_fileObject.DeleteFile(path, out errorCode);
-				return true;
+				// The result of a single delete is reported; the error code is not checked.
+				if (_fileObject.DeleteFile(path, out errorCode))
+					return true;
 			}
 
 			LogDebugInfo("Failed to delete file " + path + ".");
