@@ -100,10 +100,10 @@ namespace GARDEZO.Device.V100.Transport
             CustomBitConverter.SetBytes(message, 3, (byte) 0x34, IsLittleEndian);
             CustomBitConverter.SetBytes(message, 4, (byte) 0x0E, IsLittleEndian);
             // The upper address bits are masked to 3 bits. For example, index 0x51234 sets this
-            // byte to 0x05, and the full index is also written from offset 7.
+            // byte to 0x05, and the low 16 bits of the index are written from offset 7.
             CustomBitConverter.SetBytes(message, 5, (byte) (index >> 16 & 0x07), IsLittleEndian);
             CustomBitConverter.SetBytes(message, 6, length, IsLittleEndian);
-            CustomBitConverter.SetBytes(message, 7, index, IsLittleEndian);
+            CustomBitConverter.SetBytes(message, 7, (ushort) index, IsLittleEndian);
 
             IDeviceProtocolMessage replyMessage;
             Protocol.SendRead(new DeviceProtocolMessage(120, message), out replyMessage);
