@@ -254,6 +254,11 @@ namespace GARDEZO.Device.V100.Variable.Formatting
                 formattedString = formattedString.Insert(formatCutIndex, tmpValue);
             }
 
+            if (member != null)
+            {
+                return GetMember(member.Value).UnformattedValue?.ToString();
+            }
+
             return formattedString;
         }
 
