@@ -161,10 +161,18 @@ namespace GARDEZO.Device.V100.Variable
             {
                 byte[] data;
                 sbyte statusCode;
-                // A failed power unit read leaves a null in its slot and does not set Ok to false.
-                powerUnitValues.Add(_powerUnitObject.ReadPowerData(powerUnitKeyValues[j].Value, out data, out statusCode)
-                    ? CreateVariableValue(puDataTypes[j], data, formatter: puFormatters?[j])
-                    : null);
+                // A failed power unit read leaves a null in its slot and sets Ok to false.
+                if (_powerUnitObject.ReadPowerData(powerUnitKeyValues[j].Value, out data, out statusCode))
+                {
+                    powerUnitValues.Add(CreateVariableValue(puDataTypes[j], data, formatter: puFormatters?[j]));
+                }
+                else
+                {
+                    ret.Ok = false;
+                    ret.Error = V100StatusCodeConverter.ConvertToServiceError(statusCode);
+                    ret.ErrorCode = statusCode;
+                    powerUnitValues.Add(null);
+                }
             }
 
             // read memory
