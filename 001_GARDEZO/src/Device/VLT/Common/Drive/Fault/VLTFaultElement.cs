@@ -117,9 +117,9 @@ namespace GARDEZO.Device.VLT.Common.Drive.Fault
 
         public override bool Contains(string name)
         {
-            // Returns false whenever _details is null, even for the known field names.
-            return (name == NumberStr || name == TypeStr || name == HelpTextStr ||
-                name == ValueStr || name == TimeStr || name == DetailsStr) && _details != null;
+            // Details is only reported when _details is set.
+            return name == NumberStr || name == TypeStr || name == HelpTextStr ||
+                name == ValueStr || name == TimeStr || (name == DetailsStr && _details != null);
         }
 
         /// <summary>
