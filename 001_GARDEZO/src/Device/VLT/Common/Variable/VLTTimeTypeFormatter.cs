@@ -37,11 +37,19 @@ namespace GARDEZO.Device.VLT.Common.Variable
             _type = type;
             _isLittleEndian = isLittleEndian;
 
-            // Big-endian input is reversed in place so the byte-index getters below can always
-            // assume little-endian order. The caller's array is modified.
+            // Big-endian input is reversed in place, field by field, so the byte-index getters below
+            // can always assume little-endian order. The caller's array is modified.
             if (!_isLittleEndian)
             {
-                Array.Reverse(_value);
+                if (ContainsDate())
+                {
+                    Array.Reverse(_value, 0, 2);
+                    Array.Reverse(_value, 2, 4);
+                }
+                else
+                {
+                    Array.Reverse(_value);
+                }
             }
         }
 
