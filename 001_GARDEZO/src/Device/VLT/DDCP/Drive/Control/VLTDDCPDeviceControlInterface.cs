@@ -86,12 +86,13 @@ namespace GARDEZO.Device.VLT.DDCP.Drive.Control
                     StatusUpdatedEvent(GetStatus());
                 }
 
-                // When GetStatus throws, the flag stays false and later ticks do nothing until
-                // KeepAlive is set again.
+                // When GetStatus throws, the flag is set again in the handler below so later
+                // ticks still run.
                 _keepAlive = true;
             }
             catch (Exception exception)
             {
+                _keepAlive = true;
                 Logger.Error("Failed to get process data.", exception);
             }
         }
