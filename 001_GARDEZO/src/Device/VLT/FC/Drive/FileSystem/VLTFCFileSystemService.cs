@@ -108,12 +108,16 @@ namespace GARDEZO.Device.VLT.FC.Drive.FileSystem
             // which is never assigned here and so stays 0.
             var ret = _fcFileTransferService.RequestFileTransfer(this._fileListIdentifier, out var directoryData, null);
 
-            // The cache is reset before the result is checked, so a failed listing leaves an empty
-            // cache that GetFile will not re-read.
+            // The cache is reset before the result is checked; a failed listing clears it so
+            // GetFile reads the directory again.
             _fileHeaders = new List<IFileHeader>();
             list = new List<IDirectoryEntry>();
 
-            if (!ret) return false;
+            if (!ret)
+            {
+                _fileHeaders = null;
+                return false;
+            }
 
             //FC Transport service does not know the number of headers in the packet so calc headers here
 
