@@ -51,12 +51,12 @@ namespace GARDEZO.Device.VLT.FC.Variable
             if (reference.LastParameterIndex > 0)
             {
                 variables = new List<VLTVariableValue>();
-                // Byte counter: LastParameterIndex 255 would make i wrap and loop forever.
-                for (byte i = 0; i <= reference.LastParameterIndex; i++)
+                // Int counter; the index is passed on to the parameter as a byte.
+                for (int i = 0; i <= reference.LastParameterIndex; i++)
                 {
                     var ret =
                         _fcParameterService.ReadParameterValue(
-                            new VLTFCParameter(reference.ParameterOrMenuNumber, i, (byte) dataType));
+                            new VLTFCParameter(reference.ParameterOrMenuNumber, (byte) i, (byte) dataType));
 
                     if (ret.Ok)
                     {
