@@ -23,6 +23,7 @@ namespace GARDEZO.IoC.DeviceConnector.Connection
         /// DoReConnect.
         /// </summary>
         private int _lastTimeout;
+        private int _currentBaudRate = InitialBaudRate;
 
         public SerialHmiConnection(int baudRate, ISerialDataLink serialDataLink, IAsyncDeviceProtocol asyncDeviceProtocol, ICurrentTask currentTask, int connectingTimeout, int hmiMessageTimeout, ILogger logger)
             : base(serialDataLink, asyncDeviceProtocol, null, currentTask, connectingTimeout, hmiMessageTimeout, logger)
@@ -53,6 +54,7 @@ namespace GARDEZO.IoC.DeviceConnector.Connection
             _lastTimeout = timeout;
             Logger.InfoWithFormat("Initializing communication with baud rate {0}", InitialBaudRate);
             _serialDataLink.Connect(InitialBaudRate);
+            _currentBaudRate = InitialBaudRate;
             ConnectAndIdentify(timeout);
 
             ChangeBaudRate(_baudrate);
@@ -93,11 +95,11 @@ namespace GARDEZO.IoC.DeviceConnector.Connection
         /// </summary>
         private bool ChangeBaudRate(int baudRate, ISerialChannelObject serialChannelObject)
         {
-            if (baudRate == InitialBaudRate)    //Initial baud rate needs no change
+            if (baudRate == _currentBaudRate)    //Current baud rate needs no change
             {
                 return true;
             }
-            Logger.InfoWithFormat("Changing baud rate from {0} to {1}.", InitialBaudRate, baudRate);
+            Logger.InfoWithFormat("Changing baud rate from {0} to {1}.", _currentBaudRate, baudRate);
             if (serialChannelObject != null)
             {
                 // Rates not in the list are sent to the device as 9600 while the port still
@@ -148,6 +150,10 @@ namespace GARDEZO.IoC.DeviceConnector.Connection
             }
 
             var rValue = _serialDataLink.ChangeBaudRate(baudRate);
+            if (rValue)
+            {
+                _currentBaudRate = baudRate;
+            }
             Connect(_lastTimeout);
             return rValue;
         }
