@@ -361,9 +361,16 @@ namespace GARDEZO.IoC.DeviceConnector
             var connection = CreateHmiConnection(TransportLayer.HmiOverSerial, comPort, timeout, 0,
                 0, InitialBaudRate, loggerObject, null, dataLink);
 
-            // If ResetDevice throws, the connection is not disposed.
-            bool result = new InitObject(connection.SyncDeviceProtocol, loggerObject, false).ResetDevice();
-            connection.Dispose();
+            // The connection is disposed even if ResetDevice throws.
+            bool result;
+            try
+            {
+                result = new InitObject(connection.SyncDeviceProtocol, loggerObject, false).ResetDevice();
+            }
+            finally
+            {
+                connection.Dispose();
+            }
             return result;
 
         }
@@ -1083,15 +1090,19 @@ namespace GARDEZO.IoC.DeviceConnector
             
             #endregion
 
-            // The connection is opened only after all services are built. If it fails, only the
-            // connection is disposed; the timers in disposables were not registered yet.
+            // The connection is opened only after all services are built. If it fails, the
+            // timers in disposables, the connection and the HMI connection are disposed, since
+            // none of them were registered yet.
             try
             {
                 connection.ReConnect((int)protocolSettings.ConnectingTimeout);
             }
             catch
             {
+                foreach (var disposable in disposables)
+                    disposable.Dispose();
                 connection.Dispose();
+                hmi.Dispose();
                 throw;
             }
             // S-load drives expose only the firmware flash service and the connection; every other
