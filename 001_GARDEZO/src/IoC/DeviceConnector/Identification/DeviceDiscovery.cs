@@ -98,7 +98,10 @@ namespace GARDEZO.IoC.DeviceConnector.Identification
                 _discoveryTimeoutMs = timeout;
 
                 _deviceConnectTasks.Clear();
-                _discoveredDevices.Clear();
+                lock (_discoveredDevices)
+                {
+                    _discoveredDevices.Clear();
+                }
 
                 var serialDetectors = new List<ProtocolDetector>();
                 var supportedMedia = new List<MediaType>(medias);
@@ -137,7 +140,10 @@ namespace GARDEZO.IoC.DeviceConnector.Identification
                                 // media in use, so callers can show it as busy.
                                 if (ex is UnauthorizedAccessException)
                                 {
-                                    _discoveredDevices.Add(new DiscoveryResult { MediaInUse = true, MediaType = MediaType.Serial, ConnectionString = protocolDetector.Name });
+                                    lock (_discoveredDevices)
+                                    {
+                                        _discoveredDevices.Add(new DiscoveryResult { MediaInUse = true, MediaType = MediaType.Serial, ConnectionString = protocolDetector.Name });
+                                    }
                                 }
                                 _logger.Error($"Listeing to port {protocolDetector.Name} failed.", ex);
                             }
@@ -236,7 +242,10 @@ namespace GARDEZO.IoC.DeviceConnector.Identification
                                 // Reads each drive's serial number and disposes every connected
                                 // drive, whether the read worked or not.
                                 var canDevices = CanDevicesFound(connectedDrives, _deviceFactory);
-                                _discoveredDevices.AddRange(canDevices);
+                                lock (_discoveredDevices)
+                                {
+                                    _discoveredDevices.AddRange(canDevices);
+                                }
                             }
                         }
                     }
@@ -278,7 +287,10 @@ namespace GARDEZO.IoC.DeviceConnector.Identification
 
                 // Returns a copy so that the next call's Clear does not empty the list the caller
                 // holds.
-                return new List<IDiscoveryResult>(_discoveredDevices);
+                lock (_discoveredDevices)
+                {
+                    return new List<IDiscoveryResult>(_discoveredDevices);
+                }
             }
         }
 
@@ -329,15 +341,14 @@ namespace GARDEZO.IoC.DeviceConnector.Identification
                     IDrive driveConnector = null;
                     try
                     {
-                        // Cast to uint in the settings below. A budget that has already run out
-                        // becomes negative here, which then turns into a very large unsigned
-                        // value.
+                        // A budget that has already run out becomes negative here; the settings
+                        // below take it as 0.
                         var timeout = _discoveryTimeoutMs - (int)_stopwatch.ElapsedMilliseconds;
 
                         try
                         {
                             _logger.DebugWithFormat("Connecting to drive from {0} with FC over TCP, with timeout of {1}.", device.Ip, timeout);
-                            var settingsFcTcp = new DefaultProtocolSettings((uint)timeout, 4000, 200, 5, 1, 10, 512, 512, 32);
+                            var settingsFcTcp = new DefaultProtocolSettings((uint)Math.Max(timeout, 0), 4000, 200, 5, 1, 10, 512, 512, 32);
                             driveConnector = _deviceFactory.ConnectToDrive(device.Ip, TransportLayer.FcOverTcp, 0, 0, 0, null, false, settingsFcTcp);
                         }
                         catch (Exception)
@@ -370,7 +381,10 @@ namespace GARDEZO.IoC.DeviceConnector.Identification
                             DeviceType = DeviceType.VLT
                         };
 
-                        _discoveredDevices.Add(result);
+                        lock (_discoveredDevices)
+                        {
+                            _discoveredDevices.Add(result);
+                        }
                     }
                     catch (Exception ex)
                     {
@@ -415,7 +429,7 @@ namespace GARDEZO.IoC.DeviceConnector.Identification
                             // time to try. For example, 3000 ms left gives TCP 1000 ms.
                             tcpTimeout = timeout / 3;
                             _logger.DebugWithFormat("Connecting to drive from {0} with TCP, with timeout of {1}.", device.Ip, tcpTimeout);
-                            settings = new DefaultProtocolSettings((uint)tcpTimeout, 4000, 200, 5, 1, 10, 512, 512, 32);
+                            settings = new DefaultProtocolSettings((uint)Math.Max(tcpTimeout, 0), 4000, 200, 5, 1, 10, 512, 512, 32);
                             driveConnector = _deviceFactory.ConnectToDrive(device.Ip, TransportLayer.HmiOverTcp, 0, 0, 0, null, false, settings);
                         }
                         catch (Exception ex)
@@ -433,7 +447,7 @@ namespace GARDEZO.IoC.DeviceConnector.Identification
                         if (driveConnector == null)
                         {
                             _logger.DebugWithFormat("Connecting to drive from {0} with UDP, with timeout of {1}.", device.Ip, timeout);
-                            settings = new DefaultProtocolSettings((uint)timeout, 4000, 200, 5, 1, 10, 512, 512, 32);
+                            settings = new DefaultProtocolSettings((uint)Math.Max(timeout, 0), 4000, 200, 5, 1, 10, 512, 512, 32);
                             driveConnector = _deviceFactory.ConnectToDrive(device.Ip, TransportLayer.HmiOverUdp, 0, 0, InitialBaudrate, null, false, settings);
                         }
 
@@ -451,7 +465,10 @@ namespace GARDEZO.IoC.DeviceConnector.Identification
                             DeviceType = driveConnector.Connection.DeviceType
                         };
 
-                        _discoveredDevices.Add(result);
+                        lock (_discoveredDevices)
+                        {
+                            _discoveredDevices.Add(result);
+                        }
                     }
                     catch (Exception ex)
                     {
@@ -495,7 +512,7 @@ namespace GARDEZO.IoC.DeviceConnector.Identification
 
                         _logger.DebugWithFormat("Connecting to drive from {0}, with timeout of {1}.", sender, timeout);
 
-                        var settings = new DefaultProtocolSettings((uint)timeout, 4000, 200, 5, 1, 10, 512, 512, 32);
+                        var settings = new DefaultProtocolSettings((uint)Math.Max(timeout, 0), 4000, 200, 5, 1, 10, 512, 512, 32);
                         var driveConnector = _deviceFactory.ConnectToDrive(dataLink, TransportLayer.HmiOverSerial, settings);
 
                         var serialNumber = driveConnector.DeviceInfo.GetInfo(DeviceInfoType.DriveSerialNumber);
@@ -509,7 +526,10 @@ namespace GARDEZO.IoC.DeviceConnector.Identification
                             DeviceType = driveConnector.Connection.DeviceType
                         };
 
-                        _discoveredDevices.Add(result);
+                        lock (_discoveredDevices)
+                        {
+                            _discoveredDevices.Add(result);
+                        }
 
                         // Disposed only when every step succeeds. If an exception is thrown after
                         // connecting, the drive is not disposed here.
