@@ -29,11 +29,14 @@ namespace GARDEZO.Platform.Sockets
         {
             // The wait is bounded by the timeout in milliseconds. On expiry the socket is closed,
             // so this instance cannot connect again.
-            if (!_nativeClient.BeginConnect(address, port, null, null).AsyncWaitHandle.WaitOne(timeout, true))
+            var connectResult = _nativeClient.BeginConnect(address, port, null, null);
+            if (!connectResult.AsyncWaitHandle.WaitOne(timeout, true))
             {
                 _nativeClient.Close();
                 throw new TimeoutException(string.Format("Connection timeout {0} exceeded", timeout));
             }
+
+            _nativeClient.EndConnect(connectResult);
 
             _nativeClient.Client.NoDelay = true;
             // Written data stays in the buffer until it reaches bufferSize bytes (1024 by default)
