@@ -84,14 +84,14 @@ namespace GARDEZO.Platform.dotNet.Cache
         }
 
         /// <summary>
-        /// Returns the dictionary's live value collection, so enumerating it happens outside the
-        /// lock.
+        /// Copies the values while holding the lock, so the returned list stays stable after later
+        /// changes to the cache.
         /// </summary>
         public IEnumerable<TValue> GetCachedValues()
         {
             lock (_lock)
             {
-                return _valuesDictionary == null ? null : _valuesDictionary.Values;
+                return _valuesDictionary == null ? null : new List<TValue>(_valuesDictionary.Values);
             }
         }
 
