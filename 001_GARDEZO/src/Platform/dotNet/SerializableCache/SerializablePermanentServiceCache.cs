@@ -183,8 +183,15 @@ namespace GARDEZO.Platform.dotNet.SerializableCache
 
                 var serializer = new XmlSerializer(typeof(CacheItems));
                 var textReader = new StreamReader(_filePath);
-                var cacheItems = (CacheItems)serializer.Deserialize(textReader);
-                textReader.Close();
+                CacheItems cacheItems;
+                try
+                {
+                    cacheItems = (CacheItems)serializer.Deserialize(textReader);
+                }
+                finally
+                {
+                    textReader.Close();
+                }
 
                 foreach (TableItem tableCurrent in cacheItems.Tables)
                 {
