@@ -36,6 +36,7 @@ namespace WLCP.Android.Adapter.Views
         private int _width;
         private ViewGroup.LayoutParams _originalLayoutParameters;
         private bool _originalLayoutParametersSet;
+        private readonly Dictionary<StatusViewHolder, int> _holderPositions = new Dictionary<StatusViewHolder, int>();
 
         private static StatusViewModel StatusVm => ViewModelLocator.Current.Status;
 
@@ -189,9 +190,12 @@ namespace WLCP.Android.Adapter.Views
                 return myHolder;
             }
 
-            // Min and Max live on the holder. They start at the first value it shows and
-            // afterwards only widen.
-            if (!myHolder.IsInitialized)
+            // Min and Max live on the holder. They start at the first value it shows for a
+            // position and afterwards only widen.
+            bool samePosition = _holderPositions.TryGetValue(myHolder, out int boundPosition) && boundPosition == position;
+            _holderPositions[myHolder] = position;
+
+            if (!myHolder.IsInitialized || !samePosition)
             {
                 myHolder.Max = myHolder.ActualValue;
                 myHolder.Min = myHolder.ActualValue;
@@ -305,7 +309,7 @@ namespace WLCP.Android.Adapter.Views
             _height = (int)(Convert.ToDouble(parent.MeasuredHeight) / 5.3);
             _width = parent.MeasuredWidth;
             var view = inflater.Inflate(Resource.Layout.dashboard_item_status, parent, false);
-            view.LayoutParameters = new RecyclerView.LayoutParams(_height, _width);
+            view.LayoutParameters = new RecyclerView.LayoutParams(_width, _height);
 
             return new StatusViewHolder(view, OnClick);
         }
