@@ -107,8 +107,9 @@ namespace WLCP.Android.Adapter.Views
                 }
                 else
                 {
+                    double max = this.ActualValue * 1.05;
                     IsInitialized = false;
-                    return this.ActualValue * 1.05;
+                    return max;
                 }
             }
             set
@@ -133,8 +134,9 @@ namespace WLCP.Android.Adapter.Views
                 }
                 else
                 {
+                    double min = this.ActualValue * 0.95;
                     IsInitialized = false;
-                    return this.ActualValue * 0.95;
+                    return min;
                 }
             }
             set
