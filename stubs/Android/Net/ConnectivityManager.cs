@@ -17,6 +17,11 @@ namespace Android.Net
                 MainThread.Post(() => networkCallback.OnAvailable(new Network()));
         }
 
+        /// <summary>The stand-in keeps no callbacks, so there is none to drop.</summary>
+        public void UnregisterNetworkCallback(NetworkCallback networkCallback)
+        {
+        }
+
         public bool BindProcessToNetwork(Network network)
         {
             BoundNetwork = network;

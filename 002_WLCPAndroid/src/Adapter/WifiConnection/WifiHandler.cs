@@ -54,6 +54,7 @@ namespace WLCP.Android.Adapter.WifiConnection
         private readonly NewWifiScanReceiver _wifiScanReceiver;
         private readonly NewWifiStateReceiver _wifiStateReceiver;
         private readonly ILogger _logger;
+        private InternalNetworkCallback _networkCallback;
 
         public bool IsConnected { get; set; }
 
@@ -73,9 +74,9 @@ namespace WLCP.Android.Adapter.WifiConnection
 
         private void _wifiStateReceiver_ConnectionStateChanged(object sender, bool e)
         {
-            // Invoked without a null check, so a state broadcast arriving before anything
-            // subscribes to WifiNetworkStateChanged throws inside the receiver.
-            WifiNetworkStateChanged.Invoke(sender, null);
+            // Invoked with a null check, so a state broadcast arriving before anything
+            // subscribes to WifiNetworkStateChanged is ignored.
+            WifiNetworkStateChanged?.Invoke(sender, null);
         }
 
         public bool IsWifiAvailable => _wifiManager != null && _wifiManager.IsWifiEnabled;
@@ -116,9 +117,15 @@ namespace WLCP.Android.Adapter.WifiConnection
                     // network once it becomes available, so app traffic stays on Wi-Fi and is not
                     // routed over mobile data.
                     builder.AddTransportType(TransportType.Wifi);
-                    // A new callback is registered on every successful call and is never
-                    // unregistered.
-                    _connectivityManager.RequestNetwork(builder.Build(), new InternalNetworkCallback(_connectivityManager));
+                    // A new callback is registered on every successful call; the previous one is
+                    // unregistered first.
+                    if (_networkCallback != null)
+                    {
+                        _connectivityManager.UnregisterNetworkCallback(_networkCallback);
+                        _networkCallback = null;
+                    }
+                    _networkCallback = new InternalNetworkCallback(_connectivityManager);
+                    _connectivityManager.RequestNetwork(builder.Build(), _networkCallback);
 
                     return true;
                 }
@@ -234,7 +241,7 @@ namespace WLCP.Android.Adapter.WifiConnection
         public void DisconnectFromCurrentNetwork()
         {
 
-            foreach (var network in _wifiManager.ConfiguredNetworks)
+            foreach (var network in _wifiManager.ConfiguredNetworks ?? new WifiConfiguration[0])
             {
                 _wifiManager.RemoveNetwork(network.NetworkId);
             }
