@@ -55,8 +55,8 @@ namespace WLCP.Android.UI.Fragments
             => AppResources.ChangeStatusParameterDialog_ContentTitle;
 
         /// <summary>
-        /// Handlers are attached here; OnStart can run more than once, which would add the Click
-        /// handlers again.
+        /// Handlers are attached here; OnStart can run more than once, so the Click handlers are
+        /// removed before they are added again.
         /// </summary>
         public override void OnStart()
         {
@@ -64,12 +64,10 @@ namespace WLCP.Android.UI.Fragments
             Dialog.Window.SetLayout(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
             ConfirmButton.Text = AppResources.General_Confirm;
             CancelButton.Text = AppResources.General_Cancel;
+            ConfirmButton.Click -= ConfirmClicked;
+            CancelButton.Click -= CancelClicked;
             ConfirmButton.Click += ConfirmClicked;
             CancelButton.Click += CancelClicked;
-            // The selection is reset to -1 and NotSelected on every start, so confirming without
-            // choosing reports nothing selected.
-            _selectedContentIndex = -1;
-            _selectedVisualIndex = GraphStyle.NotSelected;
         }
 
         
@@ -100,6 +98,10 @@ namespace WLCP.Android.UI.Fragments
             // Owners should call InitDialog from this event, since that method needs the inflated
             // _view.
             DialogCreated?.Invoke(this, EventArgs.Empty);
+            // The selection is reset to -1 and NotSelected whenever the view is created, after the
+            // owner's preset, so confirming without choosing reports nothing selected.
+            _selectedContentIndex = -1;
+            _selectedVisualIndex = GraphStyle.NotSelected;
             return _view;
         }
 
