@@ -202,17 +202,15 @@ namespace WLCP.Android.UI.Fragments
                     () => LoadingBar.Visibility)
                 .ConvertSourceToTarget(BooleanToVisibilityConverter.Convert);
             
-            // Only ever disables the inputs; becoming editable again does not re-enable them.
+            // Enables or disables the inputs to match whether the parameter is editable.
             _isEditableBinding = this.SetBinding(() => ParamEditArrayVm.IsEditable)
                 .WhenSourceChanges(() =>
                 {
-                    if(ParamEditArrayVm.IsEditable) return;
-                    
                     if(_dateEditText != null)
-                        _dateEditText.Enabled = false;
+                        _dateEditText.Enabled = ParamEditArrayVm.IsEditable;
                     
                     if(_timeEditText != null)
-                        _timeEditText.Enabled = false;
+                        _timeEditText.Enabled = ParamEditArrayVm.IsEditable;
                 });
             
             BindActiveData();
