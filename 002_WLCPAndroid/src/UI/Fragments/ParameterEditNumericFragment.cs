@@ -282,7 +282,7 @@ namespace WLCP.Android.UI.Fragments
 
                             if (ParamEditArrayVm.CurrentViewModel.NumericViewModel.SetValueCommand.CanExecute(null) && ParamEditArrayVm.Editable)
                             {
-                                _activity.ShowCancelAndConfirmButtons(true);
+                                _activity?.ShowCancelAndConfirmButtons(true);
                             }
                         }
 
@@ -329,7 +329,7 @@ namespace WLCP.Android.UI.Fragments
                     return;
                 }
 
-                _activity.ShowCancelAndConfirmButtons(true);
+                _activity?.ShowCancelAndConfirmButtons(true);
             }
         }
 
