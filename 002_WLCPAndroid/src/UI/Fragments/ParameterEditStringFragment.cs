@@ -122,13 +122,18 @@ namespace WLCP.Android.UI.Fragments
 
         private void ClearBindings()
         {
-            // Setting the fields to null only drops these references; the bindings themselves are
-            // not detached here.
+            // Each binding is detached from its source and target before the field is cleared.
+            _valueBinding?.Detach();
             _valueBinding = null;
+            _paramNameTitleBinding?.Detach();
             _paramNameTitleBinding = null;
+            _paramInfoTitleBinding?.Detach();
             _paramInfoTitleBinding = null;
+            _paramHelpTextBinding?.Detach();
             _paramHelpTextBinding = null;
+            _progressBarBinding?.Detach();
             _progressBarBinding = null;
+            _isEditableBinding?.Detach();
             _isEditableBinding = null;
         }
 
