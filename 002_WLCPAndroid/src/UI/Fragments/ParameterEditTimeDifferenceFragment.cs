@@ -94,9 +94,9 @@ namespace WLCP.Android.UI.Fragments
         private void SetPickerLimits()
         {
             HourPicker.MinValue = 0;
-            // Convert.ToInt32 rounds to nearest, so a Max of 2h30m (2.5 hours) yields 2, and 2h45m
-            // (2.75) yields 3.
-            HourPicker.MaxValue = Convert.ToInt32(ParamEditArrayVm.Max.TotalHours);
+            // The cast truncates, so a Max of 2h30m (2.5 hours) yields 2, and 2h45m
+            // (2.75) also yields 2.
+            HourPicker.MaxValue = (int) ParamEditArrayVm.Max.TotalHours;
 
             MinutePicker.MinValue = 0;
             MinutePicker.MaxValue = 59;
@@ -194,11 +194,10 @@ namespace WLCP.Android.UI.Fragments
 
         private void TimeValueChanged(object obj, EventArgs e)
         {
-            // Compares int Value against a double TotalHours, so when Max has leftover minutes or
-            // seconds (e.g. 2h30m gives 2.5) the hour picker never equals it and the lower pickers
-            // are never narrowed. When they are equal, the lower pickers are capped to Max's own
+            // Compares int Value against the whole hours of Max (e.g. 2h30m gives 2). When they
+            // are equal, the lower pickers are capped to Max's own
             // components so the combined value cannot exceed Max.
-            if (HourPicker.Value == ParamEditArrayVm.Max.TotalHours)
+            if (HourPicker.Value == (int) ParamEditArrayVm.Max.TotalHours)
             {
                 MinutePicker.MaxValue = ParamEditArrayVm.Max.Minutes;
                 SecondPicker.MaxValue = ParamEditArrayVm.Max.Seconds;
