@@ -194,11 +194,11 @@ namespace WLCP.Android.UI.Fragments
                 });
             _isEditableBinding = this.SetBinding(() => ParamEditArrayVm.IsEditable).WhenSourceChanges(() =>
             {
-                // Editing is only ever switched off here; a later change back to editable does not
-                // enable the spinner again.
-                if (!ParamEditArrayVm.IsEditable && _valueSpinner != null)
+                // The spinner follows IsEditable, so a later change back to editable enables it
+                // again.
+                if (_valueSpinner != null)
                 {
-                    _valueSpinner.Enabled = false;
+                    _valueSpinner.Enabled = ParamEditArrayVm.IsEditable;
                 }
             });
             BindActiveData();
