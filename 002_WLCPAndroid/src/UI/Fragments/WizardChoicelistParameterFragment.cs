@@ -219,7 +219,7 @@ namespace WLCP.Android.UI.Fragments
             }
             // In array mode the pick replaces only the value half of this fragment's tuple and
             // keeps its Item1; otherwise it falls through and is stored as a single setting.
-            if (WizardVm.ArrayCountFirst > 0 && !(fragmentIndex > WizardVm.ArrayValuesFirst.Count))
+            if (WizardVm.ArrayCountFirst > 0 && !(fragmentIndex >= WizardVm.ArrayValuesFirst.Count))
             {
                 
                     // The spinner position indexes ValueItemsFirst, so adapter order must match
