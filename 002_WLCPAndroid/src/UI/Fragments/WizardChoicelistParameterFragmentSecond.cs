@@ -141,7 +141,7 @@ namespace WLCP.Android.UI.Fragments
             {
                 fragmentIndex = this.fragmentIndex;//this is the index of the fragment representing Param.Param index
                 // For an array parameter, the fragment index picks the array slot this page edits.
-                if (!(fragmentIndex > WizardVm.ArrayValuesSecond.Count))
+                if (fragmentIndex < WizardVm.ArrayValuesSecond.Count)
                 {
                     // This keeps Item1 of the slot and replaces only Item2 with the Value of the
                     // chosen choice. For example, slot (3, 10.0) with a chosen Value of 20 becomes
