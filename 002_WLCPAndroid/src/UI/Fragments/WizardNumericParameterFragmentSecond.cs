@@ -303,15 +303,17 @@ namespace WLCP.Android.UI.Fragments
             if (WizardVm.ArrayCountSecond > 0)
                 WizardVm.CurrentValueSecond = WizardVm.ArrayValuesSecond[WizardVm.CurrentArrayIndexSecond].Item2.ToString();
 
-            // A new handler is added on every load, so repeated loads fire the info command
-            // several times per click.
-            this.InfoButton.Click += (a, e) =>
-             {
-                 if (WizardVm.InfoCommand.CanExecute(false))
-                 {
-                     WizardVm.InfoCommand.Execute(false);
-                 }
-             };
+            // The handler is removed before being added, so repeated loads attach it only once.
+            this.InfoButton.Click -= InfoButtonClicked;
+            this.InfoButton.Click += InfoButtonClicked;
+        }
+
+        private void InfoButtonClicked(object sender, EventArgs e)
+        {
+            if (WizardVm.InfoCommand.CanExecute(false))
+            {
+                WizardVm.InfoCommand.Execute(false);
+            }
         }
 
         /// <summary>
