@@ -80,12 +80,13 @@ namespace WLCP.Android.UI
         }
 
         /// <summary>
-        /// Called on every resume, so each call adds another Click and ItemClick handler and a new
-        /// progress binding.
+        /// Called on every resume, so each call adds another ItemClick handler and a new progress
+        /// binding; the Click handler is attached only once.
         /// </summary>
         private void SetupView()
         {
             ConnectionListView.Adapter = _connectionAdapter;
+            ConnectButton.Click -= DemoModeClicked;
             ConnectButton.Click += DemoModeClicked;
             ConnectionListView.ItemClick += (o, e) => { };
             // The binding is kept so OnPause can detach it; without the detach, a paused activity
