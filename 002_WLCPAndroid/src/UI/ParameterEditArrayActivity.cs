@@ -32,6 +32,7 @@ namespace WLCP.Android.UI
         private Binding _currentPageBinding;
         private Binding _titleBinding;
         private Binding _subTitleBinding;
+        private bool _cancelCommandSet;
 
         private const int ParamEditArrayButtonIdBase = 1000;
         private readonly ILogger _logger = ViewModelLocator.Current.LoggerFactory?.Create(typeof(ParameterEditArrayActivity).Name, true);
@@ -77,7 +78,11 @@ namespace WLCP.Android.UI
 
             LoadViewmodel();
 
-            CancelButton.SetCommand("Click", ParamEditArrayVm.CancelCommand);
+            if (!_cancelCommandSet)
+            {
+                CancelButton.SetCommand("Click", ParamEditArrayVm.CancelCommand);
+                _cancelCommandSet = true;
+            }
 
             BindData();
 
