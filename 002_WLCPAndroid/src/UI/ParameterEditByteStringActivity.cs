@@ -209,6 +209,8 @@ namespace WLCP.Android.UI
             // ValueEditText before then goes through the two-way binding and raises TextChanged,
             // but ShowCancelAndConfirmButtons ignores it, so the buttons stay hidden until the
             // user edits.
+            ValueEditText.TextChanged -= _showCancelAndConfirmButton;
+            ValueEditText.TextChanged += _showCancelAndConfirmButton;
             _viewInitialized = true;
         }
 
