@@ -69,7 +69,7 @@ namespace WLCP.Android.UI
 		{
 			base.OnCreate(savedInstanceState);
 
-			_logger.Debug(nameof(OnCreate));
+			_logger?.Debug(nameof(OnCreate));
 
 			SetContentView(Resource.Layout.activity_date_time_parameter_edit);
 			// The floating button is hidden on this screen.
@@ -77,6 +77,9 @@ namespace WLCP.Android.UI
 
 			ConfirmButton.Text = ParamEditDateVm.StringProvider.ConfirmText;
 			CancelButton.Text = ParamEditDateVm.StringProvider.CancelText;
+
+			// Unlike the other handlers, this command binding is set once here and not undone in OnPause.
+			CancelButton.SetCommand(nameof(CancelButton.Click), ParamEditDateVm.CancelCommand);
 
 			BindData();
 		}
@@ -140,7 +143,7 @@ namespace WLCP.Android.UI
 		{
 			base.OnResume();
 
-			_logger.Debug(nameof(OnResume));
+			_logger?.Debug(nameof(OnResume));
 			// The navigation parameter is read once and removed, so a later resume passes whatever
 			// the service returns after removal.
 			var parameter = ((WlcpAndroidNavigationService)ViewModelLocator.Current.Navigation).GetAndRemoveParameter(Intent);
@@ -151,9 +154,6 @@ namespace WLCP.Android.UI
 			// stack duplicate subscriptions. Both run after an await, so they attach only once the
 			// view model has finished resuming.
 			ConfirmButton.Click += SetDateTimeCommandExecute;
-
-			// Unlike the other handlers, this command binding is not undone in OnPause.
-			CancelButton.SetCommand(nameof(CancelButton.Click), ParamEditDateVm.CancelCommand);
 
 			DateEditText.Click += ShowDatePicker;
 			TimeEditText.Click += ShowTimePicker;
@@ -169,7 +169,7 @@ namespace WLCP.Android.UI
 		{
 			base.OnPause();
 
-			_logger.Debug(nameof(OnPause));
+			_logger?.Debug(nameof(OnPause));
 
 			await ParamEditDateVm.PauseAsync();
 
