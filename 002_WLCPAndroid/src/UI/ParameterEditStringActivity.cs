@@ -192,14 +192,16 @@ namespace WLCP.Android.UI
             // Set only after ResumeAsync completes, so text changes caused by the view model
             // filling the field during resume do not reveal the confirm and cancel buttons.
             _viewInitialized = true;
+            ValueEditText.TextChanged -= _showCancelAndConfirmButton;
+            ValueEditText.TextChanged += _showCancelAndConfirmButton;
         }
 
         protected override async void OnPause()
         {
             base.OnPause();
             _logger?.Debug(nameof(OnPause));
-            // The handler is attached in OnCreate but detached on every pause, and nothing here
-            // attaches it again on resume, so after one pause edits no longer reveal the buttons.
+            // The handler is attached in OnCreate, detached on every pause, and attached again
+            // once OnResume has finished.
             ValueEditText.TextChanged -= _showCancelAndConfirmButton;
             await ParameterStringVm.PauseAsync();
         }
