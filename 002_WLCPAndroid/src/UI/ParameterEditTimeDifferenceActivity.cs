@@ -119,14 +119,15 @@ namespace WLCP.Android.UI
             SecondPicker.MinValue = 0;
             MillisecondPicker.MinValue = 0;
             HourPicker.MaxValue = max.Hours;
-            // When the hour wheel sits at the maximum hour, the lower wheels are capped by the
-            // maximum's own components. For a maximum of 1:30:15.250 at hour 1, minutes stop at
-            // 30, seconds at 15 and milliseconds at 250.
+            // When the hour wheel sits at the maximum hour, each lower wheel is capped by the
+            // maximum's own component only while the wheels above it match the maximum. For a
+            // maximum of 1:30:15.250 at 1:30:15, minutes stop at 30, seconds at 15 and
+            // milliseconds at 250.
             if (max.Hours > 0 && HourPicker.Value == max.Hours)
             {
                 MinutePicker.MaxValue = max.Minutes;
-                SecondPicker.MaxValue = max.Seconds;
-                MillisecondPicker.MaxValue = max.Milliseconds;
+                SecondPicker.MaxValue = MinutePicker.Value < max.Minutes ? 59 : max.Seconds;
+                MillisecondPicker.MaxValue = MinutePicker.Value < max.Minutes || SecondPicker.Value < max.Seconds ? 999 : max.Milliseconds;
                 return;
             }
             // Below the maximum hour, the lower wheels get their full natural range.
@@ -195,11 +196,14 @@ namespace WLCP.Android.UI
                 // A null value leaves the wheels as they are.
                 if (!val.HasValue) return;
 
-                // All four wheels are set before the limits are recomputed, so the lower wheels'
-                // ranges match the new hour.
+                // The limits are recomputed after each wheel is set, so each lower wheel's range
+                // matches the new values above it.
                 HourPicker.Value = val.Value.Hours;
+                SetPickerLimits();
                 MinutePicker.Value = val.Value.Minutes;
+                SetPickerLimits();
                 SecondPicker.Value = val.Value.Seconds;
+                SetPickerLimits();
                 MillisecondPicker.Value = val.Value.Milliseconds;
                 SetPickerLimits();
             });
