@@ -17,6 +17,7 @@ namespace WLCP.Android.UI
     {
         #region Declaration
         bool _viewInitialized;
+        bool _handlersWired;
 
         private global::Android.Widget.Button _confirmButton;
         private global::Android.Widget.Button _cancelButton;
@@ -163,6 +164,11 @@ namespace WLCP.Android.UI
             // the value already set.
             ValueSpinner.SetSelection(ParamValueListVm.SelectedItemIndex);
 
+            // The handlers are attached only on the first call, because this method runs on every resume.
+            var wireHandlers = !_handlersWired;
+            _handlersWired = true;
+
+            if (wireHandlers)
             ConfirmButton.Click += (a, e) =>
                 {
                     // Confirms only when the spinner position is a valid index into ValueList and
@@ -177,6 +183,7 @@ namespace WLCP.Android.UI
             // The spinner also raises ItemSelected when it is first laid out.
             // ShowCancelAndConfirmButtons ignores that first call, so the buttons appear only
             // after a later selection.
+            if (wireHandlers)
             ValueSpinner.ItemSelected += (a, e) =>
                 {                    
                     ShowCancelAndConfirmButtons(true);
