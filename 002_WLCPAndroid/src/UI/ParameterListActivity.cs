@@ -193,8 +193,9 @@ namespace WLCP.Android.UI
                 return;
             }
 
-            // Only group rows hide the value view, yet this path never makes it visible again, so
-            // a recycled holder can keep it hidden.
+            // Only group rows hide the value view, so this path makes it visible again for a
+            // recycled holder.
+            holder.Value.Visibility = global::Android.Views.ViewStates.Visible;
             holder.Identifier.Text = item.GetParameterViewModel().Identifier;
             holder.Name.Text = item.GetParameterViewModel().Name;
             holder.Value.Text = item.GetParameterViewModel().Value;
