@@ -50,8 +50,8 @@ namespace WLCP.Android.UI
 
         
         /// <summary>
-        /// The void async method lets the lifecycle continue before ResumeAsync finishes; only an
-        /// AggregateException is caught and logged, any other exception escapes.
+        /// The void async method lets the lifecycle continue before ResumeAsync finishes; any
+        /// exception it throws is caught and logged.
         /// </summary>
         protected override async void OnResume()
         {
@@ -62,9 +62,9 @@ namespace WLCP.Android.UI
             {
                 await SplashVm.ResumeAsync();
             }
-            catch (AggregateException e)
+            catch (Exception e)
             {
-                _logger.Error(e.Flatten().Message);
+                _logger.Error((e as AggregateException)?.Flatten().Message ?? e.Message);
             }
 
             // Runs after ResumeAsync, whether it succeeded or failed, so the fade animation
@@ -81,9 +81,9 @@ namespace WLCP.Android.UI
             {
                 await SplashVm.PauseAsync();
             }
-            catch (AggregateException e)
+            catch (Exception e)
             {
-                _logger.Error(e.Flatten().Message);
+                _logger.Error((e as AggregateException)?.Flatten().Message ?? e.Message);
             }
         }
     }
