@@ -62,9 +62,9 @@ namespace WLCP.Android.UI
         {
             base.OnCreate(bundle);
 
-            // The logger factory may be null, giving a null logger, yet it is called here without
+            // The logger factory may be null, giving a null logger, so it is called here with
             // a null check.
-            _logger.Debug("OnCreate");
+            _logger?.Debug("OnCreate");
 
             // Create your application here
             SetContentView(Resource.Layout.Status);
@@ -112,7 +112,7 @@ namespace WLCP.Android.UI
         protected override async void OnResume()
         {
             base.OnResume();
-            _logger.Debug("OnResume");
+            _logger?.Debug("OnResume");
 
             await StatusVm.ResumeAsync();
         }
@@ -120,7 +120,7 @@ namespace WLCP.Android.UI
         protected override async void OnPause()
         {
             base.OnPause();
-            _logger.Debug("OnPause");
+            _logger?.Debug("OnPause");
 
             await StatusVm.PauseAsync();
         }
