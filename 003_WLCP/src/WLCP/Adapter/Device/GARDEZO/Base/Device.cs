@@ -142,7 +142,14 @@ namespace WLCP.Adapter.Device.GARDEZO.Base
       // once a second. Container must be non-null here or the first line throws inside the task.
       Task.Factory.StartNew(async () =>
       {
-        Container.DeviceType = await GetDeviceType(CancellationToken.None);
+        try
+        {
+          Container.DeviceType = await GetDeviceType(CancellationToken.None);
+        }
+        catch (Exception ex)
+        {
+          Logger.Error("Could not fetch device type", ex);
+        }
 
         while (!_cts.Token.IsCancellationRequested)
         {
@@ -494,12 +501,13 @@ namespace WLCP.Adapter.Device.GARDEZO.Base
       _parameterToPoll = parameter;
       _updateListener = updateListener;
       _parameterPollCancellationTokenSource = new CancellationTokenSource();
+      var pollToken = _parameterPollCancellationTokenSource.Token;
 
       _parameterPollTimer.Restart();
 
       await Task.Factory.StartNew(async () =>
       {
-        while (!_parameterPollCancellationTokenSource.Token.IsCancellationRequested)
+        while (!pollToken.IsCancellationRequested)
         {
           try
           {
@@ -509,7 +517,7 @@ namespace WLCP.Adapter.Device.GARDEZO.Base
             // listener gets 10 samples per call.
             for (var i = 0; i < 10; i++)
             {
-              var value = await GetParameterValuesAsync(new[] { _parameterToPoll }, _parameterPollCancellationTokenSource.Token);
+              var value = await GetParameterValuesAsync(new[] { _parameterToPoll }, pollToken);
               values.Add(new TimeValuePair
               {
                 TimeOffset = _parameterPollTimer.ElapsedMilliseconds,
