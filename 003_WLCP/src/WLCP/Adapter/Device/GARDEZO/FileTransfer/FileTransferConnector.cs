@@ -49,6 +49,7 @@ namespace WLCP.Adapter.Device.GARDEZO.FileTransfer
                 catch (Exception ex)
                 {
                     _logger.Error("Could not create TcpIp connection!", ex);
+                    throw;
                 }
 
                 return _fileTransferProtocol;
