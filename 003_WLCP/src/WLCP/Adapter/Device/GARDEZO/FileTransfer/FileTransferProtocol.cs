@@ -47,7 +47,8 @@ namespace WLCP.Adapter.Device.GARDEZO.FileTransfer
         private void _channel_DataReceived(IMessageChannel sender, byte[] message)
         {
             var telegram = new FileTransferTelegram(message, 0, 0, true, _isLittleEndian);
-            _receiverBuffer.Enqueue(telegram);
+            lock (_receiverBuffer)
+                _receiverBuffer.Enqueue(telegram);
             _lastSentMessage = null;
             _mutex.Set();
         }
@@ -71,7 +72,8 @@ namespace WLCP.Adapter.Device.GARDEZO.FileTransfer
                     _channel.Transmit(telegram.AsBinary);
                     _lastSentMessage = telegram;
                     _mutex.WaitOne(timeout);
-                    return _receiverBuffer.Count > 0 ? _receiverBuffer.Dequeue() : null;
+                    lock (_receiverBuffer)
+                        return _receiverBuffer.Count > 0 ? _receiverBuffer.Dequeue() : null;
                 }
                 finally
                 {
@@ -98,7 +100,9 @@ namespace WLCP.Adapter.Device.GARDEZO.FileTransfer
                     // Dequeues when signalled or when frames are already queued, so a frame that
                     // arrived before the wait began is still returned. Returns null only when the
                     // wait timed out and the queue is empty.
-                    return _mutex.WaitOne(timeout) || _receiverBuffer.Count > 0 ? _receiverBuffer.Dequeue() : null;
+                    var signalled = _mutex.WaitOne(timeout);
+                    lock (_receiverBuffer)
+                        return signalled || _receiverBuffer.Count > 0 ? _receiverBuffer.Dequeue() : null;
                 }
                 finally
                 {
