@@ -510,12 +510,12 @@ namespace WLCP.Adapter.Device.GARDEZO.SimulatorExtension
 
         public async Task<Version> GetLatestDriveVersionAsync(CancellationToken token)
         {
-            return await Task.Run(() => new Version(""), token);
+            return await Task.Run(() => new Version(), token);
         }
 
         public Version GetLatestLCPVersion()
         {
-            return new Version("");
+            return new Version();
         }
         public Task<string> SendChatBotMessageAsync(string jsonMessage, bool isInitialized, CancellationToken token)
         {
