@@ -1131,8 +1131,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
                 try
                 {
                     // Restore mode is switched on before any write; the finally block switches it
-                    // off only when the restore was not cancelled, and on cancellation it is
-                    // switched on again instead.
+                    // off whether or not the restore was cancelled.
                     Connection.DataModel.StartStopParameterRestore(true);
 
                     List<ParameterReference> failedParameters = new List<ParameterReference>();
@@ -1207,12 +1206,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
                 }
                 finally
                 {
-                    // Cancellation is looked up only once, in finally; when the token has fired,
-                    // restore mode is requested again rather than ended.
-                    if (token.IsCancellationRequested)
-                        Connection.DataModel.StartStopParameterRestore(true);
-                    else
-                        Connection.DataModel.StartStopParameterRestore(false);
+                    Connection.DataModel.StartStopParameterRestore(false);
                 }
             }, token, TaskCreationOptions.LongRunning, TaskScheduler.Default);
         }
