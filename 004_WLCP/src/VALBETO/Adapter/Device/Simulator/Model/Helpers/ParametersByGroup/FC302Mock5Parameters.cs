@@ -339,7 +339,7 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup
         }
 
         /// <summary>
-        /// Int16 cannot hold the Max "110,000", since a 16-bit signed value tops out at 32767. The
+        /// The Max "110,000" needs a 32-bit type, since a 16-bit signed value tops out at 32767. The
         /// bound is also written with a comma.
         /// </summary>
         public static DorreviaParameter Get550(IXmlParser parser)
@@ -349,7 +349,7 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup
                 Identifier = "5-50",
                 Name = "4442",
                 Type = ParameterType.FloatType,
-                DataType = FCDataType.Int16,
+                DataType = FCDataType.Int32,
                 ConversionIndex = 1,
                 Min = "0",
                 Max = "110,000",
@@ -369,7 +369,7 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup
                 Identifier = "5-51",
                 Name = "4446",
                 Type = ParameterType.FloatType,
-                DataType = FCDataType.Int16,
+                DataType = FCDataType.Int32,
                 ConversionIndex = 1,
                 Min = "0",
                 Max = "110,000",
@@ -380,7 +380,7 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup
         }
 
         /// <summary>
-        /// The range ±999,999,999 RPM goes far past Int16. The default "0.000" has three decimals,
+        /// The range ±999,999,999 RPM goes far past Int16, so a 32-bit type is used. The default "0.000" has three decimals,
         /// while most entries here use two or none.
         /// </summary>
         public static DorreviaParameter Get552(IXmlParser parser)
@@ -390,7 +390,7 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup
                 Identifier = "5-52",
                 Name = "4450",
                 Type = ParameterType.FloatType,
-                DataType = FCDataType.Int16,
+                DataType = FCDataType.Int32,
                 ConversionIndex = 1,
                 Min = "-999,999,999",
                 Max = "999,999,999",
