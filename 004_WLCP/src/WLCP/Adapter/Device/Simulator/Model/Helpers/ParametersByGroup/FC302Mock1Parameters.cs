@@ -604,8 +604,8 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup
             };
 
         /// <summary>
-        /// The default "Coast/delay time" is not the name of any option in this list. Its options
-        /// are "Coast", "DC hold", and so on, so the default has no matching code here.
+        /// The default is the option named "Coast", which has code 0. Its options are "Coast",
+        /// "DC hold", and so on.
         /// </summary>
         public static DorreviaParameter Get180(IXmlParser parser) =>
             new DorreviaParameter(parser)
@@ -615,7 +615,7 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup
                 Type = ParameterType.List,
                 DataType = FCDataType.ByteString,
                 ConversionIndex = 1,
-                Value = "Coast/delay time",
+                Value = "Coast",
                 ValueOptions = new List<INameValuePair>{
                     new NameValuePair {Name = "Coast", Value = 0},
                     new NameValuePair {Name = "DC hold", Value = 1},
