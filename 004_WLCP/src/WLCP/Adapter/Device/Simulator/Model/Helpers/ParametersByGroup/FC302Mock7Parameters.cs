@@ -154,8 +154,8 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup {
             return parameterDORREVIA;
         }
         /// <summary>
-        /// Second PID feedback source, with the same three choices as 7-20. The default is the
-        /// string "Controller Off" as written.
+        /// Second PID feedback source, with the same three choices as 7-20. The default is
+        /// "No function", which is option 0.
         /// </summary>
         public static DorreviaParameter Get722(IXmlParser parser) {
             DorreviaParameter parameterDORREVIA;
@@ -165,7 +165,7 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup {
                 Type = ParameterType.Listing,
                 DataType = FCDataType.ByteString,
                 ConversionIndex = 1,
-                Value = "Controller Off",
+                Value = "No function",
                 ValueOptions = new List<INameValuePair>() {
                     new NameValuePair() {
                         // Capitalisation differs from 7-20 ("Analog input 53" here versus "Analog
