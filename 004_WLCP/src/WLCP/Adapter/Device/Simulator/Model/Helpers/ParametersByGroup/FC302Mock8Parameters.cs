@@ -348,7 +348,7 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup
 						   "via the serial port or fieldbus option.",
 				DeviceValue = new DeviceParameterValue()
 				{
-					Count = 3,
+					Count = 5,
 					Values =
 					{
 						new DeviceParameterValue()
