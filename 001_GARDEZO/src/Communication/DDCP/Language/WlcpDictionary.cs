@@ -264,6 +264,7 @@ public class WlcpDictionary {
         {
             // Find (first \0) or (first non-\0)
             var temp = Array.IndexOf(_languageHeader.LanguageName, (char)0);
+            if (temp < 0) temp = _languageHeader.LanguageName.Length;
             var tempTemp = Array.FindIndex(_languageHeader.LanguageName, temp, x => x != '\0');
 
             outStream.Write("ASCII name:");
@@ -273,6 +274,7 @@ public class WlcpDictionary {
         {
             // Find (first \0) or (first non-\0)
             var temp = Array.IndexOf(_languageHeader.CPlusPlusLocaleId, (char)0);
+            if (temp < 0) temp = _languageHeader.CPlusPlusLocaleId.Length;
             var tempTemp = Array.FindIndex(_languageHeader.CPlusPlusLocaleId, temp, x => x != '\0');
 
             outStream.Write("C++ locale:");
