@@ -115,7 +115,10 @@ namespace GARDEZO.Communication.ConfiguratorClient
         {
             _deviceFoundCallback = deviceFoundCallback;
             // Clearing the list lets devices found in an earlier scan be reported again.
-            _devicesFound.Clear();
+            lock (_receiveLock)
+            {
+                _devicesFound.Clear();
+            }
 
             // Scan for devices
             foreach (var clientsWithInterfaces in _clientsWithInterfaces)
