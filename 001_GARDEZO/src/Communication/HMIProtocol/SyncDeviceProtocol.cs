@@ -89,8 +89,9 @@ namespace GARDEZO.Communication.HMIProtocol
                         timeout = _messageTimeoutInMs;
 
                     _lastReceivedMessage = null;
-                    _asyncDeviceProtocol.SendWriteWithResponse(outMessage);
+                    _mutex.Reset();
                     _lastSendMessage = outMessage;
+                    _asyncDeviceProtocol.SendWriteWithResponse(outMessage);
                     _mutex.WaitOne(timeout);
 
                     if (_lastReceivedMessage == null)
@@ -100,6 +101,7 @@ namespace GARDEZO.Communication.HMIProtocol
                 }
                 finally
                 {
+                    _lastSendMessage = null;
                     _mutex.Reset();
                 }
             }
