@@ -44,5 +44,30 @@ namespace GARDEZO.Tests.Communication
             Assert.Single(received);
             Assert.Equal(new byte[] { 0x01, 0x02 }, received[0].MessageData);
         }
+
+        [Fact]
+        public void BytesAfterATelegramInTheSameChunkStartTheNextTelegram()
+        {
+            var channel = new LoopChannel();
+            var protocol = new DDCPAsyncProtocol(channel, new LoggerMock());
+            var received = new List<IDDCPTelegram>();
+            protocol.TelegramReceived += (sender, telegram) => received.Add(telegram);
+
+            protocol.Transmit(new DDCPTelegram(null, 0, 2) { MessageType = (byte)DDCPMessageTypes.ReadParamValue, MessageData = new byte[] { 0x01, 0x02 } });
+            protocol.Transmit(new DDCPTelegram(null, 0, 2) { MessageType = (byte)DDCPMessageTypes.ReadParamValue, MessageData = new byte[] { 0x03, 0x04 } });
+            var first = channel.Sent[0];
+            var second = channel.Sent[1];
+
+            // The first chunk holds the whole first telegram and the first three bytes of the second.
+            var chunk = new byte[first.Length + 3];
+            first.CopyTo(chunk, 0);
+            System.Array.Copy(second, 0, chunk, first.Length, 3);
+            channel.Receive(chunk);
+            channel.Receive(second[3..]);
+
+            Assert.Equal(2, received.Count);
+            Assert.Equal(new byte[] { 0x01, 0x02 }, received[0].MessageData);
+            Assert.Equal(new byte[] { 0x03, 0x04 }, received[1].MessageData);
+        }
     }
 }

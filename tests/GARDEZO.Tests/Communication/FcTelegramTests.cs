@@ -22,5 +22,15 @@ namespace GARDEZO.Tests.Communication
             binary[5] = 0x40;
             Assert.False(new ParameterBlock(binary).IsBccValid);
         }
+
+        [Fact]
+        public void FileBlockReadsItsLengthAtItsOwnOffset()
+        {
+            // Two file blocks back to back in one receive buffer, the second shorter than the first.
+            var buffer = new byte[] { 0x03, 0x06, 0x01, 0x42, 0x01, 0xAA, 0xBB, 0x00, 0x03, 0x04, 0x01, 0x42, 0x02, 0x00 };
+
+            Assert.Equal(8, new FileBlock(buffer, 0).TelegramByteLength);
+            Assert.Equal(6, new FileBlock(buffer, 8).TelegramByteLength);
+        }
     }
 }

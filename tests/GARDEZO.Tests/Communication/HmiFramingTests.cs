@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
+using GARDEZO.Communication.HMIProtocol;
 using GARDEZO.Communication.HMIProtocol.Utils;
+using GARDEZO.Core.Communication.Media;
+using GARDEZO.Core.Transport.HMI;
 using Xunit;
 
 namespace GARDEZO.Tests.Communication
@@ -48,6 +51,31 @@ namespace GARDEZO.Tests.Communication
             frame[frame.Length - 1] ^= 0x01;
 
             Assert.False(ChecksumGenerator.TestChecksum(frame));
+        }
+
+        private sealed class AnsweringProtocol : IAsyncDeviceProtocol
+        {
+            public event ProtocolDataReceived DataReceived;
+            public ProtocolState State => ProtocolState.Connected;
+            public void Connect() { }
+            // The drive answers before SendRead returns.
+            public void SendRead(IDeviceProtocolMessage outMessage) => DataReceived?.Invoke(this, outMessage);
+            public void SendWriteWithResponse(IDeviceProtocolMessage outMessage) => DataReceived?.Invoke(this, outMessage);
+            public void SendWrite(IDeviceProtocolMessage outMessage) { }
+            public void Dispose() { }
+        }
+
+        [Fact]
+        public void AReplyArrivingWhileTheRequestIsSentIsReturned()
+        {
+            var protocol = new SyncDeviceProtocol(new AnsweringProtocol(), 200);
+            var request = new HmiMessage { Type = MessageType.READ, Object = 0x22, Data = new byte[] { 1 } };
+
+            protocol.SendRead(request, out var read);
+            protocol.SendWriteWithResponse(request, out var written);
+
+            Assert.Same(request, read);
+            Assert.Same(request, written);
         }
     }
 }
