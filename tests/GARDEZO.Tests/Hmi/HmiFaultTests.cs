@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using Xunit;
 using GARDEZO.Core.Drive.Fault;
 
@@ -35,6 +36,28 @@ namespace GARDEZO.Tests.Hmi
                 var history = drive.FaultDiagnostics.GetFaults(Faults.History);
                 Assert.True(history.Ok);
                 Assert.Equal("Overvoltage", Assert.Single(history.Value)["FaultText"].Value);
+            }
+            finally
+            {
+                _drive.Profile.ActiveFaults.Clear();
+                Connect.Dispose(drive);
+            }
+        }
+
+        [Fact]
+        public void AFullListOf255ActiveFaultsIsReadToItsEnd()
+        {
+            for (var i = 0; i < 255; i++)
+            {
+                _drive.Profile.ActiveFaults.Add(51, "Ext Fault");
+            }
+            var drive = Connect.OverCan(_drive.Profile);
+            try
+            {
+                var read = Task.Run(() => drive.FaultDiagnostics.GetFaults(Faults.Active));
+                Assert.True(read.Wait(30000));
+                Assert.True(read.Result.Ok);
+                Assert.Equal(255, read.Result.Value.Count);
             }
             finally
             {
