@@ -52,6 +52,28 @@ namespace GARDEZO.Tests.Hmi
         }
 
         [Fact]
+        public void RecordsOfTwoPoolsLandEachInItsPool()
+        {
+            var vfs = _drive.Profile.DataModel.Vfs;
+            var records = new Dictionary<string, byte[]>(vfs.Records);
+            var drive = Connect.OverCan(_drive.Profile);
+            try
+            {
+                var result = drive.ApplicationUpdate.Execute(Package("5.00",
+                    "recorddata{{1,dcb+1,2,1,1,2,1},{\"MULTI\",0x1234}}\r\nrecorddata{{2,dcb+1,2,1,1,2,1},{\"POOL2\",0x5678}}\r\n"));
+
+                Assert.True(result.Ok);
+                Assert.Equal(Encoding.ASCII.GetBytes("MULTI\0\u0012\u0034"), vfs.Records[NewRecord]);
+                Assert.Equal(Encoding.ASCII.GetBytes("POOL2\0\u0056\u0078"), vfs.Records[NxVfsObject.Address(2, 1, 1, 2, 2, 1, 1)]);
+            }
+            finally
+            {
+                Restore(vfs, records);
+                Connect.Dispose(drive);
+            }
+        }
+
+        [Fact]
         public void RunningMotorBlocksTheLoad()
         {
             var vfs = _drive.Profile.DataModel.Vfs;
@@ -105,15 +127,17 @@ namespace GARDEZO.Tests.Hmi
 
         /// <summary>
         /// A package for an NXP drive of the given firmware interface: its info file, the erase
-        /// script, the application script (one record into pool 1) and the post-load script (reset).
+        /// script, the application script (one record into pool 1 unless given) and the post-load
+        /// script (reset).
         /// </summary>
-        private static ZipFileArchive Package(string firmwareInterface)
+        private static ZipFileArchive Package(string firmwareInterface,
+            string application = "recorddata{{1,dcb+1,2,1,1,2,1},{\"MULTI\",0x1234}}\r\n")
         {
             var files = new Dictionary<string, string>
             {
                 ["VCNINFO.INI"] = "[Applications]\r\nApplication1=MULTICTRL\r\n[MULTICTRL]\r\nTarget=NXP\r\nFW_ID=" + firmwareInterface + "\r\n",
                 ["eraseAppl.vfs"] = "// erase the application pool\r\npoolerase{{1}}\r\n",
-                ["MULTICTRL.vfs"] = "recorddata{{1,dcb+1,2,1,1,2,1},{\"MULTI\",0x1234}}\r\n",
+                ["MULTICTRL.vfs"] = application,
                 ["_postLoadApp.vfs"] = "reset;\r\n"
             };
             var zip = new MemoryStream();
