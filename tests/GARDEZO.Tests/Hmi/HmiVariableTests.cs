@@ -71,6 +71,31 @@ namespace GARDEZO.Tests.Hmi
         }
 
         [Fact]
+        public void AnUnknownVariableAmongSeveralLeavesTheOthersInTheirPlaces()
+        {
+            var drive = Connect.OverCan(_drive.Profile);
+            try
+            {
+                var references = new List<IReference>
+                {
+                    drive.ReferenceFactory.CreateHmiIndexReference(NxpProfile.OutputFrequencyIndex),
+                    drive.ReferenceFactory.CreateHmiIndexReference(999),
+                    drive.ReferenceFactory.CreateHmiIndexReference(NxpProfile.MotorCurrentIndex)
+                };
+                var read = drive.VariableService.GetVariableValues(references);
+
+                Assert.True(read.Ok);
+                Assert.Equal(3, read.Value.Count);
+                Assert.Null(read.Value[1]);
+                Assert.Equal(12.5, read.Value[2].ValueAsDouble, 3);
+            }
+            finally
+            {
+                Connect.Dispose(drive);
+            }
+        }
+
+        [Fact]
         public void UnknownVariableAndValueOutOfRangeAreRefusedByTheDrive()
         {
             var drive = Connect.OverCan(_drive.Profile);
