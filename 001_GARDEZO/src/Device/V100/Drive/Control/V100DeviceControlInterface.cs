@@ -58,8 +58,8 @@ namespace GARDEZO.Device.V100.Drive.Control
         }
 
         /// <summary>
-        /// _keepAlive is cleared while the read runs, so an exception in GetProcessData leaves it
-        /// false and later ticks return at once until KeepAlive is set again.
+        /// _keepAlive is cleared while the read runs and set again afterwards, also when
+        /// GetProcessData throws, so later ticks still poll.
         /// </summary>
         private void TimerEvent(object obj)
         {
@@ -75,6 +75,7 @@ namespace GARDEZO.Device.V100.Drive.Control
             }
             catch (Exception ex)
             {
+                _keepAlive = true;
                 _logger.Error("Failed to get process data.", ex);
             }
         }
