@@ -113,8 +113,8 @@ namespace GARDEZO.Device.V100.Datalogger
 
                 try
                 {
-                    // KeepAlive is cleared during the read and set back only on success, so an
-                    // exception leaves polling switched off until something else sets it again.
+                    // KeepAlive is cleared during the read and set back afterwards, also when the
+                    // read throws, so polling goes on.
                     KeepAlive = false;
                     _statusPollCounterMs = 0;
 
@@ -128,6 +128,7 @@ namespace GARDEZO.Device.V100.Datalogger
                 }
                 catch (Exception ex)
                 {
+                    KeepAlive = true;
                     _logger.ErrorWithFormat("{0} Handle {1} Failed to Read Datalogger status on Timed event {2}", _dataloggerNumber, _handle, ex.ToString());
                 }
             }
