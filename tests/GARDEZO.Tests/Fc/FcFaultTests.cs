@@ -32,6 +32,24 @@ namespace GARDEZO.Tests.Fc
         }
 
         [Fact]
+        public void AlarmLogEntriesWithoutSnapshotsHaveTheirFields()
+        {
+            var drive = Connect.OverTcp();
+            try
+            {
+                var fault = drive.FaultDiagnostics.GetFaults(Faults.History).Value[0];
+
+                Assert.True(fault.Contains("Number"));
+                Assert.True(fault.Contains("Value"));
+                Assert.False(fault.Contains("Details"));
+            }
+            finally
+            {
+                Connect.Dispose(drive);
+            }
+        }
+
+        [Fact]
         public void ActiveFaultsAreNotReadOverFc()
         {
             var drive = Connect.OverTcp();

@@ -1,3 +1,4 @@
+using System;
 using GARDEZO.Core.Transport.FC.Protocol;
 using GARDEZO.Core.Variable;
 using Xunit;
@@ -27,6 +28,23 @@ namespace GARDEZO.Tests.Fc
                 var read = drive.VariableService.GetVariableValue(drive.ReferenceFactory.CreateFcReference(303), (ushort)FcDataType.Int32, "-3");
                 Assert.True(read.Ok);
                 Assert.Equal("1500", read.Value.ValueAsString);
+            }
+            finally
+            {
+                Connect.Dispose(drive);
+            }
+        }
+
+        [Fact]
+        public void ATimeOfDayValueReadsBackTheDateItWasGiven()
+        {
+            var drive = Connect.OverTcp();
+            try
+            {
+                var value = drive.VariableService.CreateVariableValue((ushort)FcDataType.Timeofday);
+                value.ValueAsDateTime = new DateTime(2020, 5, 6, 10, 20, 30);
+
+                Assert.Equal(new DateTime(2020, 5, 6, 10, 20, 30), value.ValueAsDateTime);
             }
             finally
             {
