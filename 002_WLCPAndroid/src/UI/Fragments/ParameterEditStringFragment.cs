@@ -141,7 +141,7 @@ namespace WLCP.Android.UI.Fragments
         {
             // Any edit, including the text written by the two-way value binding, shows confirm and
             // cancel.
-            _activity.ShowCancelAndConfirmButtons(true);
+            _activity?.ShowCancelAndConfirmButtons(true);
         }
 
         private void BindData()
@@ -173,10 +173,10 @@ namespace WLCP.Android.UI.Fragments
             _isEditableBinding = this.SetBinding(() => ParamEditArrayVm.IsEditable)
                                             .WhenSourceChanges(() =>
                                             {
-                                                // Only ever disables the field. A later change back
-                                                // to editable does not enable it again.
-                                                if (!ParamEditArrayVm.IsEditable && _valueEditText != null)
-                                                    _valueEditText.Enabled = false;
+                                                // The field follows IsEditable, so a later change
+                                                // back to editable enables it again.
+                                                if (_valueEditText != null)
+                                                    _valueEditText.Enabled = ParamEditArrayVm.IsEditable;
                                             });
 
             BindActiveData();
