@@ -157,20 +157,30 @@ namespace WLCP.Android.UI.Fragments
 
        
         /// <summary>
-        /// Dropping the references lets the weakly held bindings be collected; BindData must run
-        /// again before values reappear.
+        /// Each binding is detached before its reference is dropped; BindData must run again before
+        /// values reappear.
         /// </summary>
         private void ClearBindings()
         {
+            _valueBinding?.Detach();
             _valueBinding = null;
+            _progressBinding?.Detach();
             _progressBinding = null;
+            _minValueBinding?.Detach();
             _minValueBinding = null;
+            _maxValueBinding?.Detach();
             _maxValueBinding = null;
+            _paramNameTitleBinding?.Detach();
             _paramNameTitleBinding = null;
+            _paramUnitBinding?.Detach();
             _paramUnitBinding = null;
+            _paramInfoTitleBinding?.Detach();
             _paramInfoTitleBinding = null;
+            _paramHelpTextBinding?.Detach();
             _paramHelpTextBinding = null;
+            _progressBarBinding?.Detach();
             _progressBarBinding = null;
+            _isEditableBinding?.Detach();
             _isEditableBinding = null;
         }
 
@@ -214,21 +224,17 @@ namespace WLCP.Android.UI.Fragments
                                             }
                                         });
 
-            // Only disables the inputs; a later change back to editable does not re-enable them
-            // here.
+            // The inputs follow IsEditable, so a later change back to editable enables them again.
             _isEditableBinding = this.SetBinding(() => ParamEditArrayVm.IsEditable)?.WhenSourceChanges(() =>
                                      {
-                                         if (!ParamEditArrayVm.IsEditable)
+                                         if (_valueEditText != null)
                                          {
-                                             if (_valueEditText != null)
-                                             {
-                                                 _valueEditText.Enabled = false;
-                                             }
+                                             _valueEditText.Enabled = ParamEditArrayVm.IsEditable;
+                                         }
 
-                                             if (_valueSeekBar != null)
-                                             {
-                                                 _valueSeekBar.Enabled = false;
-                                             }
+                                         if (_valueSeekBar != null)
+                                         {
+                                             _valueSeekBar.Enabled = ParamEditArrayVm.IsEditable;
                                          }
                                      });
 
