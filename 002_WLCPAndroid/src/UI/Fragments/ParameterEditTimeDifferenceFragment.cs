@@ -159,7 +159,7 @@ namespace WLCP.Android.UI.Fragments
             if (vm == null) return;
             // The buttons are hidden before awaiting the halt so they cannot be pressed while
             // loading is being stopped.
-            _activity.ShowCancelAndConfirmButtons(false);
+            _activity?.ShowCancelAndConfirmButtons(false);
             await vm.HaltLoadCurrentValueAsync();
             // Bindings are dropped only after loading has halted, so a late value can still reach
             // the pickers while the halt is pending.
@@ -168,11 +168,17 @@ namespace WLCP.Android.UI.Fragments
 
         private void ClearBindings()
         {
+            _valueBinding?.Detach();
             _valueBinding                       = null;
+            _paramNameTitleBinding?.Detach();
             _paramNameTitleBinding              = null;
+            _paramInfoTitleBinding?.Detach();
             _paramInfoTitleBinding              = null;
+            _paramHelpTextBinding?.Detach();
             _paramHelpTextBinding               = null;
+            _progressBarBinding?.Detach();
             _progressBarBinding                 = null;
+            _isEditableBinding?.Detach();
             _isEditableBinding                  = null;
         }
 
@@ -217,7 +223,7 @@ namespace WLCP.Android.UI.Fragments
                                                              + MillisecondPicker.Value * 0.001);
 
             if (DifferenceViewModel.SetValueCommand.CanExecute(null))
-                _activity.ShowCancelAndConfirmButtons(true);
+                _activity?.ShowCancelAndConfirmButtons(true);
         }
 
         private void BindData()
@@ -250,13 +256,12 @@ namespace WLCP.Android.UI.Fragments
                 () => ParamEditArrayVm.IsEditable)
                 .WhenSourceChanges(() =>
                 {
-                    // Pickers are only ever disabled here, never re-enabled, so once a read-only
-                    // state is seen they stay locked for this view.
-                    if (ParamEditArrayVm.IsEditable) return;
-                    HourPicker.Enabled = false;
-                    MinutePicker.Enabled = false;
-                    SecondPicker.Enabled = false;
-                    MillisecondPicker.Enabled = false;
+                    // The pickers follow IsEditable, so a later change back to editable enables
+                    // them again.
+                    HourPicker.Enabled = ParamEditArrayVm.IsEditable;
+                    MinutePicker.Enabled = ParamEditArrayVm.IsEditable;
+                    SecondPicker.Enabled = ParamEditArrayVm.IsEditable;
+                    MillisecondPicker.Enabled = ParamEditArrayVm.IsEditable;
                 });
             BindActiveData();
         }
