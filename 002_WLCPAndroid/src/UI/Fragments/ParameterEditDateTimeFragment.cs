@@ -147,29 +147,34 @@ namespace WLCP.Android.UI.Fragments
         }
 
         /// <summary>
-        /// Setting the references to null is the only step taken here; the bindings themselves are
-        /// not detached.
+        /// Each binding is detached before its reference is set to null.
         /// </summary>
         private void ClearBindings()
         {
+            _valueBinding?.Detach();
             _valueBinding = null;
             
+            _paramNameTitleBinding?.Detach();
             _paramNameTitleBinding = null;
+            _paramInfoTitleBinding?.Detach();
             _paramInfoTitleBinding = null;
+            _paramHelpTextBinding?.Detach();
             _paramHelpTextBinding = null;
+            _progressBarBinding?.Detach();
             _progressBarBinding = null;
 
+            _datePickerVisibilityBinding?.Detach();
             _datePickerVisibilityBinding = null;
+            _isEditableBinding?.Detach();
             _isEditableBinding = null;
         }
         
         /// <summary>
-        /// Relies on OnAttach having found the activity; with any other host this call has no
-        /// activity to reach.
+        /// Does nothing unless OnAttach found the activity.
         /// </summary>
         private void TextChanged(object obj, EventArgs args)
         {
-            _activity.ShowCancelAndConfirmButtons(true);
+            _activity?.ShowCancelAndConfirmButtons(true);
         }
    
         private void BindData()
