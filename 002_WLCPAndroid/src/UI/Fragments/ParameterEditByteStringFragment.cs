@@ -168,15 +168,21 @@ namespace WLCP.Android.UI.Fragments
         #region Private methods
 
         /// <summary>
-        /// Dropping the references is all this does; no binding is explicitly detached here.
+        /// Each binding is detached before its reference is dropped.
         /// </summary>
         private void ClearBindings()
         {
+            _valueBinding?.Detach();
             _valueBinding = null;
+            _paramNameTitleBinding?.Detach();
             _paramNameTitleBinding = null;
+            _paramInfoTitleBinding?.Detach();
             _paramInfoTitleBinding = null;
+            _paramHelpTextBinding?.Detach();
             _paramHelpTextBinding = null;
+            _editTextEnabledBinding?.Detach();
             _editTextEnabledBinding = null;
+            _progressBarBinding?.Detach();
             _progressBarBinding = null;
         }
 
