@@ -135,16 +135,21 @@ namespace WLCP.Android.UI.Fragments
         }
 
         /// <summary>
-        /// Only the references are dropped; whether that stops updates depends on the binding
-        /// library.
+        /// Each binding is detached before its reference is dropped, so it stops updating.
         /// </summary>
         private void ClearBindings()
         {
+            _valueBinding?.Detach();
             _valueBinding = null;
+            _paramNameTitleBinding?.Detach();
             _paramNameTitleBinding = null;
+            _paramInfoTitleBinding?.Detach();
             _paramInfoTitleBinding = null;
+            _paramHelpTextBinding?.Detach();
             _paramHelpTextBinding = null;
+            _progressBarBinding?.Detach();
             _progressBarBinding = null;
+            _isEditableBinding?.Detach();
             _isEditableBinding = null;
         }
 
