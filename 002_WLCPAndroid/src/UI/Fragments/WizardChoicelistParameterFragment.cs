@@ -161,18 +161,22 @@ namespace WLCP.Android.UI.Fragments
         }
 
         /// <summary>
-        /// Dropping the references only; the bindings are not detached explicitly.
+        /// Each binding is detached before its reference is dropped.
         /// </summary>
         private void ClearBindings()
         {
+            _paramInfoTitleBinding?.Detach();
             _paramInfoTitleBinding = null;
+            _progressBarBinding?.Detach();
             _progressBarBinding = null;
       
 
 
+            _paramNameTitleBinding?.Detach();
             _paramNameTitleBinding = null;
       
 
+            _valueBinding?.Detach();
             _valueBinding = null;
         }
         
