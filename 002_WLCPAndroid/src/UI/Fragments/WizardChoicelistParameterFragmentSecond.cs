@@ -112,13 +112,17 @@ namespace WLCP.Android.UI.Fragments
         }
 
         /// <summary>
-        /// This only drops the fragment's references to the bindings.
+        /// This detaches the fragment's bindings and drops its references to them.
         /// </summary>
         private void ClearBindings()
         {
+            _paramInfoTitleBinding?.Detach();
             _paramInfoTitleBinding = null;
+            _progressBarBinding?.Detach();
             _progressBarBinding = null;
+            _paramNameTitleBinding?.Detach();
             _paramNameTitleBinding = null;
+            _valueBinding?.Detach();
             _valueBinding = null;
         }
 
