@@ -123,19 +123,28 @@ namespace WLCP.Android.UI.Fragments
         }
 
         /// <summary>
-        /// Dropping the references only lets the bindings be collected; a binding that is still
-        /// alive keeps updating the views until then.
+        /// Each binding is detached before its reference is dropped, so none keeps updating the
+        /// views.
         /// </summary>
         void ClearBindings()
         {
+            _valueBinding?.Detach();
             _valueBinding = null;
+            _progressBinding?.Detach();
             _progressBinding = null;
+            _minValueBinding?.Detach();
             _minValueBinding = null;
+            _maxValueBinding?.Detach();
             _maxValueBinding = null;
+            _paramNameTitleBinding?.Detach();
             _paramNameTitleBinding = null;
+            _paramUnitBinding?.Detach();
             _paramUnitBinding = null;
+            _paramInfoTitleBinding?.Detach();
             _paramInfoTitleBinding = null;
+            _progressBarBinding?.Detach();
             _progressBarBinding = null;
+            _isEditableBinding?.Detach();
             _isEditableBinding = null;
         }
 
