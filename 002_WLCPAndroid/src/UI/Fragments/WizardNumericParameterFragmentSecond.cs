@@ -152,19 +152,27 @@ namespace WLCP.Android.UI.Fragments
         }
 
         /// <summary>
-        /// Drops references only; the bindings are released for collection rather than explicitly
-        /// detached.
+        /// Detaches each binding before dropping its reference.
         /// </summary>
         private void ClearBindings()
         {
+            _valueBinding?.Detach();
             _valueBinding = null;
+            _progressBinding?.Detach();
             _progressBinding = null;
+            _minValueBinding?.Detach();
             _minValueBinding = null;
+            _maxValueBinding?.Detach();
             _maxValueBinding = null;
+            _paramNameTitleBinding?.Detach();
             _paramNameTitleBinding = null;
+            _paramUnitBinding?.Detach();
             _paramUnitBinding = null;
+            _paramInfoTitleBinding?.Detach();
             _paramInfoTitleBinding = null;
+            _progressBarBinding?.Detach();
             _progressBarBinding = null;
+            _isEditableBinding?.Detach();
             _isEditableBinding = null;
         }
 
