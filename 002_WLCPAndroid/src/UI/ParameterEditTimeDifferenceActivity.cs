@@ -49,7 +49,7 @@ namespace WLCP.Android.UI
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            _logger.Debug("OnCreate");
+            _logger?.Debug("OnCreate");
             this.SetContentView(Resource.Layout.ParameterEditTimeDifferenceLayout);
             ShowFloatingButton(false);
             SetPickerLimits();
@@ -57,24 +57,23 @@ namespace WLCP.Android.UI
             HideTimeLetters();
             ConfirmButton.Text = TimeDifferenceVm.StringProvider.ConfirmText;
             CancelButton.Text = TimeDifferenceVm.StringProvider.CancelText;
+
+            ConfirmButton.SetCommand("Click", TimeDifferenceVm.SetValueCommand);
+            CancelButton.SetCommand("Click", TimeDifferenceVm.CancelCommand);
         }
 
         protected override async void OnResume()
         {
             base.OnResume();
-            _logger.Debug("OnResume");
+            _logger?.Debug("OnResume");
 
             var navService = (WlcpAndroidNavigationService)ViewModelLocator.Current.Navigation;
             // The navigation parameter is removed as it is read, so it is consumed by a single
             // resume.
             var parameter = navService.GetAndRemoveParameter(Intent);
 
-            // Commands and bindings are attached only after the view model has been resumed with
-            // the parameter.
+            // Bindings are attached only after the view model has been resumed with the parameter.
             await TimeDifferenceVm.ResumeAsync(parameter);
-
-            ConfirmButton.SetCommand("Click", TimeDifferenceVm.SetValueCommand);
-            CancelButton.SetCommand("Click", TimeDifferenceVm.CancelCommand);
 
             BindData();
 
@@ -89,7 +88,7 @@ namespace WLCP.Android.UI
         protected override async void OnPause()
         {
             base.OnPause();
-            _logger.Debug("OnPause");
+            _logger?.Debug("OnPause");
 
             await TimeDifferenceVm.PauseAsync();
 
