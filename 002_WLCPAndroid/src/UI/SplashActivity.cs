@@ -56,7 +56,7 @@ namespace WLCP.Android.UI
         protected override async void OnResume()
         {
             base.OnResume();
-            _logger.Debug("OnResume");
+            _logger?.Debug("OnResume");
 
             try
             {
@@ -64,7 +64,7 @@ namespace WLCP.Android.UI
             }
             catch (Exception e)
             {
-                _logger.Error((e as AggregateException)?.Flatten().Message ?? e.Message);
+                _logger?.Error((e as AggregateException)?.Flatten().Message ?? e.Message);
             }
 
             // Runs after ResumeAsync, whether it succeeded or failed, so the fade animation
@@ -75,7 +75,7 @@ namespace WLCP.Android.UI
         protected override async void OnPause()
         {
             base.OnPause();
-            _logger.Debug("OnPause");
+            _logger?.Debug("OnPause");
 
             try
             {
@@ -83,7 +83,7 @@ namespace WLCP.Android.UI
             }
             catch (Exception e)
             {
-                _logger.Error((e as AggregateException)?.Flatten().Message ?? e.Message);
+                _logger?.Error((e as AggregateException)?.Flatten().Message ?? e.Message);
             }
         }
     }
