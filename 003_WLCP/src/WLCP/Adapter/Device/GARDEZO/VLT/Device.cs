@@ -1835,9 +1835,8 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
                     return latestFc30xVersion;
                 }
                 default:
-                    // new Version("") throws ArgumentException, so an unknown type fails the call
-                    // instead of returning a version.
-                    return new Version("");
+                    // An unknown type has no known latest version, so 0.0 is returned.
+                    return new Version();
             }
         }
 
