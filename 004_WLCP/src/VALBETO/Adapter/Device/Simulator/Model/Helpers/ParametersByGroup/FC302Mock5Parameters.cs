@@ -180,8 +180,7 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup
 
         /// <summary>
         /// Code 2 here is "Coast Inverse" and not "Latched Start", so the same code means different
-        /// things in 5-10 and 5-12. The default "Coast inverse" has a lower-case "i", so it matches
-        /// the option name only if the comparison ignores case.
+        /// things in 5-10 and 5-12. The default is "Coast Inverse", code 2.
         /// </summary>
         public static DorreviaParameter Get512(IXmlParser parser)
         {
@@ -192,7 +191,7 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup
                 Type = ParameterType.EnumType,
                 DataType = FCDataType.ByteString,
                 ConversionIndex = 1,
-                Value = "Coast inverse",
+                Value = "Coast Inverse",
                 ValueOptions = new System.Collections.Generic.List<INameValuePair>
                 {
                     new NameValuePair
