@@ -11,8 +11,7 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup
     public static class FC302Mock3Parameters
     {
         /// <summary>
-        /// The default Value here is written differently from both option names, so code that
-        /// matches Value against ValueOptions by exact text finds no option for this default.
+        /// The default is the option "-MAX - +Max", code 1.
         /// </summary>
         public static DorreviaParameter Get300(IXmlParser parser)
         {
@@ -23,7 +22,7 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup
                 Type = ParameterType.EnumType,
                 DataType = FCDataType.ByteString,
                 ConversionIndex = 1,
-                Value = "-Max- + Max",
+                Value = "-MAX - +Max",
                 ValueOptions = new System.Collections.Generic.List<INameValuePair>()
                 {
                     new NameValuePair
