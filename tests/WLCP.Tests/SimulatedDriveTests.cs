@@ -53,6 +53,23 @@ namespace WLCP.Tests
             }
         }
 
+        [Theory]
+        [InlineData("1-80")]
+        [InlineData("3-00")]
+        [InlineData("5-12")]
+        [InlineData("7-22")]
+        public async Task AChoiceParameterStartsOnOneOfItsOptions(string identifier)
+        {
+            using (IDevice device = await ConnectAsync())
+            {
+                IDeviceParameter parameter = await device.FindParameterAsync(identifier, CancellationToken.None);
+
+                string value = await device.GetParameterValueAsync(parameter, CancellationToken.None);
+
+                Assert.Contains(value, ((IDeviceNameValueParameter)parameter).ValueOptions.Select(option => option.Name));
+            }
+        }
+
         [Fact]
         public async Task UnknownParameterIsNotFound()
         {
