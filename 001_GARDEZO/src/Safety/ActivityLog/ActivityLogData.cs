@@ -43,18 +43,17 @@ namespace GARDEZO.Safety.ActivityLog {
                 }
             }
 
-            // Ten single-byte status views at offsets 10 to 19 from Offset. The literal 10 must
-            // match SfStatusOffset.
-            SfStatus1 = new SfStatus1(ar, Offset + 10, isLittleEndian);
-            SfStatus2 = new SfStatus2(ar, Offset + 10 + 1, isLittleEndian);
-            SfStatus3 = new SfStatus3(ar, Offset + 10 + 2, isLittleEndian);
-            SfStatus4 = new SfStatus4(ar, Offset + 10 + 3, isLittleEndian);
-            SfStatus5 = new SfStatus5(ar, Offset + 10 + 4, isLittleEndian);
-            SfStatus6 = new SfStatus6(ar, Offset + 10 + 5, isLittleEndian);
-            SfStatus7 = new SfStatus7(ar, Offset + 10 + 6, isLittleEndian);
-            SfStatus8 = new SfStatus8(ar, Offset + 10 + 7, isLittleEndian);
-            SfStatus9 = new SfStatus9(ar, Offset + 10 + 8, isLittleEndian);
-            SfStatus10 = new SfStatus10(ar, Offset + 10 + 9, isLittleEndian);
+            // Ten single-byte status views at offsets 10 to 19 from Offset.
+            SfStatus1 = new SfStatus1(ar, Offset + SfStatusOffset, isLittleEndian);
+            SfStatus2 = new SfStatus2(ar, Offset + SfStatusOffset + 1, isLittleEndian);
+            SfStatus3 = new SfStatus3(ar, Offset + SfStatusOffset + 2, isLittleEndian);
+            SfStatus4 = new SfStatus4(ar, Offset + SfStatusOffset + 3, isLittleEndian);
+            SfStatus5 = new SfStatus5(ar, Offset + SfStatusOffset + 4, isLittleEndian);
+            SfStatus6 = new SfStatus6(ar, Offset + SfStatusOffset + 5, isLittleEndian);
+            SfStatus7 = new SfStatus7(ar, Offset + SfStatusOffset + 6, isLittleEndian);
+            SfStatus8 = new SfStatus8(ar, Offset + SfStatusOffset + 7, isLittleEndian);
+            SfStatus9 = new SfStatus9(ar, Offset + SfStatusOffset + 8, isLittleEndian);
+            SfStatus10 = new SfStatus10(ar, Offset + SfStatusOffset + 9, isLittleEndian);
 
             // The idle-state view starts at byte 20, right after the ten status bytes.
             IdleState = new IdleState(ar, Offset + IdleStateOffset, isLittleEndian);
