@@ -62,7 +62,7 @@ namespace GARDEZO.Safety
             // Only bytes 0 to 491 are covered, which excludes the CRC field itself and the
             // validation information. Call this after any edit to the configuration sections,
             // otherwise the stored CRC no longer matches them.
-            Crc32 = GARDEZO.Safety.Crc32.Calculate(ContainerAsBinary, 496 - 4, true);
+            Crc32 = GARDEZO.Safety.Crc32.Calculate(ContainerAsBinary, Crc32Offset, true);
         }
     }
 
