@@ -56,7 +56,7 @@ namespace GARDEZO.API
             // it should be disposed first.
             if (_connector != null)
             {
-                ((IDisposable)_connector).Dispose();
+                _connector.Dispose();
             }
 
             var factory = new IoC.DeviceConnector.DeviceFactory(loggerFactory ?? new LoggerMock(), userInfoProvider ?? new UserInfoMock(), platform, null);
@@ -108,13 +108,13 @@ namespace GARDEZO.API
                 case TransportLayer.HmiOverTcp:
                     // No data link is passed, so the factory builds the link itself from the
                     // address and ports.
-                    return CreateDrive(_connector.ConnectToDrive(ipAddress, LayerEnum.HmiOverTcp, portIn, portOut, baudRate, (IDataLink)null, ping, protocolSettings));
+                    return CreateDrive(_connector.ConnectToDrive(ipAddress, LayerEnum.HmiOverTcp, portIn, portOut, baudRate, null, ping, protocolSettings));
                 case TransportLayer.FcOverTcp:
-                    return CreateDrive(_connector.ConnectToDrive(ipAddress, LayerEnum.FcOverTcp, portIn, portOut, baudRate, (IDataLink)null, ping, protocolSettings));
+                    return CreateDrive(_connector.ConnectToDrive(ipAddress, LayerEnum.FcOverTcp, portIn, portOut, baudRate, null, ping, protocolSettings));
                 case TransportLayer.DdcpOverTcp:
-                    return CreateDrive(_connector.ConnectToDrive(ipAddress, LayerEnum.DdcpOverTcp, portIn, portOut, baudRate, (IDataLink)null, ping, protocolSettings));
+                    return CreateDrive(_connector.ConnectToDrive(ipAddress, LayerEnum.DdcpOverTcp, portIn, portOut, baudRate, null, ping, protocolSettings));
                 case TransportLayer.HmiOverUdp:
-                    return CreateDrive(_connector.ConnectToDrive(ipAddress, LayerEnum.HmiOverUdp, portIn, portOut, baudRate, (IDataLink)null, ping, protocolSettings));
+                    return CreateDrive(_connector.ConnectToDrive(ipAddress, LayerEnum.HmiOverUdp, portIn, portOut, baudRate, null, ping, protocolSettings));
                 // Serial-only layers are rejected here with KeyNotFoundException rather than
                 // ArgumentOutOfRangeException.
                 default:
@@ -184,7 +184,7 @@ namespace GARDEZO.API
         /// </summary>
         public void Dispose()
         {
-            ((IDisposable)_connector).Dispose();
+            _connector.Dispose();
         }
     }
 }

@@ -209,14 +209,14 @@ namespace GARDEZO.Safety
             {
                 for (uint i = 0; i < length; ++i)
                 {
-                    crc = (uint)((CrcTable[(byte)(((crc >> 24) ^ data[i]) & 0xFF)]) ^ (crc << 8));
+                    crc = (CrcTable[(byte)(((crc >> 24) ^ data[i]) & 0xFF)]) ^ (crc << 8);
                 }
             }
             else
             {
                 for (var i = length; i > 0; --i)
                 {
-                    crc = (uint)((CrcTable[(byte)(((crc >> 24) ^ data[i - 1]) & 0xFF)]) ^ (crc << 8));
+                    crc = (CrcTable[(byte)(((crc >> 24) ^ data[i - 1]) & 0xFF)]) ^ (crc << 8);
                 }
             }
             return crc;

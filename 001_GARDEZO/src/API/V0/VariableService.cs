@@ -26,7 +26,7 @@ namespace GARDEZO.API.V0
         /// <param name="reference">The MtnReference of the variable.</param>
         /// <returns></returns>
         public IVariableValue CreateVariableValue(ushort dataType, byte[] data = null, int offset = 0, int size = 0, string formatter = null, IReference reference = null)
-            => ((IVariableValueService)OriginalObject).CreateVariableValue(dataType, data, offset, size, formatter, reference);
+            => OriginalObject.CreateVariableValue(dataType, data, offset, size, formatter, reference);
 
         /// <summary>
         /// Reads variable content from the device
@@ -36,7 +36,7 @@ namespace GARDEZO.API.V0
         /// <param name="formatter">Formatter string</param>
         /// <returns></returns>
         public IServiceReturn<IVariableValue> GetVariableValue(IReference reference, ushort dataType = 0, string formatter = null)
-            => ((IVariableValueService)OriginalObject).GetVariableValue(reference, dataType, formatter);
+            => OriginalObject.GetVariableValue(reference, dataType, formatter);
 
         /// <summary>
         /// Reads variable content from the device
@@ -46,7 +46,7 @@ namespace GARDEZO.API.V0
         /// <param name="formatters">Formatter string</param>
         /// <returns></returns>
         public IServiceReturn<IList<IVariableValue>> GetVariableValues(IList<IReference> references, IList<ushort> dataTypes = null, IList<string> formatters = null)
-            => ((IVariableValueService)OriginalObject).GetVariableValues(references, dataTypes, formatters);
+            => OriginalObject.GetVariableValues(references, dataTypes, formatters);
 
         /// <summary>
         /// Writes go through the cached service, unlike the reads above, which are cast to

@@ -10,6 +10,6 @@ namespace GARDEZO.Communication.DDCP
         /// <summary>
         /// Full access is read and write access, the panel access level LcpAccess.ReadAndWriteable.
         /// </summary>
-        FullAccess = (int)LcpAccess.ReadAndWriteable
+        FullAccess = LcpAccess.ReadAndWriteable
     }
 }

@@ -142,7 +142,7 @@ namespace GARDEZO.Communication.FC
                 {
                     if (_receiveBuffer[1] > 14)
                     {
-                        requiredLength = (int) (_receiveBuffer[1] + 2);
+                        requiredLength = _receiveBuffer[1] + 2;
                     }
                 }
 

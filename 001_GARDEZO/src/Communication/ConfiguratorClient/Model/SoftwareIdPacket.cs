@@ -48,7 +48,7 @@ namespace GARDEZO.Communication.ConfiguratorClient.Model
 
             // Writes the string into the payload area, bounded by PayloadLength, so the block size
             // never changes.
-            set => CustomBitConverter.SetBytes(ar, PayloadOffset, value, (int)PayloadLength, false);
+            set => CustomBitConverter.SetBytes(ar, PayloadOffset, value, PayloadLength, false);
         }
     }
 }

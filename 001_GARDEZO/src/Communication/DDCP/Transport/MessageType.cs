@@ -9,16 +9,16 @@ namespace GARDEZO.Communication.DDCP.Transport
         /// <summary>
         /// Acknowledge.Ack.
         /// </summary>
-        Acknowledge = (int)GARDEZO.Core.Transport.DDCP.Acknowledge.Ack,
+        Acknowledge = Core.Transport.DDCP.Acknowledge.Ack,
 
         /// <summary>
         /// Acknowledge.Nack.
         /// </summary>
-        NotAcknowledge = (int)GARDEZO.Core.Transport.DDCP.Acknowledge.Nack,
+        NotAcknowledge = Core.Transport.DDCP.Acknowledge.Nack,
 
         /// <summary>
         /// DDCPMessageTypes.GetDdcpVersion.
         /// </summary>
-        GetVersion = (int)GARDEZO.Core.Transport.DDCP.DDCPMessageTypes.GetDdcpVersion
+        GetVersion = Core.Transport.DDCP.DDCPMessageTypes.GetDdcpVersion
     }
 }

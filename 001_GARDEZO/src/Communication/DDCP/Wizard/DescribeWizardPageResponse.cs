@@ -82,25 +82,25 @@ namespace GARDEZO.Communication.DDCP.Wizard
         /// If the main wizard is running, the ScreenType indicates whether to show
         /// a screen broken into 0, 1 or 2 elements, or as an overlay.
         /// </summary>
-        public ScreenType? ScreenType => IsRunning && !IsMiniWizard ? (ScreenType)CustomBitConverter.ToByte(ar, Offset + 1, IsLittleEndian) : (ScreenType?)null;
+        public ScreenType? ScreenType => IsRunning && !IsMiniWizard ? (ScreenType)CustomBitConverter.ToByte(ar, Offset + 1, IsLittleEndian) : null;
 
         /// <summary>
         /// When the wizard screen is an overlay, the LanguageFileType indicates whether
         /// the textid is an extended screen on a DDS2 drive or a default screen.
         /// </summary>
-        public LanguageFileType? LanguageFileType => IsRunning && ScreenType == Core.Transport.DDCP.Wizard.ScreenType.Overlay ? (LanguageFileType)CustomBitConverter.ToByte(ar, Offset + 2, IsLittleEndian) : (LanguageFileType?)null;
+        public LanguageFileType? LanguageFileType => IsRunning && ScreenType == Core.Transport.DDCP.Wizard.ScreenType.Overlay ? (LanguageFileType)CustomBitConverter.ToByte(ar, Offset + 2, IsLittleEndian) : null;
 
         /// <summary>
         /// When the wizard screen is an overlay, the textId of the text to be
         /// displayed in the overlay.
         /// </summary>
-        public ushort? TextId => IsRunning && ScreenType == Core.Transport.DDCP.Wizard.ScreenType.Overlay ? CustomBitConverter.ToUInt16(ar, Offset + 3, IsLittleEndian) : (ushort?)null;
+        public ushort? TextId => IsRunning && ScreenType == Core.Transport.DDCP.Wizard.ScreenType.Overlay ? CustomBitConverter.ToUInt16(ar, Offset + 3, IsLittleEndian) : null;
 
         /// <summary>
         /// When the wizard screen is an overlay, the helpId of the help text tied to
         /// the overlay.
         /// </summary>
-        public ushort? HelpId => IsRunning && ScreenType == Core.Transport.DDCP.Wizard.ScreenType.Overlay ? CustomBitConverter.ToUInt16(ar, Offset + 5, IsLittleEndian) : (ushort?)null;
+        public ushort? HelpId => IsRunning && ScreenType == Core.Transport.DDCP.Wizard.ScreenType.Overlay ? CustomBitConverter.ToUInt16(ar, Offset + 5, IsLittleEndian) : null;
 
         #endregion
 

@@ -41,13 +41,13 @@ namespace GARDEZO.Communication.DDCP.Wizard
         /// the header text or subheader text on the first screen, or as part of an
         /// overlay on the first screen, depending on the ScreenType value.
         /// </summary>
-        public ushort? TextId => ar.Length > Offset + (Ok ? 1 : 2) ? CustomBitConverter.ToUInt16(ar, Offset + (Ok ? 1 : 2), IsLittleEndian) : (ushort?)null;
+        public ushort? TextId => ar.Length > Offset + (Ok ? 1 : 2) ? CustomBitConverter.ToUInt16(ar, Offset + (Ok ? 1 : 2), IsLittleEndian) : null;
 
         /// <summary>
         /// When the wizard is started successfully by GARDEZO, the first screen will
         /// have an optional helpId to associate with the first screen, which will
         /// only be used if the first screen is an overlay.
         /// </summary>
-        public ushort? HelpId => ar.Length > Offset + (Ok ? 3 : 4) ? CustomBitConverter.ToUInt16(ar, Offset + (Ok ? 3 : 4), IsLittleEndian) : (ushort?)null;
+        public ushort? HelpId => ar.Length > Offset + (Ok ? 3 : 4) ? CustomBitConverter.ToUInt16(ar, Offset + (Ok ? 3 : 4), IsLittleEndian) : null;
     }
 }

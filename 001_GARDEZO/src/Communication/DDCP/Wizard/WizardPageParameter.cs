@@ -119,27 +119,27 @@ namespace GARDEZO.Communication.DDCP.Wizard
         /// <summary>
         /// If HasTextOverride is true, provides a textId to be used for the parameter.
         /// </summary>
-        public ushort? TextId => HasTextOverride ? CustomBitConverter.ToUInt16(ar, Offset + 5, IsLittleEndian) : (ushort?)null;
+        public ushort? TextId => HasTextOverride ? CustomBitConverter.ToUInt16(ar, Offset + 5, IsLittleEndian) : null;
         /// <summary>
         /// If HasTextOverride is true, provides a helpId to be used for the parameter.
         /// </summary>
-        public ushort? HelpId => HasTextOverride ? CustomBitConverter.ToUInt16(ar, Offset + 7, IsLittleEndian) : (ushort?)null;
+        public ushort? HelpId => HasTextOverride ? CustomBitConverter.ToUInt16(ar, Offset + 7, IsLittleEndian) : null;
 
         /// <summary>
         /// If IsDriveParameter is true, provides the parameter number (pxxx, sxxx, nxxx etc.) of the parameter.
         /// </summary>
-        public ushort? ParameterNumber => IsDriveParameter ? CustomBitConverter.ToUInt16(ar, Offset + 5 + (HasTextOverride ? 4 : 0), IsLittleEndian) : (ushort?)null;
+        public ushort? ParameterNumber => IsDriveParameter ? CustomBitConverter.ToUInt16(ar, Offset + 5 + (HasTextOverride ? 4 : 0), IsLittleEndian) : null;
         /// <summary>
         /// If IsDriveParameter is true and IsArrayParameter is true, reports the active index
         /// of the array of parameters.
         /// </summary>
-        public ushort? ActiveIndex => IsDriveParameter && IsArrayParameter ? CustomBitConverter.ToUInt16(ar, Offset + 7 + (HasTextOverride ? 4 : 0), IsLittleEndian) : (ushort?)null;
+        public ushort? ActiveIndex => IsDriveParameter && IsArrayParameter ? CustomBitConverter.ToUInt16(ar, Offset + 7 + (HasTextOverride ? 4 : 0), IsLittleEndian) : null;
 
         /// <summary>
         /// If IsDriveParameter is true and HasChoicelistFilter is true, indicates
         /// the length of the filter applied to the parameter's choicelist.
         /// </summary>
-        public byte? ChoiceListFilterLength => IsDriveParameter && HasChoicelistFilter ? CustomBitConverter.ToByte(ar, Offset + 7 + (HasTextOverride ? 4 : 0) + (IsArrayParameter ? 2 : 0), IsLittleEndian) : (byte?)null;
+        public byte? ChoiceListFilterLength => IsDriveParameter && HasChoicelistFilter ? CustomBitConverter.ToByte(ar, Offset + 7 + (HasTextOverride ? 4 : 0) + (IsArrayParameter ? 2 : 0), IsLittleEndian) : null;
         /// <summary>
         /// If ChoiceListFilterLength is not null, a list containing the filter to be
         /// applied to the parameter's full choicelist.
@@ -151,7 +151,7 @@ namespace GARDEZO.Communication.DDCP.Wizard
         /// the length of the filter applied to the parameter's array of
         /// choicelists.
         /// </summary>
-        public byte? ArrayFilterLength => IsDriveParameter && HasArrayFilter ? CustomBitConverter.ToByte(ar, Offset + 7 + (HasTextOverride ? 4 : 0) + (IsArrayParameter ? 2 : 0) + (HasChoicelistFilter ? (ChoiceListFilterLength ?? 0) + 1 : 0), IsLittleEndian) : (byte?)null;
+        public byte? ArrayFilterLength => IsDriveParameter && HasArrayFilter ? CustomBitConverter.ToByte(ar, Offset + 7 + (HasTextOverride ? 4 : 0) + (IsArrayParameter ? 2 : 0) + (HasChoicelistFilter ? (ChoiceListFilterLength ?? 0) + 1 : 0), IsLittleEndian) : null;
         /// <summary>
         /// If IsArrayParameter is true, a list containing the filter to be
         /// applied to the parameter's array of choicelists.
@@ -161,24 +161,24 @@ namespace GARDEZO.Communication.DDCP.Wizard
         /// <summary>
         /// For integer range parameters, null terminated.
         /// </summary>
-        public int? MinValue => !IsDriveParameter && !IsChoiceListParameter ? CustomBitConverter.ToInt32(ar, Offset + 5 + (HasTextOverride ? 4 : 0), IsLittleEndian) : (int?)null;
+        public int? MinValue => !IsDriveParameter && !IsChoiceListParameter ? CustomBitConverter.ToInt32(ar, Offset + 5 + (HasTextOverride ? 4 : 0), IsLittleEndian) : null;
         /// <summary>
         /// For integer range parameters, null terminated.
         /// </summary>
-        public int? MaxValue => !IsDriveParameter && !IsChoiceListParameter ? CustomBitConverter.ToInt32(ar, Offset + 9 + (HasTextOverride ? 4 : 0), IsLittleEndian) : (int?)null;
+        public int? MaxValue => !IsDriveParameter && !IsChoiceListParameter ? CustomBitConverter.ToInt32(ar, Offset + 9 + (HasTextOverride ? 4 : 0), IsLittleEndian) : null;
         /// <summary>
         /// For integer range parameters, indicates the scale to be applied to the integer range or unit list numbers.
         /// </summary>
-        public int? Scale => !IsDriveParameter && !IsChoiceListParameter ? CustomBitConverter.ToInt32(ar, Offset + 13 + (HasTextOverride ? 4 : 0), IsLittleEndian) : (int?)null;
+        public int? Scale => !IsDriveParameter && !IsChoiceListParameter ? CustomBitConverter.ToInt32(ar, Offset + 13 + (HasTextOverride ? 4 : 0), IsLittleEndian) : null;
         /// <summary>
         /// For unit list parameters, the textId of the unit of measure to be displayed with the value.
         /// </summary>
-        public ushort? UnitTextId => !IsDriveParameter && !IsChoiceListParameter ? CustomBitConverter.ToUInt16(ar, Offset + 17 + (HasTextOverride ? 4 : 0), IsLittleEndian) : (ushort?)null;
+        public ushort? UnitTextId => !IsDriveParameter && !IsChoiceListParameter ? CustomBitConverter.ToUInt16(ar, Offset + 17 + (HasTextOverride ? 4 : 0), IsLittleEndian) : null;
 
         /// <summary>
         /// For choicelist parameters, the number of choices and textIds in this parameter.
         /// </summary>
-        public byte? ChoiceCount => IsChoiceListParameter ? CustomBitConverter.ToByte(ar, Offset + 5 + (HasTextOverride ? 4 : 0), IsLittleEndian) : (byte?)null;
+        public byte? ChoiceCount => IsChoiceListParameter ? CustomBitConverter.ToByte(ar, Offset + 5 + (HasTextOverride ? 4 : 0), IsLittleEndian) : null;
         /// <summary>
         /// For choicelist parameters, a collection of all the possible values and textIds
         /// for this choicelist parameter.

@@ -98,13 +98,13 @@ namespace GARDEZO.Communication.FC.Model
                     // address is lost. The other cases keep the address bits and change only the
                     // flags.
                     case Core.Transport.FC.Protocol.AddressType.BroadcastLargeAddress:
-                        ADR = (byte)0x80;
+                        ADR = 0x80;
                         break;
                     case Core.Transport.FC.Protocol.AddressType.NoBroadcastLargeAddress:
-                        ADR |= (byte) 0x80;
+                        ADR |= 0x80;
                         break;
                     case Core.Transport.FC.Protocol.AddressType.BroadcastSmallAddress:
-                        ADR |= (byte) 0x20;
+                        ADR |= 0x20;
                         ADR &= unchecked((byte) ~0x80);
                         break;
                     case Core.Transport.FC.Protocol.AddressType.NoBroadcastSmallAddress:

@@ -145,7 +145,7 @@ namespace GARDEZO.Communication.SLoad.Transport
 					_mutex.WaitOne(timeout);
 				}
 
-				return _receivedMessageBuffer.Count > 0 ? _receivedMessageBuffer.Next() : (byte?) null;
+				return _receivedMessageBuffer.Count > 0 ? _receivedMessageBuffer.Next() : null;
 			}
 		}
 	}

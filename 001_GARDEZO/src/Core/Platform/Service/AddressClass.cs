@@ -10,6 +10,6 @@ namespace GARDEZO.Core.Platform.Service
     /// <summary>
     /// The init object, which takes the InitObjectCommands.
     /// </summary>
-    AddressInit = (int)TransportObject.NX_INIT_OBJECT
+    AddressInit = TransportObject.NX_INIT_OBJECT
   }
 }

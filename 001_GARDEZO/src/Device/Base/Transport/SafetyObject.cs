@@ -586,7 +586,7 @@ namespace GARDEZO.Device.Base.Transport
                                          out short status, out byte[] input, byte[] output = null, int timeout = 0)
         {
             // The command and the route are each formatted as four hex digits for the log.
-            Logger.InfoWithFormat("Sending safety message {0}, command 0x{1} to {2} (0x{3}).", name, ((short)command).ToString("X4"), to, Convert.ToInt32(to).ToString("X4"));
+            Logger.InfoWithFormat("Sending safety message {0}, command 0x{1} to {2} (0x{3}).", name, command.ToString("X4"), to, Convert.ToInt32(to).ToString("X4"));
 
             if (output == null)
                 output = new byte[0];
@@ -634,7 +634,7 @@ namespace GARDEZO.Device.Base.Transport
 
             // The segment CRC answer is accepted for every command, so that the last segment of a
             // container read counts as success.
-            if (route == (byte)from && (status == (short)GetAnswer(command) || status == (short)Answer.SegmentTransferCrcAck))
+            if (route == (byte)from && (status == GetAnswer(command) || status == (short)Answer.SegmentTransferCrcAck))
                 return true;
 
             LogError(name, route, status);

@@ -88,7 +88,7 @@ namespace GARDEZO.Device.NXP.Datalogger
 
             if (signalValue.Ok)
             {
-                return CreateSignal((uint)signalValue.Value.DataType, reference.Index, isReadOnlyParameter);
+                return CreateSignal(signalValue.Value.DataType, reference.Index, isReadOnlyParameter);
             }
             return null;
         }

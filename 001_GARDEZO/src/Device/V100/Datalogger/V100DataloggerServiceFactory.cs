@@ -97,7 +97,7 @@ namespace GARDEZO.Device.V100.Datalogger
             // A reference of any other type, or a failed lookup, gives null.
             if (variable != null && variable.Ok)
             {
-                return CreateSignal((uint)variable.Value.DataType, reference, category, "");
+                return CreateSignal(variable.Value.DataType, reference, category, "");
             }
 
             return null;

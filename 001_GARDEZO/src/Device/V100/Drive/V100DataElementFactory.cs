@@ -78,7 +78,7 @@ namespace GARDEZO.Device.V100.Drive
 
 			if (propertyIndex != null)
 			{
-				return GetConversionPairs((IMtReference)propertyIndex);
+				return GetConversionPairs(propertyIndex);
 			}
 
 			return null;

@@ -105,17 +105,17 @@ namespace GARDEZO.Platform.dotNet.CacheService
         /// </summary>
         public IVariableValue CreateVariableValue(ushort dataType, byte[] data = null, int offset = 0, int size = 0, string formatter = null, IReference reference = null)
         {
-            return ((IVariableValueService)CachedVariableValueService).CreateVariableValue(dataType, data, offset, size, formatter, reference);
+            return CachedVariableValueService.CreateVariableValue(dataType, data, offset, size, formatter, reference);
         }
 
         public IServiceReturn<IVariableValue> GetVariableValue(IReference index, ushort dataType = 0, string formatter = null)
         {
-            return ((IVariableValueService)CachedVariableValueService).GetVariableValue(index, dataType, formatter);
+            return CachedVariableValueService.GetVariableValue(index, dataType, formatter);
         }
 
         public IServiceReturn<IList<IVariableValue>> GetVariableValues(IList<IReference> indexes, IList<ushort> dataTypes = null, IList<string> formatters = null)
         {
-            return ((IVariableValueService)CachedVariableValueService).GetVariableValues(indexes, dataTypes, formatters);
+            return CachedVariableValueService.GetVariableValues(indexes, dataTypes, formatters);
         }
 
         /// <summary>

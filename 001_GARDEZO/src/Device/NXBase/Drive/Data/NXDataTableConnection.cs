@@ -135,7 +135,7 @@ namespace GARDEZO.Device.NXBase.Drive.Data
 
                     for (int i = 0; i < parameterDefinitions.Count; i++)
                     {
-                        IParameterDefinition paramDef = (IParameterDefinition)parameterDefinitions[i];
+                        IParameterDefinition paramDef = parameterDefinitions[i];
                         dataRow = new BasicTableRow(dataTable);
 
                         dataRow["Var"] = GetVarName((short)paramDef.ParameterValueIndex);
@@ -894,7 +894,7 @@ namespace GARDEZO.Device.NXBase.Drive.Data
 
         private void AddDistinctConvPairsToTable(ref BasicTable dataTable, ref int index)
         {
-            IDataTable convPairTable = (IDataTable)GetDataTable("ConvPairs");
+            IDataTable convPairTable = GetDataTable("ConvPairs");
             List<string> convPairTables = new List<string>();
             for (int i = 0; i < convPairTable.Rows.Count; i++)
             {
@@ -1207,11 +1207,11 @@ namespace GARDEZO.Device.NXBase.Drive.Data
             int varIndex = 0;
             // dataLength is never reset to 15 once a chunk has been cut down, so later vectors
             // keep the smaller chunk size.
-            short dataLength = (short) 15;
+            short dataLength = 15;
             // Vector IDs are walked from -20 to 19 so that rows come out in ID order. Firmware
             // vectors (negative IDs) come first, then application vectors. IDs outside this range
             // are skipped.
-            for (short i = (short) -20; i < 20; i++)
+            for (short i = -20; i < 20; i++)
             {
                 for (int j = 0; j < vectorTable.Rows.Count; j++)
                 {

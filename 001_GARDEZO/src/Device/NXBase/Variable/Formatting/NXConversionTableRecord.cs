@@ -61,7 +61,7 @@ namespace GARDEZO.Device.NXBase.Variable.Formatting
                     // When the first byte has its top bit set the value is forced negative by
                     // subtracting two to the 32nd; this byte is the sign byte only in big endian
                     // order.
-                    if (ar[offsetTmp] > 0x7F) value = (int)(-(0x100000000 - (long)value));
+                    if (ar[offsetTmp] > 0x7F) value = (int)(-(0x100000000 - value));
                     list.Add(value);
                 }
 

@@ -246,7 +246,7 @@ namespace GARDEZO.Device.NXP.Datalogger.Transport
                 }
 
                 var status = 0;
-                if ((int) Config.SettingsStored == 0)
+                if (Config.SettingsStored == 0)
                     status += 0x01;
 
                 if (Type != DataloggerType.NXLong && Config.Mode == TriggerMode.Auto)

@@ -120,7 +120,7 @@ namespace GARDEZO.Device.V100.Drive.Data
             // Each row names a module and table to scan; rows with module 0 are ignored.
             foreach (IDataTableRow row in serializableTable.Rows)
             {
-                RowCollection rowCollection = (RowCollection)row;
+                RowCollection rowCollection = row;
                 short moduleNumber = Convert.ToInt16(rowCollection["Table_MODULE"]);
                 short tableNumber = Convert.ToInt16(rowCollection["Table_TABLE"]);
 

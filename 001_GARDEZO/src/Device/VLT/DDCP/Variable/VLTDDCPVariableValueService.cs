@@ -100,7 +100,7 @@ namespace GARDEZO.Device.VLT.DDCP.Variable
                     {
                         for (int i = 0; i < indice.NumberOfArrayIndices; i++)
                         {
-                            fullReferences.Add((IFcReference)_referenceFactory.CreateDdcpReference(reference.ParameterOrMenuNumber, (byte)i, reference.ParameterSetup));
+                            fullReferences.Add(_referenceFactory.CreateDdcpReference(reference.ParameterOrMenuNumber, (byte)i, reference.ParameterSetup));
                         }
                         continue;
                     }
@@ -111,12 +111,12 @@ namespace GARDEZO.Device.VLT.DDCP.Variable
                 {
                     for (int i = reference.ParameterIndex; i < reference.LastParameterIndex + 1; i++)
                     {
-                        fullReferences.Add((IFcReference)_referenceFactory.CreateDdcpReference(reference.ParameterOrMenuNumber, (byte)i, reference.ParameterSetup));
+                        fullReferences.Add(_referenceFactory.CreateDdcpReference(reference.ParameterOrMenuNumber, (byte)i, reference.ParameterSetup));
                     }
                 }
                 else
                 {
-                    fullReferences.Add((IFcReference)reference);
+                    fullReferences.Add(reference);
                 }
             }
 
@@ -172,7 +172,7 @@ namespace GARDEZO.Device.VLT.DDCP.Variable
                 }
                 // The index comes from the expanded reference at the same position, which for a
                 // plain reference is the reference itself.
-                values.Add(CreateVariableValue(data[offset], indexTexts[i1], (int) fullReferences[offset].ParameterIndex));
+                values.Add(CreateVariableValue(data[offset], indexTexts[i1], fullReferences[offset].ParameterIndex));
                 offset++;
                 i1++;
             }

@@ -24,7 +24,7 @@ namespace GARDEZO.Device.NXBase.Drive.Data.Option
             // back to this menu.
             child.Parent = this;
             // The cast throws if the child is not also an IMenuElement.
-            Children.Add((IMenuElement)child);
+            Children.Add(child);
         }
 
         public void ChangeName(string name)

@@ -197,7 +197,7 @@ namespace GARDEZO.Device.VLT.DDCP.Drive.Data
             {
                 if (i != null)
                 {
-                    list.Add((IMenuElement)i);
+                    list.Add(i);
                 }
             }
 

@@ -72,7 +72,7 @@ namespace GARDEZO.Device.VLT.DDCP.Drive.Wizard
         public IList<IConversionPair> GetChoiceList(int arrayIndex = 0)
         {
             List<IConversionPair> choices = new List<IConversionPair>();
-            var internalChoiceList = ((IVariableItem)_parameter).GetChoiceList(arrayIndex);
+            var internalChoiceList = _parameter.GetChoiceList(arrayIndex);
             if (internalChoiceList != null)
             {
                 for (int i = 0; i < internalChoiceList.Count; i++)
