@@ -246,7 +246,7 @@ namespace WLCP.Android.Util
             SimpleIoc.Default.Register<IWlcpNavigation>(() => wlcpNav);
             // The cast assumes WlcpAndroidNavigationService implements the MVVM Light
             // INavigationService.
-            SimpleIoc.Default.Register<GalaSoft.MvvmLight.Views.INavigationService>(() => (GalaSoft.MvvmLight.Views.INavigationService)nav);
+            SimpleIoc.Default.Register<GalaSoft.MvvmLight.Views.INavigationService>(() => nav);
         }
 
         public SplashViewModel Splash => SimpleIoc.Default.GetInstance<SplashViewModel>();

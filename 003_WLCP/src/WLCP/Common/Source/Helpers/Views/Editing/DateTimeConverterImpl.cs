@@ -15,7 +15,7 @@ namespace WLCP.Common.Source.Helpers.Views.Editing
 
             return DateTime.TryParse(value?.ValueAsString, CultureInfo.InvariantCulture, DateTimeStyles.None, out var dateTime)
                 ? dateTime
-                : (DateTime?)null;
+                : null;
         }
     }
 }

@@ -37,7 +37,7 @@ namespace WLCP.Common.Source.Helpers.Views.Editing
                 return value.ValueAsTimeSpan;
             }
 
-            return TimeSpan.TryParse(value?.ValueAsString, CultureInfo.InvariantCulture, out var span) ? span : (TimeSpan?)null;
+            return TimeSpan.TryParse(value?.ValueAsString, CultureInfo.InvariantCulture, out var span) ? span : null;
         }
 
         protected override Task<int> SetAsync(IDevice device, IDeviceParameter parameter, IDeviceParameterValue element, TimeSpan? value)
