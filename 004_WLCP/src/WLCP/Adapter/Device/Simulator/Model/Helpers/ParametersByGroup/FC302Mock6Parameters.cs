@@ -14,10 +14,9 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup {
         /// Value are strings, so any range check is left to whatever reads them.
         /// </summary>
         public static DorreviaParameter Get600(IXmlParser parser) {
-            DorreviaParameter parameterDORREVIA;
             // Name and HelpText hold numeric text keys, not display text. The trailing comments
             // give the readable wording for each key.
-            parameterDORREVIA = new DorreviaParameter(parser) {
+            return new DorreviaParameter(parser) {
                 Identifier = "6-00",
                 Name = "1205", //6-00 Live Zero Timeout Time 
                 Type = ParameterType.CharString,
@@ -29,16 +28,14 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup {
                 Unit = "s",
                 HelpText = "1206", //Live Zero Timeout Time
             };
-            return parameterDORREVIA;
         }
         /// <summary>
         /// Live zero timeout action, a listing whose default is "Off".
         /// </summary>
         public static DorreviaParameter Get601(IXmlParser parser) {
-            DorreviaParameter parameterDORREVIA;
             // For Listing settings, Value holds the option's display name, not its number. Here
             // "Off" matches the option with Value 0.
-            parameterDORREVIA = new DorreviaParameter(parser) {
+            return new DorreviaParameter(parser) {
                 Identifier = "6-01",
                 Name = "1209", //6-01 Live Zero Timeout
                 Type = ParameterType.Listing,
@@ -67,17 +64,15 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup {
                 },
                 HelpText = "1210",      //Live Zero timeout function
             };
-            return parameterDORREVIA;
         }
         /// <summary>
         /// Terminal 53 low voltage, from -10.00 to 10.00 V with a default of 0.07 V. It pairs with
         /// 6-11, whose minimum equals this default.
         /// </summary>
         public static DorreviaParameter Get610(IXmlParser parser) {
-            DorreviaParameter parameterDORREVIA;
             // The strings carry two decimals while DataType is Int16. ConversionIndex 1 is set the
             // same way on every setting in these groups.
-            parameterDORREVIA = new DorreviaParameter(parser) {
+            return new DorreviaParameter(parser) {
                 Identifier = "6-10",
                 Name = "697",               //6-10 Term.53 Low Voltage
                 Type = ParameterType.CharString,
@@ -89,15 +84,13 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup {
                 Unit = "V",
                 HelpText = "698",           //Term.53 Low Reference,Feedb.
             };
-            return parameterDORREVIA;
         }
         /// <summary>
         /// Terminal 53 high voltage. The minimum of 0.07 V equals the 6-10 default, so with both
         /// defaults the usable span is 0.07 V to 10.00 V.
         /// </summary>
         public static DorreviaParameter Get611(IXmlParser parser) {
-            DorreviaParameter parameterDORREVIA;
-            parameterDORREVIA = new DorreviaParameter(parser) {
+            return new DorreviaParameter(parser) {
                 Identifier = "6-11",
                 Name = "701",
                 Type = ParameterType.CharString,
@@ -109,14 +102,12 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup {
                 Unit = "V",
                 HelpText = "702"
             };
-            return parameterDORREVIA;
         }
         /// <summary>
         /// Terminal 54 low voltage. It mirrors 6-10 with the same range and default.
         /// </summary>
         public static DorreviaParameter Get620(IXmlParser parser) {
-            DorreviaParameter parameterDORREVIA;
-            parameterDORREVIA = new DorreviaParameter(parser) {
+            return new DorreviaParameter(parser) {
                 Identifier = "6-20",
                 Name = "717",               //6-20 Term.54 Low Voltage
                 Type = ParameterType.CharString,
@@ -128,15 +119,13 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup {
                 Unit = "V",
                 HelpText = "718",           //Term.54 Low Reference,Feedb.
             };
-            return parameterDORREVIA;
         }
         /// <summary>
         /// Terminal 54 high voltage. It mirrors 6-11, with a minimum of 0.07 V to match the 6-20
         /// default.
         /// </summary>
         public static DorreviaParameter Get621(IXmlParser parser) {
-            DorreviaParameter parameterDORREVIA;
-            parameterDORREVIA = new DorreviaParameter(parser) {
+            return new DorreviaParameter(parser) {
                 Identifier = "6-21",
                 Name = "713",               //6-21 Term.54 High Voltage
                 Type = ParameterType.CharString,
@@ -148,15 +137,13 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup {
                 Unit = "V",
                 HelpText = "714",           //Term.54 High Ref. / Feedb.Value
             };
-            return parameterDORREVIA;
         }
         /// <summary>
         /// Terminal 42 output function, a listing of four choices numbered 0 to 3, defaulting to
         /// "No operation".
         /// </summary>
         public static DorreviaParameter Get650(IXmlParser parser) {
-            DorreviaParameter parameterDORREVIA;
-            parameterDORREVIA = new DorreviaParameter(parser) {
+            return new DorreviaParameter(parser) {
                 Identifier = "6-50",
                 Name = "3790",              //6-50 Terminal 42 Output
                 Type = ParameterType.Listing,
@@ -183,14 +170,12 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup {
                 },
                 HelpText = "3791",          //Terminal 42 Output
             };
-            return parameterDORREVIA;
         }
         /// <summary>
         /// Terminal 42 output minimum scale, 0.00 to 200.00 percent, default 0.00.
         /// </summary>
         public static DorreviaParameter Get651(IXmlParser parser) {
-            DorreviaParameter parameterDORREVIA;
-            parameterDORREVIA = new DorreviaParameter(parser) {
+            return new DorreviaParameter(parser) {
                 Identifier = "6-51",
                 Name = "4542",              //6-51 Terminal X42/7 Scale
                 Type = ParameterType.CharString,
@@ -202,15 +187,13 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup {
                 Unit = "%",
                 HelpText = "4543",          //Terminal 42 Output Scale
             };
-            return parameterDORREVIA;
         }
         /// <summary>
         /// Terminal 42 output maximum scale, same range as 6-51 but defaulting to 100.00. With both
         /// defaults the output spans 0 to 100 percent.
         /// </summary>
         public static DorreviaParameter Get652(IXmlParser parser) {
-            DorreviaParameter parameterDORREVIA;
-            parameterDORREVIA = new DorreviaParameter(parser) {
+            return new DorreviaParameter(parser) {
                 Identifier = "6-52",
                 Name = "4546",              //6-52 Terminal X42/7 Scale Max
                 Type = ParameterType.CharString,
@@ -222,7 +205,6 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup {
                 Unit = "%",
                 HelpText = "4547",          //Term. 42 Output Max Scale
             };
-            return parameterDORREVIA;
         }
     }
 }
