@@ -14,8 +14,7 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup {
         /// the option name rather than its number.
         /// </summary>
         public static DorreviaParameter Get700(IXmlParser parser) {
-            DorreviaParameter parameterDORREVIA;
-            parameterDORREVIA = new DorreviaParameter(parser) {
+            return new DorreviaParameter(parser) {
                 Identifier = "7-00",
                 Name = "4170",              //7-00 Speed PID Feedback Source
                 Type = ParameterType.Listing,
@@ -44,15 +43,13 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup {
                 },
                 HelpText = "4171",          //Speed PID Feedback Source
             };
-            return parameterDORREVIA;
         }
         /// <summary>
         /// Speed PID feed-forward factor, a whole number from 0 to 200 with a default of 0. It is
         /// the only group 7 setting here with no comment on its Name key.
         /// </summary>
         public static DorreviaParameter Get701(IXmlParser parser) {
-            DorreviaParameter parameterDORREVIA;
-            parameterDORREVIA = new DorreviaParameter(parser) {
+            return new DorreviaParameter(parser) {
                 Identifier = "7-01",
                 Name = "20048",
                 Type = ParameterType.CharString,
@@ -64,15 +61,13 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup {
                 Unit = "RPM",
                 HelpText = "20049",         //Speed PID Feed-forward Factor
             };
-            return parameterDORREVIA;
         }
         /// <summary>
         /// Listing for setting 7-10 with four choices, defaulting to "Controller Off", which is
         /// option 0.
         /// </summary>
         public static DorreviaParameter Get710(IXmlParser parser) {
-            DorreviaParameter parameterDORREVIA;
-            parameterDORREVIA = new DorreviaParameter(parser) {
+            return new DorreviaParameter(parser) {
                 Identifier = "7-10",
                 Name = "19641",
                 Type = ParameterType.Listing,
@@ -101,14 +96,12 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup {
                 },
                 HelpText = "19644",          //Speed Bandwidth
             };
-            return parameterDORREVIA;
         }
         /// <summary>
         /// Speed bandwidth scaling in whole percent, from 0 to 500 with a default of 100.
         /// </summary>
         public static DorreviaParameter Get712(IXmlParser parser) {
-            DorreviaParameter parameterDORREVIA;
-            parameterDORREVIA = new DorreviaParameter(parser) {
+            return new DorreviaParameter(parser) {
                 Identifier = "7-12",
                 Name = "10813",             //7-12 Rate-adaptive Speed PID, BW
                 Type = ParameterType.CharString,
@@ -120,15 +113,13 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup {
                 Unit = "%",
                 HelpText = "10814",         //Speed BW Scaling P1
             };
-            return parameterDORREVIA;
         }
         /// <summary>
         /// Process PID feedback source, limited to three choices numbered 0 to 2, defaulting to "No
         /// function".
         /// </summary>
         public static DorreviaParameter Get720(IXmlParser parser) {
-            DorreviaParameter parameterDORREVIA;
-            parameterDORREVIA = new DorreviaParameter(parser) {
+            return new DorreviaParameter(parser) {
                 Identifier = "7-20",
                 Name = "1369",             //7-20 Process PID Feedback Source
                 Type = ParameterType.Listing,
@@ -151,15 +142,13 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup {
                 },
                 HelpText = "1370",      //Process PID feedback source 1
             };
-            return parameterDORREVIA;
         }
         /// <summary>
         /// Second PID feedback source, with the same three choices as 7-20. The default is
         /// "No function", which is option 0.
         /// </summary>
         public static DorreviaParameter Get722(IXmlParser parser) {
-            DorreviaParameter parameterDORREVIA;
-            parameterDORREVIA = new DorreviaParameter(parser) {
+            return new DorreviaParameter(parser) {
                 Identifier = "7-22",
                 Name = "4478",             //7-22 PID Feedback Source 2
                 Type = ParameterType.Listing,
@@ -184,15 +173,13 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup {
                 },
                 HelpText = "4479",      //PID Feedback Source 2
             };
-            return parameterDORREVIA;
         }
         /// <summary>
         /// Normal or inverse control direction, a two-option listing defaulting to "Normal", which
         /// is 0.
         /// </summary>
         public static DorreviaParameter Get730(IXmlParser parser) {
-            DorreviaParameter parameterDORREVIA;
-            parameterDORREVIA = new DorreviaParameter(parser) {
+            return new DorreviaParameter(parser) {
                 Identifier = "7-30",
                 Name = "997",           //7-30 Process or 1 Normal/Inverse Control
                 Type = ParameterType.Listing,
@@ -211,15 +198,13 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup {
                 },
                 HelpText = "998",      //PID Normal/Inverse Control
             };
-            return parameterDORREVIA;
         }
         /// <summary>
         /// Anti windup, a two-option listing. It defaults to "On", which is 1, unlike most listings
         /// here, which default to option 0.
         /// </summary>
         public static DorreviaParameter Get731(IXmlParser parser) {
-            DorreviaParameter parameterDORREVIA;
-            parameterDORREVIA = new DorreviaParameter(parser) {
+            return new DorreviaParameter(parser) {
                 Identifier = "7-31",
                 Name = "1001",           //7-31 Process PID Anti Windup
                 Type = ParameterType.Listing,
@@ -238,15 +223,13 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup {
                 },
                 HelpText = "1002",      //PID Anti Windup
             };
-            return parameterDORREVIA;
         }
         /// <summary>
         /// Third PID feedback source, with two choices, defaulting to "Motor feedb. P1-02", which
         /// is 0. Its HelpText key, 22368, is numerically lower than its Name key.
         /// </summary>
         public static DorreviaParameter Get790(IXmlParser parser) {
-            DorreviaParameter parameterDORREVIA;
-            parameterDORREVIA = new DorreviaParameter(parser) {
+            return new DorreviaParameter(parser) {
                 Identifier = "7-90",
                 Name = "22369",           //7-90 PID Feedback Source 3
                 Type = ParameterType.Listing,
@@ -265,15 +248,13 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup {
                 },
                 HelpText = "22368",      //PID Feedback Source 3
             };
-            return parameterDORREVIA;
         }
         /// <summary>
         /// Scale for feedback source 3, from 0.0000 to 1.0000 with a default of 0.0150. It has four
         /// decimals and no Unit, unlike the other numeric settings.
         /// </summary>
         public static DorreviaParameter Get792(IXmlParser parser) {
-            DorreviaParameter parameterDORREVIA;
-            parameterDORREVIA = new DorreviaParameter(parser) {
+            return new DorreviaParameter(parser) {
                 Identifier = "7-92",
                 Name = "22374",             //7-92 PID Feedback 3 Source Scale
                 Type = ParameterType.CharString,
@@ -284,7 +265,6 @@ namespace WLCP.Adapter.Device.Simulator.Model.Helpers.ParametersByGroup {
                 Value = "0.0150",
                 HelpText = "22377",         //Feedback3 Reference/Feedback Value
             };
-            return parameterDORREVIA;
         }
     }
 }
