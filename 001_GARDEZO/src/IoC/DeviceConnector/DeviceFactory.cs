@@ -311,7 +311,7 @@ namespace GARDEZO.IoC.DeviceConnector
                 /// Create logger for our actual adapter
                 var monbusLogger = GetMonitorbusLogger(canSettings.Name);
                 /// Create our CanDevice and start it
-                canDevice = new CanDevice(customPort, canSettings, 4000, monbusLogger, adapterProvider);
+                canDevice = new CanDevice(customPort, canSettings, MessageTimeoutInMs, monbusLogger, adapterProvider);
                 /// Create the real CanHmiConnection based on our live connection
                 connection = new CanHmiConnection(canDevice, _platform.CurrentTask, (int)protocolSettings.ConnectingTimeout, (int)protocolSettings.MessageTimeout,  GetDatalinkLogger(canDevice.Name));
             }
@@ -379,7 +379,7 @@ namespace GARDEZO.IoC.DeviceConnector
 
         #region GetCanDevice
 
-        private CanDevice GetCanDevice(ICanAdapter port, CanSettings settings, ILogger logger, uint messageTimeout = 4000)
+        private CanDevice GetCanDevice(ICanAdapter port, CanSettings settings, ILogger logger, uint messageTimeout = MessageTimeoutInMs)
         {
             return new CanDevice(port, settings, messageTimeout, logger);
         }
