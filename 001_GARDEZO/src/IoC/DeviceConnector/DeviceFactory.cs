@@ -990,7 +990,7 @@ namespace GARDEZO.IoC.DeviceConnector
                     
                     // The cast throws if SafetyService does not implement IDisposable. It is
                     // disposed with the other per-drive objects so its timer stops.
-                    disposables.Add((IDisposable)safetyService);
+                    disposables.Add(safetyService);
                     
                     #endregion
                     drive = new NXPDrive(eaValues, initNCPControl, defObjectD, deviceInfo, nxDatalogger,

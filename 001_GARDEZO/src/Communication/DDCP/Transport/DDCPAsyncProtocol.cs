@@ -65,11 +65,11 @@ namespace GARDEZO.Communication.DDCP.Transport
 
                 // Once a full telegram is taken, any bytes following it in the same chunk are kept
                 // as the start of the next telegram.
-                int remaining = _receivedBytes.Length - (int) telegram.Length;
+                int remaining = _receivedBytes.Length - telegram.Length;
                 if (remaining > 0)
                 {
                     var rest = new byte[remaining];
-                    System.Buffer.BlockCopy(_receivedBytes, (int) telegram.Length, rest, 0, remaining);
+                    System.Buffer.BlockCopy(_receivedBytes, telegram.Length, rest, 0, remaining);
                     _receivedBytes = rest;
                 }
                 else

@@ -309,7 +309,7 @@ namespace GARDEZO.Communication.FC.Parameter
                 case FcDataType.NormValueN2:
                     {
                         // Only the low sixteen bits of the value are read, as a signed number.
-                        var parsed = CustomBitConverter.ToInt16((object)(ushort)value.Value);
+                        var parsed = CustomBitConverter.ToInt16((ushort)value.Value);
                         rawValue = CustomBitConverter.GetBytes(parsed, _isLittleEndian);
                         formated = parsed;
                         break;
@@ -318,7 +318,7 @@ namespace GARDEZO.Communication.FC.Parameter
                 case FcDataType.Int32:
                 case FcDataType.NormValueN4:
                     {
-                        var parsed = CustomBitConverter.ToInt32((object)value.Value);
+                        var parsed = CustomBitConverter.ToInt32(value.Value);
                         rawValue = CustomBitConverter.GetBytes(parsed, _isLittleEndian);
                         formated = parsed;
                         break;

@@ -197,7 +197,7 @@ namespace GARDEZO.Device.V100.Variable
                 {
                     // Every reference that is not a power unit reference is treated as a memory
                     // table reference here.
-                    mtrs.Add((IMtrReference) reference);
+                    mtrs.Add(reference);
                 }
                 IList<ushort> types;
                 IList<byte[]> data;
@@ -218,7 +218,7 @@ namespace GARDEZO.Device.V100.Variable
                     {
                         for (var j = 0; j < mtrRefMessaging.Count; j++)
                         {
-                            if (_dataAccessObject.GetVariables(new List<IMtrReference> { (IMtrReference)mtrRefMessaging[j] }, out types, out data, out statusCode))
+                            if (_dataAccessObject.GetVariables(new List<IMtrReference> { mtrRefMessaging[j] }, out types, out data, out statusCode))
                             {
                                 memoryValues.Add(CreateVariableValue(types[0], data[0], 0, data[0].Length, memFormattersMessaging?[j], mtrRefMessaging[j]));
                             }

@@ -364,7 +364,7 @@ namespace GARDEZO.IoC.DeviceConnector.Identification
                             // Reads the serial number as an FC variable from the connected drive.
                             // On failure it stays null.
                             var reference = driveConnector.ReferenceFactory.CreateFcReference(1551, 0, 0, 0);
-                            var response = ((IVariableValueService)driveConnector.VariableService).GetVariableValue(reference, 9, null);
+                            var response = driveConnector.VariableService.GetVariableValue(reference, 9, null);
                             if (response.Ok)
                             {
                                 serialNumber = response.Value.ValueAsString;

@@ -262,7 +262,7 @@ namespace GARDEZO.Device.V100.Drive.Identification
                     // The format reference must come first, because the return line reads it by
                     // index 0.
                     var refs = new[] {_energyCounterFormatReference, _energyCounterValueReference};
-                    values = ((IVariableValueService)_cachedVariableValueService).GetVariableValues(refs).Value;
+                    values = _cachedVariableValueService.GetVariableValues(refs).Value;
                     // values[0] is the format and values[1] the counter, following the order of
                     // refs on the line above. Swapping the array would format the format text with
                     // the counter as its pattern.
@@ -272,7 +272,7 @@ namespace GARDEZO.Device.V100.Drive.Identification
                 {
                    // Only the unit code is read here. The names come from the conversion pairs of
                    // the separate conversion-pair reference.
-                   values = ((IVariableValueService)_cachedVariableValueService).GetVariableValues((new[] {_energyCounterUnitReference})).Value;
+                   values = _cachedVariableValueService.GetVariableValues((new[] {_energyCounterUnitReference})).Value;
 
                     var conversionPairs =
                         _variableValueFormatterService.GetConversionPairs(_energyUnitConversionPairReference);
@@ -381,7 +381,7 @@ namespace GARDEZO.Device.V100.Drive.Identification
 
             //add values from reference list
             values =
-                ((IVariableValueService)_cachedVariableValueService).GetVariableValues(refs).Value;
+                _cachedVariableValueService.GetVariableValues(refs).Value;
 
             // The read results come back in the same order as refs, and this cursor walks them one
             // slot per reference. Any reference added to, removed from or moved in the refs list

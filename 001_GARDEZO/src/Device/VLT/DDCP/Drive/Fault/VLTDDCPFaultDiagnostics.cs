@@ -123,7 +123,7 @@ namespace GARDEZO.Device.VLT.DDCP.Drive.Fault
 
                 // values.Value[k] follows the order of logRefs, so reordering the list changes
                 // which array is read as the alarm number.
-                var values = ((IVariableValueService)_variableValueService).GetVariableValues(logRefs, null, null);
+                var values = _variableValueService.GetVariableValues(logRefs, null, null);
                 if (values == null || !values.Ok) return new ServiceReturn<IList<IFaultElement>> { Ok = false };
                 
                 var menuItems = _dataModelService.GetMenuItems(logRefs);
