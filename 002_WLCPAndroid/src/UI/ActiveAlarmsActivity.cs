@@ -47,7 +47,7 @@ namespace WLCP.Android.UI
                 GalaSoft.MvvmLight.Helpers.ExtensionsAndroid.GetAdapter(ActiveAlarmsVm.ActiveAlarms,
                     template.UpdateTemplate);
 
-            ((TextView) ResetButton).Text = ActiveAlarmsVm.ResetText;
+            ResetButton.Text = ActiveAlarmsVm.ResetText;
             // The view model's command drives the click, and the command's CanExecute state can
             // enable or disable the button.
             ResetButton.SetCommand("Click", ActiveAlarmsVm.ResetAlarmsCommand);

@@ -50,7 +50,7 @@ namespace WLCP.Android.UI
             BindData();
             ShowFloatingButton(true);
 
-            ((TextView)ShareAlarmButton).Text = AlarmDetailsVm.ShareText;
+            ShareAlarmButton.Text = AlarmDetailsVm.ShareText;
             // The handler is added by hand rather than through a command, so OnDestroy must remove
             // it.
             ShareAlarmButton.Click += ShareAlarmClicked;

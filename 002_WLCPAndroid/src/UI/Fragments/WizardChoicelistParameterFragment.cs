@@ -229,7 +229,7 @@ namespace WLCP.Android.UI.Fragments
                     // The spinner position indexes ValueItemsFirst, so adapter order must match
                     // that list; the stored value is the choice's Value cast to double, not the
                     // position.
-                    WizardVm.ArrayValuesFirst[fragmentIndex.Value] = (WizardVm.ArrayValuesFirst[fragmentIndex.Value].Item1, (double)WizardVm.ValueItemsFirst[ValueSpinner.SelectedItemPosition].Value);
+                    WizardVm.ArrayValuesFirst[fragmentIndex.Value] = (WizardVm.ArrayValuesFirst[fragmentIndex.Value].Item1, WizardVm.ValueItemsFirst[ValueSpinner.SelectedItemPosition].Value);
                     return;
                
             }

@@ -649,7 +649,7 @@ namespace WLCP.Adapter.Device.GARDEZO.Base
       {
         if (device != null)
         {
-          ((DeviceConnector<IDrive>)API1.DeviceConnector).DisposeDevice(((IDeviceWithConnection)device).Connection);
+          API1.DeviceConnector.DisposeDevice(((IDeviceWithConnection)device).Connection);
         }
       });
     }

@@ -321,7 +321,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
         {
             try
             {
-                global::GARDEZO.Core.Common.Reference.IReference reference = ((global::GARDEZO.Core.Drive.Data.IDataElement)((DeviceParameter)parameter).Item).Reference;
+                global::GARDEZO.Core.Common.Reference.IReference reference = ((DeviceParameter)parameter).Item.Reference;
                 global::GARDEZO.Core.Common.Return.IServiceReturn<IVariableValue> returnService = Connection.VariableService.GetVariableValue(reference, 0, null);
                 global::GARDEZO.Core.Drive.Data.IMenuItem item = ((DeviceParameter)parameter).Item;
                 return new Base.DeviceParameterValue(item, returnService.Value, parameter.Type, item.Text, _xmlParser).ValueAsString;
@@ -427,7 +427,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
         {
             return await Task.Factory.StartNew(() =>
             {
-                global::GARDEZO.Core.Common.Reference.IReference reference = ((global::GARDEZO.Core.Drive.Data.IDataElement)((DeviceParameter)parameter).Item).Reference;
+                global::GARDEZO.Core.Common.Reference.IReference reference = ((DeviceParameter)parameter).Item.Reference;
                 global::GARDEZO.Core.Common.Return.IServiceReturn<IVariableValue> returnService = Connection.VariableService.GetVariableValue(reference, 0, null);
                 global::GARDEZO.Core.Drive.Data.IMenuItem item = ((DeviceParameter)parameter).Item;
                 return new Base.DeviceParameterValue(item, returnService.Value, parameter.Type, item.Text, _xmlParser).ValueAsString;
@@ -443,7 +443,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
             if (parameter is not null)
             {
                 var deviceParameter = parameter as DeviceParameter;
-                value = new Base.DeviceParameterValue(deviceParameter.Item, ((IVariableItem)deviceParameter.Item).Value, parameter.Type, ((IVisibleItem)deviceParameter.Item).Text, _xmlParser);
+                value = new Base.DeviceParameterValue(deviceParameter.Item, deviceParameter.Item.Value, parameter.Type, deviceParameter.Item.Text, _xmlParser);
             }
             else if (parameterValue is not null)
             {
@@ -498,7 +498,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
                 // The returned error code comes from the service; -1 stands for no usable input.
                 return Connection.VariableService.SetVariableValue(
                     new DeviceReference(
-                    ((global::GARDEZO.Core.Common.Reference.IFcReference)((global::GARDEZO.Core.Drive.Data.IDataElement)value.MenuItem).Reference).ParameterOrMenuNumber, value.Index),
+                    value.MenuItem.Reference.ParameterOrMenuNumber, value.Index),
                     variableValue).ErrorCode;
 
             }, TaskCreationOptions.LongRunning);
@@ -603,7 +603,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
             {
                 string statusMessage = string.Empty;
 
-                IList<IDeviceInfo> deviceInfos = ((global::GARDEZO.Core.Device.IDevice)Connection).DeviceInfo.GetAllInfos();
+                IList<IDeviceInfo> deviceInfos = Connection.DeviceInfo.GetAllInfos();
 
                 // Info types 159, 160 and 161 are joined in that order, with a space before each
                 // of the last two parts.
@@ -844,7 +844,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
 
                     // Parameter 13 for this setup is stored first and is later used to restore
                     // links between setups.
-                    global::GARDEZO.Core.Common.Return.IServiceReturn<IVariableValue> editSetup = Connection.VariableService.GetVariableValue(new DeviceReference((ushort)13, 0, number, 0, true), 0, null);
+                    global::GARDEZO.Core.Common.Return.IServiceReturn<IVariableValue> editSetup = Connection.VariableService.GetVariableValue(new DeviceReference(13, 0, number, 0, true), 0, null);
 
                     if (token.IsCancellationRequested) return null;
 
@@ -882,7 +882,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
                             var variable = readResult[i];
                             Parameter parameter = new Parameter
                             {
-                                Id = ((IFcReference)references[i]).ParameterOrMenuNumber.ToString(),
+                                Id = references[i].ParameterOrMenuNumber.ToString(),
                                 Options = (uint)idList[i].Options,
                                 DataType = variable.DataType,
                                 Cells = new List<ParameterCell>(1)
@@ -919,7 +919,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
                                 // the backup.
                                 if (variable.DataType == 68)
                                 {
-                                    Logger.WarningWithFormat("Parameter number {0} indicated datatype error.", ((IFcReference)references[i]).ParameterOrMenuNumber);
+                                    Logger.WarningWithFormat("Parameter number {0} indicated datatype error.", references[i].ParameterOrMenuNumber);
                                     continue;
                                 }
                                 ParameterCell parameterCell = new ParameterCell
@@ -1279,7 +1279,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
             // A single linked setup is written straight to parameter 12 of the target setup.
             if (linked.Length == 1)
             {
-                IVariableValue variableValue = Connection.VariableService.CreateVariableValue((ushort)5, new byte[] { (byte)linked[0] }, 0, 1, null, null);
+                IVariableValue variableValue = Connection.VariableService.CreateVariableValue(5, new byte[] { (byte)linked[0] }, 0, 1, null, null);
 
                 bool writeFailed = true;
                 // The write is retried until it succeeds or the token is cancelled; there is no
@@ -1310,7 +1310,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
                     // by an earlier call or equal to the target itself are skipped.
                     if (setupNumber != toSetup && !processedSetups.Contains(setupNumber) && updatedCount < 1)
                     {
-                        IVariableValue variableValue = Connection.VariableService.CreateVariableValue((ushort)5, new byte[] { (byte)setupNumber }, 0, 1, null, null);
+                        IVariableValue variableValue = Connection.VariableService.CreateVariableValue(5, new byte[] { (byte)setupNumber }, 0, 1, null, null);
 
                         bool writeFailed = true;
                         while (writeFailed)
@@ -1648,10 +1648,10 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
                         // The first entries use the trailing-flag reference form at index 0, while
                         // GetExtendedFaultlogDataByAlarmIndexAsync reads the same parameters at an
                         // alarm index.
-                        new DeviceReference((ushort)4045, 0, 0, 0, true),
-                        new DeviceReference((ushort)4046, 0, 0, 0, true),
+                        new DeviceReference(4045, 0, 0, 0, true),
+                        new DeviceReference(4046, 0, 0, 0, true),
                         new DeviceReference((ushort)1500),
-                        new DeviceReference((ushort)1533, 0, 0, 0, true),
+                        new DeviceReference(1533, 0, 0, 0, true),
                         new DeviceReference((ushort)1540),
                         new DeviceReference((ushort)1541),
                         new DeviceReference((ushort)1542),
