@@ -174,16 +174,16 @@ namespace GARDEZO.Device.Base.Datalogger
             {
                 return _keepAlive;
             }
-            // Setting true starts the timer with a first delay of TickMs (100 ms) and a period of
-            // 0; setting false only clears the flag and does not stop the timer, so TimedEvent is
-            // expected to check KeepAlive and rearm or stop itself.
+            // Setting true starts the timer with no first delay and a period of TickMs (100 ms);
+            // setting false only clears the flag and does not stop the timer, so TimedEvent is
+            // expected to check KeepAlive.
             set
             {
                 _keepAlive = value;
                 if (_keepAlive)
                 {
-                    // Each set to true restarts the timer, so repeated assignments reset the 100
-                    // ms delay rather than queue extra ticks.
+                    // Each set to true restarts the timer, so repeated assignments don't queue
+                    // extra ticks.
                     _keepAliveStatusTimer.Start(TickMs, 0);
                 }
             }

@@ -44,8 +44,8 @@ namespace GARDEZO.Device.V100.Drive.Control
             _pollTimer = timer;
             _currentTask = currentTask;
             _pollTimeMs = pollTimeMs;
-            // The timer is started as a single shot in KeepAlive (period 0), so each poll happens
-            // only when KeepAlive is set to true again.
+            // KeepAlive starts the timer with no first delay and a period of _pollTimeMs, so it
+            // polls at once and then every _pollTimeMs while KeepAlive stays true.
             _pollTimer.Callback = TimerEvent;
         }
 
@@ -81,8 +81,8 @@ namespace GARDEZO.Device.V100.Drive.Control
         }
 
         /// <summary>
-        /// Setting true arms the poll timer once after _pollTimeMs; setting false closes the tool
-        /// interface, not only the polling.
+        /// Setting true starts the poll timer at once with a period of _pollTimeMs; setting false
+        /// closes the tool interface, not only the polling.
         /// </summary>
         public bool KeepAlive
         {
