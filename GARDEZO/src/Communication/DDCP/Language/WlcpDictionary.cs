@@ -50,7 +50,7 @@ public class WlcpDictionary {
     private GenericFileHeader _genericFileHeader;
     private LanguageHeader _languageHeader;
     private readonly char[] _name;
-    private readonly int[] _napping;
+    private readonly int[] _mapping;
     private readonly byte[] _inputFile;
     private DictionaryFileHeader _dictionaryFileHeader;
 
@@ -98,11 +98,11 @@ public class WlcpDictionary {
         Array.Copy(input, dictFileHeader.OffsetOfDictionaryKeyMapping, keyMapping, 0,
             input.Length - dictFileHeader.OffsetOfDictionaryKeyMapping);
 
-        // _napping is what binary seach uses.
-        _napping = new int[dictFileHeader.DictionaryKeysInMapping];
+        // _mapping is what binary seach uses.
+        _mapping = new int[dictFileHeader.DictionaryKeysInMapping];
         int k;
         for (k = 0; k < dictFileHeader.DictionaryKeysInMapping; k++) {
-            _napping[k] = BitConverter.ToInt32(input, (int) (dictFileHeader.OffsetOfDictionaryKeyMapping + (k*4)));
+            _mapping[k] = BitConverter.ToInt32(input, (int) (dictFileHeader.OffsetOfDictionaryKeyMapping + (k*4)));
         }
 
         switch (dictFileHeader.Type) {
@@ -148,7 +148,7 @@ public class WlcpDictionary {
 
     internal WlcpDictionary(char[] name, int size, byte[] texts, int[] mapping, byte[] offsets, byte offsetSize, 
         ushort[] huffmanTree, ushort huffmanLeaves,DictionaryGroup dictGroup = DictionaryGroup.DictionarygroupStandard, char[] mTexts = null, uint[] mOffsets = null) {
-        _napping = mapping;
+        _mapping = mapping;
         _huffmanTree = huffmanTree;
         _compressedOffsets = offsets;
         _huffmanLeaves = huffmanLeaves;
@@ -309,7 +309,7 @@ public class WlcpDictionary {
             _offsetSize != dictFileHeader.BitSizeOfDictionaryKeyOffsets ||
             _huffmanTree[0] != BitConverter.ToUInt16(_inputFile, (int) dictFileHeader.OffsetOfHuffmanTree) ||
             _huffmanLeaves != dictFileHeader.NumberOfHuffmanLeaves ||
-            _napping[0] != BitConverter.ToInt32(_inputFile, (int) dictFileHeader.OffsetOfDictionaryKeyMapping)) {
+            _mapping[0] != BitConverter.ToInt32(_inputFile, (int) dictFileHeader.OffsetOfDictionaryKeyMapping)) {
             outStream.WriteLine("ERROR: Programming bug with Huffman compression!");
             return;
         }
@@ -422,7 +422,7 @@ public class WlcpDictionary {
 
     public int GetKeyByIndex(int index) {
         if (index < _size)
-            return _napping[index];
+            return _mapping[index];
         return -1;
     }
 
