@@ -72,19 +72,18 @@ namespace GARDEZO.Device.NXP.Datalogger.Transport
             days.Add(31);
             days.Add(30);
             days.Add(31);
-            int oldbondd = 0;
+            int daysBeforeMonth = 0;
             int month = 1;
-            foreach (var bondd in days)
+            foreach (var daysInMonth in days)
             {
-                var newbondd = oldbondd + bondd;
-                if (timeInDays <= newbondd)
+                var daysThroughMonth = daysBeforeMonth + daysInMonth;
+                if (timeInDays <= daysThroughMonth)
                 {
-                    long monthDay = timeInDays - oldbondd;
-                    long yearDay = month;
+                    long monthDay = timeInDays - daysBeforeMonth;
                     return new TimeStruct
                     {
                         Year = years,
-                        Month = yearDay,
+                        Month = month,
                         Day = monthDay,
                         Hour = hours,
                         Minute = minutes,
@@ -92,7 +91,7 @@ namespace GARDEZO.Device.NXP.Datalogger.Transport
                         MilliSecond = milliSeconds
                     };
                 }
-                oldbondd = newbondd;
+                daysBeforeMonth = daysThroughMonth;
                 month++;
             }
             // Reached only when the day of year runs past the end of December; all fields are then
