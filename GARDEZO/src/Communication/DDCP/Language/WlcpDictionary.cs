@@ -251,35 +251,35 @@ public class WlcpDictionary {
         }
         {
             // Find first \0
-            var temp = Array.IndexOf(_languageHeader.LanguageDisplayName, (char)0);
-            if (temp < 0) temp = _languageHeader.LanguageDisplayName.Length;
+            var nameEnd = Array.IndexOf(_languageHeader.LanguageDisplayName, (char)0);
+            if (nameEnd < 0) nameEnd = _languageHeader.LanguageDisplayName.Length;
 
             // Find the first non-\0 after it
-            var tempTemp = Array.FindIndex(_languageHeader.LanguageDisplayName, temp, x => x != '\0');
+            var garbageStart = Array.FindIndex(_languageHeader.LanguageDisplayName, nameEnd, x => x != '\0');
 
             outStream.Write("Name: ");
-            outStream.Write(_name, 0, temp);
-            outStream.Write(tempTemp != -1 ? " WARNING: trailing space contains garbage" : "\n");
+            outStream.Write(_name, 0, nameEnd);
+            outStream.Write(garbageStart != -1 ? " WARNING: trailing space contains garbage" : "\n");
         }
         {
             // Find (first \0) or (first non-\0)
-            var temp = Array.IndexOf(_languageHeader.LanguageName, (char)0);
-            if (temp < 0) temp = _languageHeader.LanguageName.Length;
-            var tempTemp = Array.FindIndex(_languageHeader.LanguageName, temp, x => x != '\0');
+            var nameEnd = Array.IndexOf(_languageHeader.LanguageName, (char)0);
+            if (nameEnd < 0) nameEnd = _languageHeader.LanguageName.Length;
+            var garbageStart = Array.FindIndex(_languageHeader.LanguageName, nameEnd, x => x != '\0');
 
             outStream.Write("ASCII name:");
-            outStream.Write(_languageHeader.LanguageName, 0, temp);
-            outStream.Write(tempTemp != -1 ? " WARNING: trailing space contains garbage" : "\n");
+            outStream.Write(_languageHeader.LanguageName, 0, nameEnd);
+            outStream.Write(garbageStart != -1 ? " WARNING: trailing space contains garbage" : "\n");
         }
         {
             // Find (first \0) or (first non-\0)
-            var temp = Array.IndexOf(_languageHeader.CPlusPlusLocaleId, (char)0);
-            if (temp < 0) temp = _languageHeader.CPlusPlusLocaleId.Length;
-            var tempTemp = Array.FindIndex(_languageHeader.CPlusPlusLocaleId, temp, x => x != '\0');
+            var nameEnd = Array.IndexOf(_languageHeader.CPlusPlusLocaleId, (char)0);
+            if (nameEnd < 0) nameEnd = _languageHeader.CPlusPlusLocaleId.Length;
+            var garbageStart = Array.FindIndex(_languageHeader.CPlusPlusLocaleId, nameEnd, x => x != '\0');
 
             outStream.Write("C++ locale:");
-            outStream.Write(_languageHeader.CPlusPlusLocaleId, 0, temp);
-            outStream.Write(tempTemp != -1 ? " WARNING: trailing space contains garbage" : "\n");
+            outStream.Write(_languageHeader.CPlusPlusLocaleId, 0, nameEnd);
+            outStream.Write(garbageStart != -1 ? " WARNING: trailing space contains garbage" : "\n");
         }
         outStream.WriteLine("Cls ID:" + _languageHeader.WindowsLocaleId);
         outStream.WriteLine("Unicode ID:" + _languageHeader.UnicodeLanguageId);
