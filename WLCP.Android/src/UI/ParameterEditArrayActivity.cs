@@ -32,7 +32,6 @@ namespace WLCP.Android.UI
         private Binding _currentPageBinding;
         private Binding _titleBinding;
         private Binding _subTitleBinding;
-        private bool _cancelCommandSet;
 
         private const int ParamEditArrayButtonIdBase = 1000;
         private readonly ILogger _logger = ViewModelLocator.Current.LoggerFactory?.Create(typeof(ParameterEditArrayActivity).Name, true);
@@ -56,6 +55,7 @@ namespace WLCP.Android.UI
 
             ConfirmButton.Text = ParamEditArrayVm.StringProvider.ConfirmText;
             CancelButton.Text = ParamEditArrayVm.StringProvider.CancelText;
+            CancelButton.SetCommand("Click", ParamEditArrayVm.CancelCommand);
 
             ArrayViewPager.Adapter = new WlcpFragmentAdapter(SupportFragmentManager, ParamEditArrayVm.Count, true);
         }
@@ -77,12 +77,6 @@ namespace WLCP.Android.UI
             InitViewPager();
 
             LoadViewmodel();
-
-            if (!_cancelCommandSet)
-            {
-                CancelButton.SetCommand("Click", ParamEditArrayVm.CancelCommand);
-                _cancelCommandSet = true;
-            }
 
             BindData();
 
