@@ -36,7 +36,6 @@ namespace WLCP.Android.Adapter.Views
         private int _width;
         private ViewGroup.LayoutParams _originalLayoutParameters;
         private bool _originalLayoutParametersSet;
-        private readonly Dictionary<StatusViewHolder, int> _holderPositions = new Dictionary<StatusViewHolder, int>();
 
         private static StatusViewModel StatusVm => ViewModelLocator.Current.Status;
 
@@ -192,8 +191,8 @@ namespace WLCP.Android.Adapter.Views
 
             // Min and Max live on the holder. They start at the first value it shows for a
             // position and afterwards only widen.
-            bool samePosition = _holderPositions.TryGetValue(myHolder, out int boundPosition) && boundPosition == position;
-            _holderPositions[myHolder] = position;
+            bool samePosition = myHolder.BoundPosition == position;
+            myHolder.BoundPosition = position;
 
             if (!myHolder.IsInitialized || !samePosition)
             {

@@ -167,5 +167,11 @@ namespace WLCP.Android.Adapter.Views
         }
 
         public double ActualValue { get; set; }
+
+        /// <summary>
+        /// The adapter position whose values Min and Max were collected from; -1 before the first
+        /// bind.
+        /// </summary>
+        public int BoundPosition { get; set; } = -1;
     }
 }
