@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using Android.Content;
 using Android.Host;
 using Android.Widget;
 using WLCP.Android.UI;
@@ -66,10 +67,15 @@ namespace WLCP.Android.Tests
             Choose("Conveyor C", Resource.Id.selected_checkbox);
             Phone.Tap("restore_button");
             Assert.True(PhoneApp.WaitFor(() => Device.ExternalIntents.Count > shares), Phone.Show());
+            // The file is shared from the app's own storage by a content URI, which the chosen app may read.
+            var shared = (Intent)Device.ExternalIntents.Last().GetParcelableExtra(Intent.ExtraIntent);
+            Assert.True(shared.Flags.HasFlag(ActivityFlags.GrantReadUriPermission));
+            var uri = new System.Uri(Assert.Single(shared.GetParcelableArrayListExtra(Intent.ExtraStream)).ToString());
+            Assert.Equal("content", uri.Scheme);
             // The user keeps the shared backup file in the phone's Download folder.
             var download = Path.Combine(Device.ExternalStorageDirectory, "Download");
             Directory.CreateDirectory(download);
-            File.Copy(Path.Combine(Device.ExternalStorageDirectory, ".mydrive", "Conveyor C.wcp"), Path.Combine(download, "Conveyor C.wcp"), true);
+            File.Copy(Path.Combine(Device.DataDirectory, System.Uri.UnescapeDataString(uri.AbsolutePath.TrimStart('/'))), Path.Combine(download, "Conveyor C.wcp"), true);
 
             Phone.Select("bottom_navigation", 4);
             Choose("Conveyor C", Resource.Id.selected_checkbox);

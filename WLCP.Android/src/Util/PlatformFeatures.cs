@@ -7,6 +7,7 @@ using Android.App;
 using Android.Content;
 using Android.Media;
 using Android.OS;
+using Android.Support.V4.Content;
 using Android.Text;
 using Java.Util;
 using Plugin.FilePicker;
@@ -132,8 +133,6 @@ namespace WLCP.Android.Util
                 return;
             }
 
-            StrictMode.SetVmPolicy(new StrictMode.VmPolicy.Builder().Build());
-
             var intent = new Intent(Intent.ActionSendMultiple);
             intent.SetFlags(ActivityFlags.ClearTop);
             // SetFlags replaces the whole flag set, so only NewTask remains after this line; the
@@ -141,20 +140,22 @@ namespace WLCP.Android.Util
             intent.SetFlags(ActivityFlags.NewTask); 
             intent.SetType("*/*");
 
+            var context = Application.Context;
             var filePaths = new List<IParcelable>();
             foreach (var path in paths)
             {
                 var fileBytes = File.ReadAllBytes(path.filePath);
                 var txt = _fileService.DecompressFile(fileBytes);
-                // Each backup is decompressed into a ".wcp" text file in a hidden folder on
-                // external storage, overwriting any earlier file with the same name.
-                var src = global::Android.OS.Environment.ExternalStorageDirectory.AbsolutePath + "/.mydrive";
+                // Each backup is decompressed into a ".wcp" text file in the app's own cache,
+                // overwriting any earlier file with the same name, and shared by the content URI
+                // of the app's file provider, which the intent lets the chosen app read.
+                var src = Path.Combine(context.CacheDir.AbsolutePath, "backups");
  
                 Directory.CreateDirectory(src);
                 src = Path.Combine(src, path.fileName + ".wcp");
                 
                 System.IO.File.WriteAllText(src, txt);
-                filePaths.Add( global::Android.Net.Uri.Parse("file://" + src));
+                filePaths.Add(FileProvider.GetUriForFile(context, context.PackageName + ".fileprovider", new Java.IO.File(src)));
             }
             
             intent.AddFlags(ActivityFlags.GrantReadUriPermission);
@@ -169,12 +170,12 @@ namespace WLCP.Android.Util
         }
 
         /// <summary>
-        /// Deletes every file in the hidden backup folder; throws if the folder was never created.
-        /// The temp file clearing task is started but not awaited.
+        /// Deletes every file in the cache folder that SendFilesAsync shares from; throws if the
+        /// folder was never created. The temp file clearing task is started but not awaited.
         /// </summary>
         public void DeleteTemporaryBackupFiles()
         {
-            var src = global::Android.OS.Environment.ExternalStorageDirectory.AbsolutePath + "/.mydrive";
+            var src = Path.Combine(Application.Context.CacheDir.AbsolutePath, "backups");
             var srcFiles= Directory.GetFiles(src);
             foreach (var t in srcFiles)
             {

@@ -24,6 +24,9 @@ namespace Android.Content
 
         public string PackageName => ResourceTable.PackageName;
 
+        /// <summary>The app's private cache folder, under the phone's DataDirectory.</summary>
+        public Java.IO.File CacheDir => new Java.IO.File(System.IO.Path.Combine(Device.DataDirectory, "cache"));
+
         /// <summary>The service named; null for a name the phone does not know.</summary>
         public virtual Java.Lang.Object GetSystemService(string name)
         {

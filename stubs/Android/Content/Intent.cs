@@ -68,6 +68,8 @@ namespace Android.Content
 
         public IParcelable GetParcelableExtra(string name) => _extras.TryGetValue(name, out var value) ? value as IParcelable : null;
 
+        public IList<IParcelable> GetParcelableArrayListExtra(string name) => _extras.TryGetValue(name, out var value) ? value as IList<IParcelable> : null;
+
         public bool HasExtra(string name) => _extras.ContainsKey(name);
 
         public Intent SetType(string type)

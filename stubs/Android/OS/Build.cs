@@ -1,4 +1,4 @@
-// Stands in for Android.OS.Build, BuildVersionCodes, StrictMode, Environment and Vibrator of Mono.Android.
+// Stands in for Android.OS.Build, BuildVersionCodes and Vibrator of Mono.Android.
 using Android.Host;
 
 namespace Android.OS
@@ -19,29 +19,6 @@ namespace Android.OS
             /// <summary>The device runs Android 8.0 (API 26).</summary>
             public static BuildVersionCodes SdkInt => BuildVersionCodes.O;
         }
-    }
-
-    /// <summary>Developer checks of the VM; nothing is checked here.</summary>
-    public static class StrictMode
-    {
-        public static void SetVmPolicy(VmPolicy policy)
-        {
-        }
-
-        public sealed class VmPolicy : Java.Lang.Object
-        {
-            public sealed class Builder : Java.Lang.Object
-            {
-                public VmPolicy Build() => new VmPolicy();
-            }
-        }
-    }
-
-    /// <summary>Device storage folders.</summary>
-    public static class Environment
-    {
-        /// <summary>The shared storage ("sdcard"), a folder under Device.DataDirectory.</summary>
-        public static Java.IO.File ExternalStorageDirectory => new Java.IO.File(Device.ExternalStorageDirectory);
     }
 
     /// <summary>The vibration motor: each call is counted in Device.Vibrations.</summary>
