@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using Android.Content;
 using Android.Host;
+using GARDEZO.Core.Transport.DDCP;
 using Android.Widget;
 using WLCP.Android.UI;
 using Xunit;
@@ -36,6 +37,38 @@ namespace WLCP.Android.Tests
             Phone.Tap("restore_button");
 
             Assert.True(PhoneApp.WaitFor(() => MotorVoltage == 400), Phone.Show());
+            Assert.Null(Phone.Crash);
+        }
+
+        [Fact]
+        public void ARestoreEndsWhenTheDriveKeepsRefusingTheSetupLink()
+        {
+            _app.ConnectStandInDrive();
+            lock (_app.Drive)
+            {
+                // The backed-up setup is linked to setup 1 (0-13), and the drive refuses the link (0-12).
+                _app.Drive.Parameters[13].Values[0] = 2;
+                _app.Drive.Parameters[12].Access = ParameterAccess.AtReadOnly;
+            }
+
+            try
+            {
+                OpenLcpCopy(0);
+                BackUp("Mixer D");
+                WaitForScreen("toast: Backup saved");
+                Choose("Mixer D", Resource.Id.selected_radio_btn);
+                Phone.Tap("restore_button");
+                WaitForScreen("toast: Backup restored");
+            }
+            finally
+            {
+                lock (_app.Drive)
+                {
+                    _app.Drive.Parameters[13].Values[0] = 0;
+                    _app.Drive.Parameters[12].Access = ParameterAccess.AtReadwrite;
+                }
+            }
+
             Assert.Null(Phone.Crash);
         }
 

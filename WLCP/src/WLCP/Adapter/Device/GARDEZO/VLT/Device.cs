@@ -38,6 +38,11 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
         private readonly IXmlParser _xmlParser;
 
         private const ushort ActiveSetupParameter = 15;
+
+        /// <summary>
+        /// How often a restore tries to write a setup's link (parameter 12) before it gives up on it.
+        /// </summary>
+        private const int LinkedSetupWriteAttempts = 3;
         
         public Device(global::GARDEZO.Core.Drive.IDrive connection, ILogger logger, IXmlParser parser, IContainer container = null) : base(connection, logger, parser, container)
         {
@@ -1282,9 +1287,9 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
                 IVariableValue variableValue = Connection.VariableService.CreateVariableValue(5, new byte[] { (byte)linked[0] }, 0, 1, null, null);
 
                 bool writeFailed = true;
-                // The write is retried until it succeeds or the token is cancelled; there is no
-                // retry limit, so a write the drive keeps rejecting loops until cancellation.
-                while (writeFailed)
+                // The write is retried until it succeeds, the token is cancelled or
+                // LinkedSetupWriteAttempts writes were rejected.
+                for (var attempt = 0; writeFailed && attempt < LinkedSetupWriteAttempts; attempt++)
                 {
                     if (token.IsCancellationRequested)
                         return updatedSetups;
@@ -1313,7 +1318,7 @@ namespace WLCP.Adapter.Device.GARDEZO.VLT
                         IVariableValue variableValue = Connection.VariableService.CreateVariableValue(5, new byte[] { (byte)setupNumber }, 0, 1, null, null);
 
                         bool writeFailed = true;
-                        while (writeFailed)
+                        for (var attempt = 0; writeFailed && attempt < LinkedSetupWriteAttempts; attempt++)
                         {
                             if (token.IsCancellationRequested)
                                 return updatedSetups;
