@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using GARDEZO.Communication.ConfiguratorClient.Model;
 using Xunit;
 
 namespace GARDEZO.Tests.Discovery
@@ -26,6 +27,14 @@ namespace GARDEZO.Tests.Discovery
             Assert.Equal(new[] { "Ethernet", "VLT", "127.0.0.1" }, fc.Take(3));
             Assert.Equal("123456", fc[4]);
             Assert.Equal("FC drive", fc[5]);
+        }
+
+        [Fact]
+        public void ABrandIdBlockIsReadBackAsABrandId()
+        {
+            var blocks = new SoftwareIdPacket(new BrandIdPacket(new LastTrailerPacket()));
+
+            Assert.IsType<BrandIdPacket>(new SoftwareIdPacket(blocks.AllData).Trailer);
         }
 
         private static string[][] RunInNetworkNamespace()

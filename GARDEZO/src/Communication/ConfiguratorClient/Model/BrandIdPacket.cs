@@ -4,13 +4,13 @@ using GARDEZO.Communication.ConfiguratorClient.Model.Base;
 namespace GARDEZO.Communication.ConfiguratorClient.Model
 {
     /// <summary>
-    /// A 16-byte binary payload that uses the SoftwareIdPacket opcode.
+    /// A 16-byte binary payload that uses the BrandIdPacket opcode.
     /// </summary>
     public class BrandIdPacket : BinaryDataPacket
     {
         public const ushort FixedPayloadLength = 16;
 
-        public BrandIdPacket(TrailerPacket trailer) : base(TrailerPacketOpCode.SoftwareIdPacket, trailer, FixedPayloadLength)
+        public BrandIdPacket(TrailerPacket trailer) : base(TrailerPacketOpCode.BrandIdPacket, trailer, FixedPayloadLength)
         {
         }
 
