@@ -31,6 +31,12 @@ namespace Drive.Stub.Fc
         /// </summary>
         public object SyncRoot { get; } = new object();
 
+        /// <summary>
+        /// The number of a file telegram that the line loses in the next burst (0: none), as noise
+        /// on a real line would.
+        /// </summary>
+        public byte LostFileTelegram { get; set; }
+
         public FcDriveTable()
         {
             Add(new FcParameter { Number = 2, Name = "Motor Speed Unit", DataType = FcDataType.UInt8, Flags = BasicCharacteristicsFlags.TextAvailable, UpperLimit = 1, Values = new long[] { 1 }, Texts = new List<string> { "RPM", "Hz" } });

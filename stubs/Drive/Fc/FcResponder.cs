@@ -308,7 +308,14 @@ namespace Drive.Stub.Fc
             for (byte number = 1; number <= _telegramsInBurst; number++)
             {
                 var count = Math.Min(_dataPerTelegram, _fileData.Length - _filePosition);
-                burst.AddRange(FileTelegram(request, number, count));
+                var telegram = FileTelegram(request, number, count);
+                lock (_table.SyncRoot)
+                {
+                    if (number == _table.LostFileTelegram)
+                        _table.LostFileTelegram = 0;
+                    else
+                        burst.AddRange(telegram);
+                }
                 _filePosition += count;
                 if (count < _dataPerTelegram)
                 {

@@ -50,5 +50,25 @@ namespace GARDEZO.Tests.Fc
                 Connect.Dispose(drive);
             }
         }
+
+        [Fact]
+        public void ATelegramLostInsideABurstIsAskedForAgain()
+        {
+            var drive = Connect.OverTcp();
+            try
+            {
+                lock (_drive.Table.SyncRoot)
+                {
+                    _drive.Table.LostFileTelegram = 2;
+                }
+
+                Assert.True(drive.FileSystem.GetFile("Backup.bin", out var file));
+                Assert.Equal(_drive.Table.GetFile(2), file);
+            }
+            finally
+            {
+                Connect.Dispose(drive);
+            }
+        }
     }
 }

@@ -49,21 +49,25 @@ namespace GARDEZO.Communication.FC.FileSystem
                 var ERR = ReplyToFileBlock.Code.NoError;
                 // ReSharper disable once InconsistentNaming
                 byte NUM = 0;
+                byte? nextNumber = null;
 
                 // Data from replies before a failure is already appended; replies after the failed
-                // one are dropped, and the reply block asks for a resend from NUM.
+                // one are dropped, and the reply block asks for a resend from NUM. The telegrams of
+                // a burst are numbered one after another, so a gap in the numbers fails at the
+                // first telegram that was lost on the way.
                 foreach (var reply in replies)
                 {
-                    if(!reply.Ok)
+                    if(!reply.Ok || reply.TelegramNumber != (nextNumber ?? reply.TelegramNumber))
                     {
                         ERR = ReplyToFileBlock.Code.Error;
-                        NUM = reply.TelegramNumber;
+                        NUM = reply.Ok ? nextNumber.Value : reply.TelegramNumber;
                         allRepliesOk = false;
                         break;
                     }
 
                     // copy the bytes to file
                     data.AddRange(reply.FileData);
+                    nextNumber = (byte)(reply.TelegramNumber + 1);
 
                     status?.Invoke((uint)data.Count);
                 }
