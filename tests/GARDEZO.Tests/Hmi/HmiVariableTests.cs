@@ -3,6 +3,7 @@ using Drive.Stub.Hmi;
 using GARDEZO.Core.Common.Reference;
 using GARDEZO.Core.Common.Return;
 using GARDEZO.Core.Variable;
+using GARDEZO.Device.Base.Variable;
 using Xunit;
 
 namespace GARDEZO.Tests.Hmi
@@ -44,6 +45,15 @@ namespace GARDEZO.Tests.Hmi
                 _drive.Profile.Variables.ByIndex(NxpProfile.MaxFrequencyIndex).Value = 5000;
                 Connect.Dispose(drive);
             }
+        }
+
+        [Fact]
+        public void AFormatterOf10OrBelowShowsTheValueItHolds()
+        {
+            var value = new VariableValue((ushort)IecDataType.UInt16, false, defaultFormatter: "5");
+            value.ValueAsString = "1234";
+
+            Assert.Equal(value.ValueAsString, value.GetFormattedValue());
         }
 
         [Fact]

@@ -118,8 +118,8 @@ namespace GARDEZO.Device.Base.Variable
       if (ushort.TryParse(formatter ?? DefaultFormatter, out formatterValue))
       {
         // Only the last digit of the formatter counts as decimals, e.g. "12" gives 2 and raw 1234
-        // reads as 12.34. Here any numeric formatter applies, including values 10 or below.
-        int amountOfDecimals = formatterValue % 10;
+        // reads as 12.34. As for ValueAsDouble, formatters of 10 or below give no decimals.
+        int amountOfDecimals = GetAmountOfDecimals(formatter ?? DefaultFormatter);
         double correctValue = GetValueAsDouble(amountOfDecimals);
         return FormatVisibleDecimals(((decimal)correctValue).ToString(CultureInfo.InvariantCulture), amountOfDecimals);
       }
