@@ -338,11 +338,18 @@ namespace GARDEZO.Device.V100.Variable
         public IVariableValue CreateVariableValue(ushort dataType, byte[] data = default(byte[]), int offset = 0, int size = 0, string formatter = null, IReference reference = null)
         {
             // Data type 1000 means the value is fetched as a parameter for the reference, and that
-            // data replaces the data passed in.
+            // data replaces the data passed in; a failed fetch keeps the data passed in.
             if (dataType == 1000 && reference != null)
             {
                 sbyte statusCode;
-                _parameterAccessObject.GetParameterValue(reference, size, out data, out statusCode);
+                if (_parameterAccessObject.GetParameterValue(reference, size, out var parameterData, out statusCode))
+                {
+                    data = parameterData;
+                }
+                else
+                {
+                    _logger.ErrorWithFormat("Failed to read parameter value M{0}:T{1}:R{2}. Error code: {3}", reference.Module, reference.Table, reference.Row, statusCode);
+                }
             }
             // Formatted (structured) types get a value that renders through formatter
             // descriptions; others use plain value formatting.
