@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using GARDEZO.Core.Common.Reference;
 using GARDEZO.Core.Transport.FC.Protocol;
 using GARDEZO.Core.Variable;
 using Xunit;
@@ -28,6 +30,44 @@ namespace GARDEZO.Tests.Fc
                 var read = drive.VariableService.GetVariableValue(drive.ReferenceFactory.CreateFcReference(303), (ushort)FcDataType.Int32, "-3");
                 Assert.True(read.Ok);
                 Assert.Equal("1500", read.Value.ValueAsString);
+            }
+            finally
+            {
+                Connect.Dispose(drive);
+            }
+        }
+
+        [Fact]
+        public void ReadingSeveralVariablesFailsWhenOneOfThemFails()
+        {
+            var drive = Connect.OverTcp();
+            try
+            {
+                var read = drive.VariableService.GetVariableValues(new List<IReference>
+                {
+                    drive.ReferenceFactory.CreateFcReference(303), drive.ReferenceFactory.CreateFcReference(9999)
+                }, new List<ushort> { (ushort)FcDataType.Int32, (ushort)FcDataType.Int32 }, new List<string> { "-3", "0" });
+
+                Assert.False(read.Ok);
+                Assert.Equal("1500", read.Value[0].ValueAsString);
+                Assert.Null(read.Value[1]);
+            }
+            finally
+            {
+                Connect.Dispose(drive);
+            }
+        }
+
+        [Fact]
+        public void AnIpAddressReadsBackTheTextItWasGiven()
+        {
+            var drive = Connect.OverTcp();
+            try
+            {
+                var value = drive.VariableService.CreateVariableValue((ushort)FcDataType.ByteString, new byte[4], 0, 4);
+                value.ValueAsString = "192.168.0.17";
+
+                Assert.Equal("192.168.0.17", value.ValueAsString);
             }
             finally
             {

@@ -60,8 +60,11 @@ namespace GARDEZO.Common.Utils.Conversion
                     return CustomBitConverter.ToUInt32(data, offset, isLittleEndian);
                 
                 case 0x09: // STRING
-                case 0x0A: // IPADDRESS
                     return CustomBitConverter.ToString(data, offset, size);
+
+                case 0x0A: // IPADDRESS
+                    // The bytes as SetValue writes them from "192.168.0.1", one number each.
+                    return string.Join(".", CustomBitConverter.ToByteArray(data, offset, size));
 
                 case 0x0C: // BT_UDINT_BOOL
                 case 0x35: // HARDWARE_ADDR

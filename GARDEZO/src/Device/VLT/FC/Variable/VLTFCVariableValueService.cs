@@ -118,18 +118,25 @@ namespace GARDEZO.Device.VLT.FC.Variable
         public IServiceReturn<IList<IVariableValue>> GetVariableValues(IList<IReference> references, IList<ushort> dataTypes = null, IList<string> formatters = null)
         {
             var ret = new List<IVariableValue>();
-            for (int i = 0; i < references.Count; i++)
-            {
-                // Each result's Value is added without checking Ok, so a failed read adds its
-                // Value and the overall result still reports Ok.
-                ret.Add(GetVariableValue(references[i], dataTypes != null ? dataTypes[i] : (ushort) 0, formatters != null ? formatters[i] : null).Value);
-            }
-
-            return new ServiceReturn<IList<IVariableValue>>()
+            var result = new ServiceReturn<IList<IVariableValue>>()
             {
                 Ok = true,
                 Value = ret
             };
+            for (int i = 0; i < references.Count; i++)
+            {
+                // A failed read adds its null Value in its place, and the overall result then
+                // reports the last failure.
+                var read = GetVariableValue(references[i], dataTypes != null ? dataTypes[i] : (ushort) 0, formatters != null ? formatters[i] : null);
+                ret.Add(read.Value);
+                if (!read.Ok)
+                {
+                    result.Ok = false;
+                    result.ErrorCode = read.ErrorCode;
+                }
+            }
+
+            return result;
         }
 
         /// <inheritdoc/>
