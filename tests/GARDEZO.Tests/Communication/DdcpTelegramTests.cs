@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using GARDEZO.API.Common;
 using GARDEZO.Communication.DDCP.Transport;
 using GARDEZO.Core.Communication.Media;
@@ -68,6 +70,30 @@ namespace GARDEZO.Tests.Communication
             Assert.Equal(2, received.Count);
             Assert.Equal(new byte[] { 0x01, 0x02 }, received[0].MessageData);
             Assert.Equal(new byte[] { 0x03, 0x04 }, received[1].MessageData);
+        }
+
+        [Fact]
+        public void ALateReplyToATimedOutRequestDoesNotEndTheWaitForTheNext()
+        {
+            var channel = new LoopChannel();
+            var protocol = new DDCPSyncProtocol(new DDCPAsyncProtocol(channel, new LoggerMock()), 100);
+            Assert.Throws<TimeoutException>(() => protocol.SendAndReceive(
+                new DDCPTelegram(null, 0, 2) { MessageType = (byte)DDCPMessageTypes.ReadParamValue, MessageData = new byte[] { 0x01, 0x02 } }));
+            channel.Receive(channel.Sent[0]);
+
+            // The drive answers the next request a little later.
+            var answer = Task.Run(async () =>
+            {
+                while (channel.Sent.Count < 2)
+                    await Task.Delay(5);
+                await Task.Delay(50);
+                channel.Receive(channel.Sent[1]);
+            });
+            var reply = protocol.SendAndReceive(
+                new DDCPTelegram(null, 0, 2) { MessageType = (byte)DDCPMessageTypes.ReadParamValue, MessageData = new byte[] { 0x03, 0x04 } }, 2000);
+
+            Assert.Equal(new byte[] { 0x03, 0x04 }, reply.MessageData);
+            answer.Wait();
         }
     }
 }

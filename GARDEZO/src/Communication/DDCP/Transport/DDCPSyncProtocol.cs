@@ -61,6 +61,9 @@ namespace GARDEZO.Communication.DDCP.Transport
                         timeout = _timeout;
                     }
                     _lastReceivedMessage = null;
+                    // A late reply to an earlier request that timed out may have set the event
+                    // after it was last reset.
+                    _mutex.Reset();
                     // Set before Transmit, so a reply delivered while Transmit runs is matched too.
                     _lastSendMessage = telegram;
                     _protocol.Transmit(telegram);
@@ -78,7 +81,9 @@ namespace GARDEZO.Communication.DDCP.Transport
                 }
                 finally
                 {
-                    // The event is reset on every exit so the next call waits again.
+                    // The request is no longer pending, so a late reply to it matches nothing, and
+                    // the event is reset on every exit so the next call waits again.
+                    _lastSendMessage = null;
                     _mutex.Reset();
                 }
             }
