@@ -34,5 +34,16 @@ namespace GARDEZO.Tests.DataTable
             var option = file["Option"];
             Assert.Equal("Board", ((ICollection<object>)option.Rows[0])["Text"]);
         }
+
+        [Fact]
+        public void ACellWithBackslashesIsReadBackAsItWasWritten()
+        {
+            var table = new VdbTable(new[] { "Folder" }, "Paths");
+            table.AddNewRowWithCells(new[] { @"C:\new\tables\files" });
+
+            var file = new VdbFile(new MemoryStream(new VdbFile(new[] { table }).AsBinary));
+
+            Assert.Equal(@"C:\new\tables\files", ((ICollection<object>)file["Paths"].Rows[0])["Folder"]);
+        }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 
 using GARDEZO.Core.DataTable;
 using GARDEZO.Core.Common.File;
@@ -79,8 +80,9 @@ namespace GARDEZO.DataTable.Vdb
                 while (row != null)
                 {
                     // Undoes the escape applied on write: the two-character sequence backslash-n
-                    // becomes a real line feed, so multi-line cells survive the round trip.
-                    rows.Add(row.Replace("\\n", '\n'.ToString()));
+                    // becomes a real line feed, so multi-line cells survive the round trip. A
+                    // doubled backslash is kept for the cells, so "\\n" stays a backslash and an n.
+                    rows.Add(LineFeedEscape.Replace(row, escape => escape.Value == @"\n" ? "\n" : escape.Value));
                     row = streamReader.ReadLine();
                 }
                 return rows;
@@ -155,8 +157,23 @@ namespace GARDEZO.DataTable.Vdb
         }
 
         /// <summary>
-        /// Splits on tabs and unescapes backslash-t and backslash-f in each cell. Consecutive tabs
-        /// yield empty cells, but a trailing tab yields no final empty cell.
+        /// Backslash-n, and a doubled backslash, which Load keeps for the cells.
+        /// </summary>
+        private static readonly Regex LineFeedEscape = new Regex(@"\\[\\n]");
+
+        /// <summary>
+        /// Backslash-t, backslash-f and a doubled backslash in a cell.
+        /// </summary>
+        private static readonly Regex CellEscape = new Regex(@"\\[\\tf]");
+
+        private static string UnescapeCell(string cell)
+        {
+            return CellEscape.Replace(cell, escape => escape.Value == @"\t" ? Tab.ToString() : escape.Value == @"\f" ? "\f" : @"\");
+        }
+
+        /// <summary>
+        /// Splits on tabs and unescapes backslash-t, backslash-f and a doubled backslash in each
+        /// cell. Consecutive tabs yield empty cells, but a trailing tab yields no final empty cell.
         /// </summary>
         private List<string> GetRowValues(string row)
         {
@@ -166,7 +183,7 @@ namespace GARDEZO.DataTable.Vdb
             {
                 if (c == Tab)
                 {
-                    cells.Add(buildedString.Replace("\\t", Tab.ToString()).Replace("\\f", '\f'.ToString()));
+                    cells.Add(UnescapeCell(buildedString));
                     buildedString = string.Empty;
                 }
                 else
@@ -176,7 +193,7 @@ namespace GARDEZO.DataTable.Vdb
             }
             if (buildedString.Length > 0)
             {
-                cells.Add(buildedString.Replace("\\t", Tab.ToString()).Replace("\\f", '\f'.ToString()));
+                cells.Add(UnescapeCell(buildedString));
             }
             // An empty line yields one empty cell rather than none, so it still becomes a row with
             // a single empty value.
@@ -219,9 +236,10 @@ namespace GARDEZO.DataTable.Vdb
                         var cell = line[col];
                         if (cell != null)
                         {
-                            // Backslash-f is not re-escaped on write, even though the reader
-                            // unescapes it.
-                            sb.Append(cell.ToString().Replace('\n'.ToString(), "\\n").Replace(Tab.ToString(), @"\t"));
+                            // A backslash is doubled first, so one written before n, t or f
+                            // is not read back as an escape. Backslash-f is not re-escaped on
+                            // write, even though the reader unescapes it.
+                            sb.Append(cell.ToString().Replace(@"\", @"\\").Replace('\n'.ToString(), "\\n").Replace(Tab.ToString(), @"\t"));
                         }
                         if (!table.IsLastCol(col))
                         {
