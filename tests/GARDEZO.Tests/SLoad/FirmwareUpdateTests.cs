@@ -65,6 +65,13 @@ namespace GARDEZO.Tests.SLoad
             var drive = API1.DeviceConnector.ConnectToDevice(link, TransportLayer.SLoadOverSerial);
             try
             {
+                // An archive of an older syntax is refused before anything is flashed.
+                var older = drive.FirmwareUpdate.Execute(Archive(BootVersion, 1), PackageName, 115200, 115200,
+                    (phase, done, total) => { });
+                Assert.False(older.Ok);
+                Assert.Equal(ServiceError.FirmwareFlash_UnknownVcnSyntaxVersion, older.Error);
+                Assert.Equal(0, profile.Init.Resets);
+
                 var result = drive.FirmwareUpdate.Execute(Archive(BootVersion + 1), PackageName, 115200, 115200,
                     (phase, done, total) => { });
 
@@ -83,9 +90,9 @@ namespace GARDEZO.Tests.SLoad
         /// A firmware archive: the ini names one FIRMWARE section with its boot version, loader and firmware
         /// S-record files; the firmware's version block asks for pools 1 and 2 to be erased.
         /// </summary>
-        private static IArchive Archive(int bootVersion)
+        private static IArchive Archive(int bootVersion, int syntaxVersion = 2)
         {
-            var ini = "[Versions]\r\nSyntaxVersion=2\r\n[Sections2]\r\nSection0=FIRMWARE_NXP\r\n"
+            var ini = $"[Versions]\r\nSyntaxVersion={syntaxVersion}\r\n[Sections2]\r\nSection0=FIRMWARE_NXP\r\n"
                 + $"[FIRMWARE_NXP]\r\nBootVersion={bootVersion}\r\nLoader=loader.s19\r\nFirmware=nxp00002v200.s19\r\n";
             var loader = new StringBuilder()
                 .AppendLine(SRecord('0', 0, Encoding.ASCII.GetBytes("loader")))

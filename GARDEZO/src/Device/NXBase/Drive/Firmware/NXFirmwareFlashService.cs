@@ -67,9 +67,9 @@ namespace GARDEZO.Device.NXBase.Drive.Firmware
             }
             // Check Syntax version
             int syntaxVersion = _iniData.GetInteger("Versions", "SyntaxVersion");
-            // Syntax versions above 2 are rejected. An older version passes this check but skips
-            // flashing, because only version 2 is handled below.
-            if (syntaxVersion > SyntaxVersion)
+            // Only syntax version 2 is handled below, so any other version (or none) is rejected
+            // before anything is flashed.
+            if (syntaxVersion != SyntaxVersion)
             {
                 return new ServiceReturn { Ok = false, Error = ServiceError.FirmwareFlash_UnknownVcnSyntaxVersion };
             }
@@ -110,7 +110,6 @@ namespace GARDEZO.Device.NXBase.Drive.Firmware
                     return new ServiceReturn { Ok = false, Error = ServiceError.FirmwareFlash_MotorRunning };
                 }
             }
-            // Versions 0 and 1 reach this point without flashing and still return success.
             if (syntaxVersion == 2)
             {
                 IServiceReturn swr = Syntax2FirmwareFlash(archive, initialBaudRate, baudRate, progress, cancellationToken);
