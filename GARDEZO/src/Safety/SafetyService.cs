@@ -807,7 +807,8 @@ namespace GARDEZO.Safety
 
         /// <summary>
         /// Asks for idle only when the board is neither Stopped nor changing to Stop, then reads
-        /// the state again. True means the calls worked, not that the board reached Stopped.
+        /// the state again every _pollTimeMs while the board is changing to Stop, for up to
+        /// _timeoutTimeMs. True means the calls worked, not that the board reached Stopped.
         /// </summary>
         private bool SetBoardToIdleAndGetState(out short status)
         {
@@ -819,20 +820,28 @@ namespace GARDEZO.Safety
                 }
 
                 //If board is allready is in idle state
-                if (_boardState == BoadState.ChangingFromRunToStop || _boardState == BoadState.Stopped) return true;
+                if (_boardState == BoadState.Stopped) return true;
 
-                //Set board to stop
-                if (!_safetyObject.RequestVseToIdleState(_handle, out status))
+                //Set board to stop, unless it is already on its way there
+                if (_boardState != BoadState.ChangingFromRunToStop && !_safetyObject.RequestVseToIdleState(_handle, out status))
                 {
                     return false;
                 }
 
-                if (!GetBoadState(out status))
+                for (var waitedMs = 0; ; waitedMs += _pollTimeMs)
                 {
-                    return false;
-                }
+                    if (!GetBoadState(out status))
+                    {
+                        return false;
+                    }
 
-                return true;
+                    if (_boardState != BoadState.ChangingFromRunToStop || waitedMs >= _timeoutTimeMs)
+                    {
+                        return true;
+                    }
+
+                    Thread.Sleep(_pollTimeMs);
+                }
             }
         }
 

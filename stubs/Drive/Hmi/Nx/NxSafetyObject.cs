@@ -91,8 +91,8 @@ namespace Drive.Stub.Hmi.Nx
                 case 0xC0:
                     payload = VersionInfo;
                     break;
-                case 0xC1: // to idle
-                    State = (byte)BoadState.Stopped;
+                case 0xC1: // to idle: the board first reports that it is changing to Stop
+                    State = (byte)BoadState.ChangingFromRunToStop;
                     break;
                 case 0xC2:
                     payload = RuntimeData();
@@ -102,6 +102,8 @@ namespace Drive.Stub.Hmi.Nx
                     break;
                 case 0xC4:
                     payload = new[] { State };
+                    if (State == (byte)BoadState.ChangingFromRunToStop)
+                        State = (byte)BoadState.Stopped;
                     break;
                 case 0xFE: // start parameterization
                     _received.Clear();
