@@ -93,6 +93,9 @@ namespace GARDEZO.Tests.V100
                 Assert.Equal(MainState.Running, running.Status.MainDataLoggerState);
                 Assert.True(datalogger.StopDatalogger());
                 Assert.False(_drive.Profile.Datalogger.Running);
+                Assert.True(_drive.Profile.Datalogger.IsOpen);
+                datalogger.Dispose();
+                Assert.False(_drive.Profile.Datalogger.IsOpen);
 
                 Assert.False(drive.Datalogger.Create(DataloggerType.V100Secondary).StartDatalogger());
                 Assert.Throws<System.NotSupportedException>(() => drive.Datalogger.Create(DataloggerType.NXDefault));

@@ -51,6 +51,9 @@ namespace Drive.Stub.Hmi.V100
 
         public bool Running { get; private set; }
 
+        /// <summary>True while a session is open on the datalogger.</summary>
+        public bool IsOpen => _open;
+
         public int Reloads { get; private set; }
 
         public byte[] Handle(MessageType type, byte[] data)

@@ -586,7 +586,7 @@ namespace GARDEZO.Device.V100.Datalogger
         /// <summary>
         /// The base is disposed first so the timer stops before the session is closed.
         /// </summary>
-        public virtual void Dispose()
+        public override void Dispose()
         {
             base.Dispose();
 
