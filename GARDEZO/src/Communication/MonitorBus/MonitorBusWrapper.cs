@@ -257,16 +257,19 @@ namespace GARDEZO.Communication.MonitorBus
             }
             
             
-            var retOpen = _monitorbus.MonOpenConnection();
-            _logger.DebugWithFormat("Return Value from MONOpenConnection was 0x{0}", retOpen);
+            ret = _monitorbus.MonOpenConnection();
+            _logger.DebugWithFormat("Return Value from MONOpenConnection was 0x{0}", ret);
+            if (ret != 0)
+            {
+                _logger.ErrorWithFormat("Error opening CAN connection");
+                return false;
+            }
 
             if (!ChangeBaudRate(baudRate))
             {
                 return false;
             }
 
-            // ret still holds the ScanHardware result, which is already known to be 0 at this
-            // point.
             if (ret == 0)
             {
                 _state = ProtocolState.Connected;
