@@ -89,6 +89,12 @@ namespace GARDEZO.Tests.Hmi
                     Assert.True(datalogger.GetDataloggerLogData(out var log));
                     Assert.All(log.Data.LoggedTimes, time => Assert.Equal(12.5, time.SignalValues.Single().Value, 3));
                     Assert.Equal(6000, log.Data.LoggedTimes[1].TimeUs - log.Data.LoggedTimes[0].TimeUs);
+
+                    // The settings have room for sixteen signals; a seventeenth is left out.
+                    Assert.True(datalogger.SetDataloggerSettings(((IDataloggerSettingsFactory)drive.Datalogger).CreateSettings(
+                        Enumerable.Repeat(signal, 17).ToList(), trigger, config, DataloggerType.NXDefault)));
+                    Assert.True(datalogger.GetDataloggerSettings(out var full));
+                    Assert.Equal(16, full.Signals.Count);
                 }
             }
             finally

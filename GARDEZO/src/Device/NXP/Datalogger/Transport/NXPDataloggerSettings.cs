@@ -139,9 +139,12 @@ namespace GARDEZO.Device.NXP.Datalogger.Transport
                 // Second group of signals
                 if (Version > 0x40 && Type == DataloggerType.NXDefault)
                 {
-                    Buffer.BlockCopy(CustomBitConverter.GetBytes((short)8, false), 0, bytes, 0x40, 0x02); // extraSignals = 8
+                    // Each further group of eight takes ExtraBlockSize bytes; only the groups that
+                    // fit in the Version-sized settings are written, and extraSignals counts them.
+                    var extraBlocks = (int)Math.Min(Math.Ceiling((Signals.Count - 0x08) / (double)0x08), ((int)Version - 0x6C) / ExtraBlockSize + 1);
+                    Buffer.BlockCopy(CustomBitConverter.GetBytes((short)(Math.Max(extraBlocks, 1) * 8), false), 0, bytes, 0x40, 0x02);
 
-                    for (var i = 0; i < Math.Ceiling((Signals.Count - 0x08) / (double)0x08); i++)
+                    for (var i = 0; i < extraBlocks; i++)
                     {
                         var offset = 0x62 + i * ExtraBlockSize;
                         attributes = 0;
