@@ -60,6 +60,12 @@ namespace WLCP.Tests.Welvovia
         }
 
         [Fact]
+        public async Task ADriveControlledFromItsPanelIsInLocalMode()
+        {
+            Assert.Equal(DeviceMode.Local, await _device.GetDeviceModeAsync(CancellationToken.None));
+        }
+
+        [Fact]
         public async Task ReadsAndWritesAParameter()
         {
             _profile.Variables.ByIndex(NxpProfile.MaxFrequencyIndex).Value = 5000;

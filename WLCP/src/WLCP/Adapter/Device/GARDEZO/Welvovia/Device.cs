@@ -60,9 +60,9 @@ namespace WLCP.Adapter.Device.GARDEZO.Welvovia
                                                        var deviceControlStatus = Connection.DeviceControl.GetStatus();
                                                        if (deviceControlStatus.ControlPlace == ControlPlace.Remote)
                                                        {
-                                                           return DeviceMode.Local;
+                                                           return DeviceMode.Remote;
                                                        }
-                                                       return DeviceMode.Remote;
+                                                       return DeviceMode.Local;
                                                    }
                                                    catch (Exception)
                                                    {
