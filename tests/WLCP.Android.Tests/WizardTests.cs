@@ -31,6 +31,10 @@ namespace WLCP.Android.Tests
             OpenTheStartedWizard();
             Phone.Tap("button_set");
             WaitForScreen("et_param_value EditText \"400\"");
+            // A value's help closes with the back key, and the page stays.
+            Phone.Tap("ib_info");
+            Phone.Back();
+            WaitForScreen("et_param_value EditText \"400\"");
             Phone.Type("et_param_value", "420");
             Phone.Enter("et_param_value");
             Phone.Tap("button_set");

@@ -169,29 +169,30 @@ namespace WLCP.Android.Adapter.Views
                     case 0:
 	                    builder.SetPositiveButton(buttons[i], (sender, args) =>
 	                    {
-		                    // The task is resolved before the action runs, so an awaiting caller
-		                    // is released even if the action throws.
+		                    // This dialog is dismissed before the action runs, which may show the
+		                    // next stored dialog; the task is resolved before the action too, so an
+		                    // awaiting caller is released even if the action throws.
+		                    DismissDialog();
 		                    tcs.TrySetResult(null);
 		                    actions[0]();
-		                    DismissDialog();
 	                    });
 						break;
 
 					case 1:
 						builder.SetNegativeButton(buttons[i], (sender, args) =>
 						{
+							DismissDialog();
 							tcs.TrySetResult(null); 
 							actions[1]();
-							DismissDialog();
 						} );
 						break;
 
 					case 2:
 						builder.SetNeutralButton(buttons[i], (sender, args) =>
 						{ 
+							DismissDialog();
 							tcs.TrySetResult(null);
 							actions[2]();
-							DismissDialog();
 						});
 						break;
 					}
@@ -199,8 +200,8 @@ namespace WLCP.Android.Adapter.Views
 
 			_dialog = builder.Create();
 
-			// noKey runs when the dialog is dismissed without a button, such as by back.
-			_dialog.CancelEvent += (a, e) => { tcs.TrySetResult(null); noKey();  DismissDialog(); };
+			// noKey, if given, runs when the dialog is dismissed without a button, such as by back.
+			_dialog.CancelEvent += (a, e) => { DismissDialog(); tcs.TrySetResult(null); noKey?.Invoke(); };
 
 			_dialog.Show();
 
