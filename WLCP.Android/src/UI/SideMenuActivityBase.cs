@@ -1132,6 +1132,7 @@ namespace WLCP.Android.UI
             // A tap on the radio group outside the buttons clears the item selections.
             SidemenuRadioGroup.Click += RadioGroupBoundsClicked;
 
+            StatusButton.CheckedChange += SetSideMenuListViewVisibility;
             MainMenuButton.CheckedChange += SetSideMenuListViewVisibility;
             QuickMenuButton.CheckedChange += SetSideMenuListViewVisibility;
             AlarmLogButton.CheckedChange += SetSideMenuListViewVisibility;
@@ -1139,9 +1140,7 @@ namespace WLCP.Android.UI
             AppSettingsButton.CheckedChange += SetSideMenuListViewVisibility;
 
 
-            // Touch is used instead of Click, so the drawer toggles on each touch event reported
-            // to the handler.
-            SideMenuButton.Touch += ToggleDrawer;
+            SideMenuButton.Click += ToggleDrawer;
             FloatingButton.Click += FloatingButtonMainClicked;
             FloatingButtonTop.Click += FloatingButtonTopClicked;
             FloatingButtonCenter.Click += FloatingButtonCenterClicked;
@@ -1175,7 +1174,7 @@ namespace WLCP.Android.UI
             LcpCopyButton.CheckedChange -= SetSideMenuListViewVisibility;
             AlarmLogButton.CheckedChange -= SetSideMenuListViewVisibility;
 
-            SideMenuButton.Touch -= ToggleDrawer;
+            SideMenuButton.Click -= ToggleDrawer;
             FloatingButton.Click -= FloatingButtonMainClicked;
             FloatingButtonTop.Click -= FloatingButtonTopClicked;
             FloatingButtonCenter.Click -= FloatingButtonCenterClicked;
