@@ -114,11 +114,11 @@ namespace WLCP.Android.UI
             // Setup the input events
             InputField.KeyPress += async (sender, e) =>
             {
-                // Empty input is passed through unhandled, so Enter on an empty field sends
-                // nothing.
+                // Every key is passed through unhandled, so an empty field takes its first
+                // character and Enter on an empty field sends nothing.
+                e.Handled = false;
                 if (InputField.Text != string.Empty)
                 {
-                    e.Handled = false;
                     if ((e.Event.Action == KeyEventActions.Down) && (e.KeyCode == Keycode.Enter))
                     {
                         // The text is captured and the field cleared before awaiting, so the user
