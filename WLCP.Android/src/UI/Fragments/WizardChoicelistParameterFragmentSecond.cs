@@ -80,7 +80,7 @@ namespace WLCP.Android.UI.Fragments
             // This fragment's position in the wizard. The array branches use it to address their
             // slot.
             fragmentIndex = this._activity?.GetFragmentIndex(this, false);
-            WizardVm.CurrentArrayIndexFirst = fragmentIndex.Value;
+            WizardVm.CurrentArrayIndexSecond = fragmentIndex.Value;
 
             return view;
 		}
