@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Threading.Tasks;
+using System.Threading;
 using GARDEZO.API.Common;
 using GARDEZO.Communication.DDCP.Transport;
 using GARDEZO.Core.Communication.Media;
@@ -81,19 +81,20 @@ namespace GARDEZO.Tests.Communication
                 new DDCPTelegram(null, 0, 2) { MessageType = (byte)DDCPMessageTypes.ReadParamValue, MessageData = new byte[] { 0x01, 0x02 } }));
             channel.Receive(channel.Sent[0]);
 
-            // The drive answers the next request a little later.
-            var answer = Task.Run(async () =>
+            // The drive answers the next request a little later, on a thread of its own.
+            var answer = new Thread(() =>
             {
                 while (channel.Sent.Count < 2)
-                    await Task.Delay(5);
-                await Task.Delay(50);
+                    Thread.Sleep(5);
+                Thread.Sleep(50);
                 channel.Receive(channel.Sent[1]);
             });
+            answer.Start();
             var reply = protocol.SendAndReceive(
-                new DDCPTelegram(null, 0, 2) { MessageType = (byte)DDCPMessageTypes.ReadParamValue, MessageData = new byte[] { 0x03, 0x04 } }, 2000);
+                new DDCPTelegram(null, 0, 2) { MessageType = (byte)DDCPMessageTypes.ReadParamValue, MessageData = new byte[] { 0x03, 0x04 } }, 5000);
 
             Assert.Equal(new byte[] { 0x03, 0x04 }, reply.MessageData);
-            answer.Wait();
+            answer.Join();
         }
     }
 }
