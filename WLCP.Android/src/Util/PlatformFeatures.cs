@@ -28,6 +28,12 @@ namespace WLCP.Android.Util
 
         private SettingsViewModel SettingsVm => _settingsVm ?? (_settingsVm = ViewModelLocator.Current.SettingsVm);
 
+        /// <summary>
+        /// The folder in the app's own cache that SendFilesAsync shares backups from and
+        /// DeleteTemporaryBackupFiles empties.
+        /// </summary>
+        private static string SharedBackupFolder => Path.Combine(Application.Context.CacheDir.AbsolutePath, "backups");
+
         private readonly ISettings _settings;
         private readonly IAlarmLogTemplateService _alarmLogTemplateService;
         private readonly IFileService _fileService;
@@ -149,7 +155,7 @@ namespace WLCP.Android.Util
                 // Each backup is decompressed into a ".wcp" text file in the app's own cache,
                 // overwriting any earlier file with the same name, and shared by the content URI
                 // of the app's file provider, which the intent lets the chosen app read.
-                var src = Path.Combine(context.CacheDir.AbsolutePath, "backups");
+                var src = SharedBackupFolder;
  
                 Directory.CreateDirectory(src);
                 src = Path.Combine(src, path.fileName + ".wcp");
@@ -175,7 +181,7 @@ namespace WLCP.Android.Util
         /// </summary>
         public void DeleteTemporaryBackupFiles()
         {
-            var src = Path.Combine(Application.Context.CacheDir.AbsolutePath, "backups");
+            var src = SharedBackupFolder;
             var srcFiles= Directory.GetFiles(src);
             foreach (var t in srcFiles)
             {
