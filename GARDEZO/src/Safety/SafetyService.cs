@@ -735,8 +735,15 @@ namespace GARDEZO.Safety
 
             byte[] data;
 
-            // The status of the read is ignored; Ok is always true.
-            _safetyObject.ReadActivityLogMask(_handle, out data, out status);
+            if (!_safetyObject.ReadActivityLogMask(_handle, out data, out status))
+            {
+                return new ServiceReturn<IActivityLogMask>
+                {
+                    Ok = false,
+                    Error = status.ConvertToServiceError(),
+                    ErrorCode = status
+                };
+            }
 
             return new ServiceReturn<IActivityLogMask>()
             {
@@ -761,8 +768,16 @@ namespace GARDEZO.Safety
 
             byte[] data;
 
-            // The mask sent back by the board becomes the result; the write status is not checked.
-            _safetyObject.WriteActivityLogMask(_handle, newMask.Values, out data, out status);
+            // The mask sent back by the board becomes the result.
+            if (!_safetyObject.WriteActivityLogMask(_handle, newMask.Values, out data, out status))
+            {
+                return new ServiceReturn<IActivityLogMask>
+                {
+                    Ok = false,
+                    Error = status.ConvertToServiceError(),
+                    ErrorCode = status
+                };
+            }
 
             return new ServiceReturn<IActivityLogMask>()
             {

@@ -2,6 +2,7 @@ using Drive.Stub.Hmi;
 using Drive.Stub.Hmi.Nx;
 using GARDEZO.Core.Common.Return;
 using GARDEZO.Core.Safety;
+using GARDEZO.Safety.ActivityLog;
 using Xunit;
 
 namespace GARDEZO.Tests.Hmi
@@ -76,6 +77,27 @@ namespace GARDEZO.Tests.Hmi
                 Assert.Equal(ServiceError.Safety_InvalidPassword,
                     drive.Safety.StartParameterization(NxSafetyObject.AdminPassword, container).Error);
                 Assert.True(drive.Safety.TransferSealedContainer("4711", sealedContainer.Value).Ok);
+            }
+            finally
+            {
+                Connect.Dispose(drive);
+            }
+        }
+
+        [Fact]
+        public void ActivityLogMaskCallsTheBoardRefusesFailWithItsStatus()
+        {
+            // The stand-in board answers the activity log commands with its "other error" status.
+            var drive = Connect.OverCan(_drive.Profile);
+            try
+            {
+                var read = drive.Safety.ReadActivityLogMask();
+                Assert.False(read.Ok);
+                Assert.Equal(ServiceError.Safety_Misc, read.Error);
+
+                var write = drive.Safety.WriteActivityLogMask(new ActivityLogMask());
+                Assert.False(write.Ok);
+                Assert.Equal(ServiceError.Safety_Misc, write.Error);
             }
             finally
             {

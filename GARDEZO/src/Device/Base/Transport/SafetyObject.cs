@@ -547,8 +547,8 @@ namespace GARDEZO.Device.Base.Transport
             byte[] output = new byte[1];
             output[0] = index;
 
-            // The send result is ignored. These activity-log calls always return true, so callers
-            // must judge success from status and input.
+            // The send result is ignored. This call always returns true, so callers must judge
+            // success from status and input.
             SendSafetyMessage("ReadActivityLogRecord", handle, Route.ToControl, (short)Command.ReadActivityLogRecord, MessageType.Read, out status, out input, output);
             return true;
         }
@@ -559,8 +559,7 @@ namespace GARDEZO.Device.Base.Transport
         /// </summary>
         public bool ReadActivityLogMask(byte handle, out byte[] input, out short status)
         {
-            SendSafetyMessage("ReadActivityLogMask", handle, Route.ToControl, (short)Command.GetActivityLogRecordMask, MessageType.Read, out status, out input);
-            return true;
+            return SendSafetyMessage("ReadActivityLogMask", handle, Route.ToControl, (short)Command.GetActivityLogRecordMask, MessageType.Read, out status, out input);
         }
 
         /// <summary>
@@ -569,8 +568,7 @@ namespace GARDEZO.Device.Base.Transport
         /// </summary>
         public bool WriteActivityLogMask(byte handle, byte[] output, out byte[] input, out short status)
         {
-            SendSafetyMessage("WriteActivityLogMask", handle, Route.ToControl, (short)Command.SetActivityLogRecordMask, MessageType.WriteWithAnswer, out status, out input, output);
-            return true;
+            return SendSafetyMessage("WriteActivityLogMask", handle, Route.ToControl, (short)Command.SetActivityLogRecordMask, MessageType.WriteWithAnswer, out status, out input, output);
         }
         #endregion ActivityLogRecord_related
 
