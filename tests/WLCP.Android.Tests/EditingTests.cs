@@ -52,6 +52,11 @@ namespace WLCP.Android.Tests
             Phone.Select("report_settings_lv", 3);
 
             Assert.True(Shows("navigation_title TextView \"3-03\"[\\s\\S]*valueEditText EditText \"50\""), Phone.Show());
+
+            // The quick menu's first row (the wizard) has no identifier; the main menu's first group has one.
+            OpenMenu("side_menu_quick_menu_toggle");
+            OpenMenu("side_menu_main_menu_toggle");
+            Assert.True(Shows("sideMenuListView ListView items=\\d+\\s+item_layout LinearLayout\\s+item_identifier TextView"), Phone.Show());
         }
 
         [Fact]

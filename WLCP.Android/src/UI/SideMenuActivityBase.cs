@@ -570,11 +570,12 @@ namespace WLCP.Android.UI
 
         public void SetupViewHolder(SideMenuItemViewModel item, GenericUpdateTemplate<SideMenuItemViewModel>.ViewHolder holder)
         {
-            // Rows are recycled. A row hidden here for a missing identifier stays hidden when it
-            // is later reused for an item that has one.
+            // Rows are recycled, so a row hidden for a missing identifier is shown again when it is
+            // reused for an item that has one.
             if (!string.IsNullOrEmpty(item.Identifier))
             {
                 holder.Identifier.Text = item.Identifier;
+                holder.Identifier.Visibility = ViewStates.Visible;
             }
             else
             {
