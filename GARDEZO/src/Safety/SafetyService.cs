@@ -674,7 +674,7 @@ namespace GARDEZO.Safety
 
         /// <summary>
         /// Reads entries at offsets 0 to 254 until an invalid entry appears or entryCount valid
-        /// entries are collected. Read status is ignored and Ok is always true.
+        /// entries are collected. A read the board refuses fails the call.
         /// </summary>
         public IServiceReturn<IList<IActivityLogItem>> ReadActivityLog(short entryCount)
         {
@@ -699,7 +699,16 @@ namespace GARDEZO.Safety
 
             do
             {
-                _safetyObject.ReadActivityLogEntry(_handle, recordOffset, out data, out status);
+                if (!_safetyObject.ReadActivityLogEntry(_handle, recordOffset, out data, out status))
+                {
+                    return new ServiceReturn<IList<IActivityLogItem>>()
+                    {
+                        Ok = false,
+                        Error = status.ConvertToServiceError(),
+                        ErrorCode = status
+                    };
+                }
+
                 logItem = new ActivityLogItem(data, 0, false);
 
                 // The duplicate check looks up record numbers that are never added to the list, so

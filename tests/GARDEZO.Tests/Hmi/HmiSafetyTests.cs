@@ -85,12 +85,16 @@ namespace GARDEZO.Tests.Hmi
         }
 
         [Fact]
-        public void ActivityLogMaskCallsTheBoardRefusesFailWithItsStatus()
+        public void ActivityLogCallsTheBoardRefusesFailWithItsStatus()
         {
             // The stand-in board answers the activity log commands with its "other error" status.
             var drive = Connect.OverCan(_drive.Profile);
             try
             {
+                var log = drive.Safety.ReadActivityLog(5);
+                Assert.False(log.Ok);
+                Assert.Equal(ServiceError.Safety_Misc, log.Error);
+
                 var read = drive.Safety.ReadActivityLogMask();
                 Assert.False(read.Ok);
                 Assert.Equal(ServiceError.Safety_Misc, read.Error);

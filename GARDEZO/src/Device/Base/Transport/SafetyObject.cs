@@ -547,10 +547,7 @@ namespace GARDEZO.Device.Base.Transport
             byte[] output = new byte[1];
             output[0] = index;
 
-            // The send result is ignored. This call always returns true, so callers must judge
-            // success from status and input.
-            SendSafetyMessage("ReadActivityLogRecord", handle, Route.ToControl, (short)Command.ReadActivityLogRecord, MessageType.Read, out status, out input, output);
-            return true;
+            return SendSafetyMessage("ReadActivityLogRecord", handle, Route.ToControl, (short)Command.ReadActivityLogRecord, MessageType.Read, out status, out input, output);
         }
 
         /// <summary>
